@@ -1,0 +1,51 @@
+using UnityEngine;
+
+using aldaTix.i;
+
+// 登録直後に挿入する
+
+namespace aldaTix.Insert{
+	/// 登録直後に挿入する
+	/// IGET、IEND
+	public class AutoInsert : MonoBehaviour ,IGet<GameObject>, IEnd, IUpdate {
+		//-----SerializeField-----
+		[SerializeField] private GameObject _CopyTarget;
+		//------------------------
+		
+		private GameObject _returnObject;
+		
+		//----------------------------------------------------
+		//----------------------------------------------------
+		//----------------------------------------------------
+		//----------------------------------------------------
+		
+		// Use this for initialization
+		void Start () {
+			if(_returnObject != null){return;}
+			// コピー
+			_returnObject = Instantiate(_CopyTarget) as GameObject;
+			_returnObject.SetActive(true);
+			// 親子関係を結ぶ
+			_returnObject.transform.SetParent(transform.parent,false);
+		}
+		
+		// Update is called once per frame
+		void Update () {
+		}
+		
+		public void update(){
+			
+		}
+		
+		/// 答えが出来たか
+		public bool isEnd(){
+			if(_returnObject == null){return false;}
+			return true;
+		}
+		
+		/// ゲームオブジェクトを返す
+		public GameObject get(){
+			return _returnObject;
+		}
+	}
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+using aldaTix.i;
+
+namespace aldaTix.Insert{
+	/// 登録直後に挿入する
+	/// IGET、IEND
+	public class UpdateInsert : MonoBehaviour ,IGet<GameObject>, IEnd, IUpdate {
+		//-----SerializeField-----
+		[SerializeField] private GameObject _CopyTarget;
+		[SerializeField] private GameObject _CopyDest;
+		//------------------------
+		
+		private GameObject _returnObject;
+		
+		//----------------------------------------------------
+		//----------------------------------------------------
+		//----------------------------------------------------
+		//----------------------------------------------------
+		// Use this for initialization
+		void Start () {
+			
+		}
+		
+		// Update is called once per frame
+		void Update () {
+		}
+		
+		public void update(){
+			// コピー
+			_returnObject = Instantiate(_CopyTarget) as GameObject;
+			_returnObject.SetActive(true);
+			// 親子関係を結ぶ
+			_returnObject.transform.SetParent(_CopyDest.transform,false);
+		}
+		
+		/// 答えが出来たか
+		public bool isEnd(){
+			if(_returnObject == null){return false;}
+			return true;
+		}
+		
+		/// ゲームオブジェクトを返す
+		public GameObject get(){
+			return _returnObject;
+		}
+	}
+}
