@@ -9,6 +9,8 @@ using Shephy;
 using Zalletix.Data;
 using aldaTix;
 using aldaTix.i;
+using i = aldaTix.i;
+using Sound = aldaTix.Sound;
 
 namespace Zalletix.Game
 {
@@ -50,7 +52,7 @@ namespace Zalletix.Game
                 bool fg = false;
                 foreach (var cs in list)
                 {
-                    if (cs.group != CardSheep.Group.NONE)
+                    if (cs.group != CardSheep.Group.NON)
                     {
                         fg = true;
                         break;

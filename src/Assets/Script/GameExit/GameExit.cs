@@ -6,7 +6,6 @@ using aldaTix.Sound;
 using aldaTix.i;
 using aldaTix.Std;
 using Shephy;
-using Shephy.Data.Scene.InGame;
 using Zalletix.Data;
 
 namespace Zalletix.GameExit{

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace aldaTix.Web {
 	public static class WebGlobal {
 	
-		public static readonly string URL = "http://game-server.example/game002/";
+		public static string URL => System.Environment.GetEnvironmentVariable ("SHEPHY_WEB_URL") ?? "";
 		public static readonly ulong timeOut = 30000;//ms
 	}
 }

@@ -105,7 +105,7 @@ namespace aldaTix.Std
 			var ms = new MemoryStream(encryptedStream, iv.Length, encryptedStream.Length - iv.Length);
 			CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read);
 
-			int length = cs.Read(decryptBuf, 0, decryptBuf.Length);
+			int length = cs.ReadAtLeast(decryptBuf, decryptBuf.Length, false);
 
 			return System.Text.Encoding.UTF8.GetString(decryptBuf, 0, length);
 		}

@@ -52,21 +52,23 @@ namespace aldaTix.UI
 
 		}
 
-		public void setContent(int index,string str)
+		public IDialog2 setContent(int index,string str)
 		{
 			if (index < 0 || index >= _text.Length) {
-				return;
+				return this;
 			}
 			_text [index].text = str;
+			return this;
 		}
 
-		public void setContentFont(int index,string strFontType)
+		public IDialog2 setContentFont(int index,string strFontType)
 		{
 			Font ft = Resources.Load<Font>(strFontType);
 			if (ft == null) {
-				return;
+				return this;
 			}
 			_text [index].font = ft;
+			return this;
 		}
 
 		public void setContentFontSize(int index,int iFontSize)
@@ -76,14 +78,15 @@ namespace aldaTix.UI
 		
 
 
-		public void setClickEvent(int index, UnityAction func) {
+		public IDialog2 setClickEvent(int index, UnityAction func) {
 			if (!_go_switch.activeSelf) {
-				return;
+				return this;
 			}
 			if (index < 0 || index >= _event.Length) {
-				return;
+				return this;
 			}
 			_event [index].AddListener (func);
+			return this;
 		}
 
 		public IDialog2 show(Canvas canvas = null){

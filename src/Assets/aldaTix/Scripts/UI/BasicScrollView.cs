@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using aldaTix.i;
 
 namespace aldaTix.UI{
-	public class BasicScrollView : MonoBehaviour,ISet<GameObject>,IScrollView {
+	public class BasicScrollView : MonoBehaviour,aldaTix.i.ISet<GameObject>,IScrollView {
 		[SerializeField]
 		private GameObject _content = null;
 		[SerializeField]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using aldaTix.Std;
 using Shephy;
-using Shephy.Std;
+using static Shephy.Std;
 
 //------------------------------------------------------------------------------
 //	クラス定義

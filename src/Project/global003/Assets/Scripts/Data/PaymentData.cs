@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using aldaTix.Std;
-using Shephy.Std;
+using static Shephy.Std;
 
 namespace Zalletix.Data
 {
@@ -55,7 +55,7 @@ namespace Zalletix.Data
 				 **********************************************************************/
 				public static Dictionary<string, object> getDic ()
 				{
-						return MFPlayerPrefs.getDic ("PaymentData", "PAYMENT_DATA_KEY_PLACEHOLDER");
+						return MFPlayerPrefs.getDic ("PaymentData", "PAYMENT_DATA_KEY");
 				}
 
 				/***********************************************************************
@@ -64,7 +64,7 @@ namespace Zalletix.Data
 				 **********************************************************************/
 				public static void setDic (Dictionary<string,object> dic)
 				{
-						MFPlayerPrefs.setDic ("PaymentData", dic, "PAYMENT_DATA_KEY_PLACEHOLDER");
+						MFPlayerPrefs.setDic ("PaymentData", dic, "PAYMENT_DATA_KEY");
 				}
 		}
 }

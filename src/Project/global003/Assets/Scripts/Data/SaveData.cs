@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using aldaTix.Std;
-using Shephy.Std;
+using static Shephy.Std;
 
 namespace Zalletix.Data
 {

@@ -207,7 +207,7 @@ namespace Zalletix.Game {
 				_sound.play("SE/gameover");
 				
 				_dialogResult.transform.SetAsLastSibling();
-				_dialogResult.setContent(true);
+				_dialogResult.setContent(true, null);
 				_dialogResult.gameObject.SetActive(true);
 			}
 			if(_iChecker.isGameClear()){

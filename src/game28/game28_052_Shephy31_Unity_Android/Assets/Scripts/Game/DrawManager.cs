@@ -425,7 +425,7 @@ namespace Zalletix.Game
 
             SelectCard.Mode mode;
 
-            mode= (_eventCard2[index]._mode == SelectCard.Mode.Select_AllpurposesheepSelected) ? SelectCard.Mode.Select_AllpurposesheepSelect:SelectCard.Mode.Select_Mask;
+            mode= (_eventCard2[index]._mode == SelectCard.Mode.Select_AllpurposesheepSelected) ? SelectCard.Mode.Select_AllpurposesheepSelected:SelectCard.Mode.Select_Mask;
 
             _eventCard2[index].setMode(mode);
 

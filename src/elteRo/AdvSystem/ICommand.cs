@@ -1,0 +1,7 @@
+namespace elteRo.AdvSystem {
+	public interface ICommand {
+		void doCommand ();
+		bool isEnd ();
+		void DestroyCommand ();
+	}
+}

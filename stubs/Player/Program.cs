@@ -1,0 +1,200 @@
+// Part of the player (stand-in for the Unity player/host that loads scenes): the command loop, input dispatch and screen print.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+	public static class Host
+	{
+		static readonly Vector3 P = new Vector3(640, 200, 0);
+
+		public static void Start()
+		{
+			Scenes.RegisterAll();
+			Engine.LoadScene("Logo");
+			Settle();
+		}
+
+		// frames until the game waits for input (plus one frame for its reaction), again after a scene change so that the new scene has started
+		static void Settle()
+		{
+			string scene;
+			do { scene = Engine.ActiveScene; Engine.RunUntilIdle(); Engine.Frame(); } while ((scene != Engine.ActiveScene || Engine.Busy) && !Engine.QuitRequested);
+		}
+
+		public static string Command(string line)
+		{
+			var a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (a.Length == 0) return "";
+			string err = null;
+			switch (a[0] + "/" + a.Length) {
+			case "tap/2": err = Press(a[1], 0); break;
+			case "hold/3" when Num(a[2], out var held): err = Press(a[1], held); break;
+			case "flick/3": err = Flick(a[1], a[2]); break;
+			case "drag/3": err = Drag(a[1], a[2]); break;
+			case "back/1": Engine.PressKey(KeyCode.Escape); break;
+			case "wait/2" when Num(a[1], out var wait): Engine.Run(wait); break;
+			case "load/2": Engine.LoadScene(a[1]); break;
+			case "show/1": break;
+			default: return "unknown command: " + line + "\ncommands: tap <obj> | hold <obj> <s> | flick <obj> up|down|left|right | drag <obj> <obj> | back | wait <s> | load <scene> | show | quit\n";
+			}
+			if (err != null) return err + "\n";
+			Settle();
+			return Screen();
+		}
+
+		static bool Num(string s, out float f) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f) && f >= 0;
+
+		static PointerEventData Ev(Vector3 pos) => new PointerEventData { position = pos, pointerId = 0 };
+
+		static void Send<T>(GameObject go, Action<T> f)
+		{
+			foreach (var c in go.GetComponents<T>())
+				try { f(c); } catch (Exception e) { Console.Error.WriteLine("Exception: " + e); }
+		}
+
+		static IEnumerable<GameObject> Roots() =>
+			((List<GameObject>)typeof(Engine).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Where(o => o.transform.parent == null).ToList();
+
+		static string Press(string name, float seconds)
+		{
+			var go = Find(name, out var err);
+			if (go == null) return err;
+			var s = go.GetComponent<Selectable>();
+			if (s != null && !s.interactable) return name + " is not interactable";
+			Engine.SetMouse(P, true);
+			Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(Ev(P)));
+			Send<IPointerDownHandler>(go, h => h.OnPointerDown(Ev(P)));
+			Engine.Frame();
+			if (seconds > 0) Engine.Run(seconds);
+			Engine.SetMouse(P, false);
+			Send<IPointerUpHandler>(go, h => h.OnPointerUp(Ev(P)));
+			Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ev(P)));
+			Send<IPointerExitHandler>(go, h => h.OnPointerExit(Ev(P)));
+			return null;
+		}
+
+		static string Flick(string name, string dir)
+		{
+			var go = Find(name, out var err);
+			if (go == null) return err;
+			var d = dir == "up" ? new Vector3(0, 500, 0) : dir == "down" ? new Vector3(0, -500, 0) : dir == "left" ? new Vector3(-500, 0, 0) : dir == "right" ? new Vector3(500, 0, 0) : Vector3.zero;
+			if (d == Vector3.zero) return "flick direction must be up, down, left or right";
+			Engine.SetMouse(P, true);
+			Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(Ev(P)));
+			Send<IPointerDownHandler>(go, h => h.OnPointerDown(Ev(P)));
+			Engine.Frame();
+			Engine.SetMouse(P + d, false);
+			Send<IPointerUpHandler>(go, h => h.OnPointerUp(Ev(P + d)));
+			Send<IPointerExitHandler>(go, h => h.OnPointerExit(Ev(P + d)));
+			return null;
+		}
+
+		static string Drag(string from, string to)
+		{
+			var a = Find(from, out var err);
+			if (a == null) return err;
+			var b = Find(to, out err);
+			if (b == null) return err;
+			var q = P + new Vector3(300, 0, 0);
+			Engine.SetMouse(P, true);
+			Send<IPointerEnterHandler>(a, h => h.OnPointerEnter(Ev(P)));
+			Send<IPointerDownHandler>(a, h => h.OnPointerDown(Ev(P)));
+			Engine.Run(0.5f);
+			Send<IPointerExitHandler>(a, h => h.OnPointerExit(Ev(P)));
+			Engine.SetMouse(q, true);
+			Send<IPointerEnterHandler>(b, h => h.OnPointerEnter(Ev(q)));
+			Engine.Frame();
+			Engine.SetMouse(q, false);
+			Send<IPointerUpHandler>(a, h => h.OnPointerUp(Ev(q)));
+			Send<IPointerExitHandler>(b, h => h.OnPointerExit(Ev(q)));
+			return null;
+		}
+
+		// every scene object in hierarchy order with its depth; inactive ones only when asked
+		static IEnumerable<(GameObject go, int depth)> Walk(bool inactive)
+		{
+			var st = new Stack<(Transform, int)>();
+			foreach (var r in Roots().Reverse()) st.Push((r.transform, 0));
+			while (st.Count > 0) {
+				var (t, d) = st.Pop();
+				if (!inactive && !t.gameObject.activeSelf) continue;
+				yield return (t.gameObject, d);
+				for (int i = t.childCount - 1; i >= 0; i--) st.Push((t.GetChild(i), d + 1));
+			}
+		}
+
+		static bool Matches(GameObject go, string path)
+		{
+			var parts = path.Split('/');
+			if (go.name != parts[^1]) return false;
+			int i = parts.Length - 2;
+			for (var t = go.transform.parent; t != null && i >= 0; t = t.parent)
+				if (t.name == parts[i]) i--;
+			return i < 0;
+		}
+
+		static GameObject Find(string name, out string err)
+		{
+			int n = 1, k = name.LastIndexOf('#');
+			if (k > 0 && int.TryParse(name.Substring(k + 1), out n)) name = name.Substring(0, k); else n = 1;
+			err = null;
+			var go = Walk(false).Select(x => x.go).Where(g => Matches(g, name)).Skip(n - 1).FirstOrDefault();
+			if (go != null) return go;
+			err = Walk(true).Any(x => Matches(x.go, name)) ? name + " is not active" : "no object " + name;
+			return null;
+		}
+
+		public static string Screen()
+		{
+			var sb = new StringBuilder("== " + Engine.ActiveScene + " ==\n");
+			var seen = new Dictionary<string, int>();
+			var shown = new Stack<int>();
+			foreach (var (go, d) in Walk(false)) {
+				seen[go.name] = seen.TryGetValue(go.name, out var c) ? c + 1 : 1;
+				while (shown.Count > 0 && shown.Peek() >= d) shown.Pop();
+				var s = Show(go);
+				if (s == null) continue;
+				sb.Append(' ', 2 * shown.Count).Append(go.name).Append(seen[go.name] > 1 ? "#" + seen[go.name] : "").Append(s).Append('\n');
+				shown.Push(d);
+			}
+			return sb.ToString();
+		}
+
+		static string Show(GameObject go)
+		{
+			var parts = new List<string>();
+			var text = go.GetComponent<Text>();
+			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
+			var img = go.GetComponent<Image>();
+			if (img != null && img.enabled && img.sprite != null && !string.IsNullOrEmpty(img.sprite.name)) parts.Add("<" + img.sprite.name + ">");
+			var b = go.GetComponent<Button>();
+			if (b != null) parts.Add(b.interactable ? "[button]" : "[button, off]");
+			var t = go.GetComponent<Toggle>();
+			if (t != null) parts.Add(t.isOn ? "[x]" : "[ ]");
+			return parts.Count == 0 ? null : ": " + string.Join(" ", parts);
+		}
+	}
+
+	static class Program
+	{
+		static void Main(string[] args)
+		{
+			if (args.Contains("--banner")) Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", BannerServer.Start(null));
+			Host.Start();
+			Console.Write(Host.Screen());
+			string line;
+			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
+				if (line.Trim() == "quit") break;
+				Console.Write(Host.Command(line));
+			}
+		}
+	}
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+using Zalletix.Data;
+using Zalletix.Game;
+
+namespace Shephy.Tests {
+	public class GameSceneTests {
+		// a fresh player whose next game is in the given mode; tutorial done unless asked
+		static void StartGame(long mode, bool tutorialDone = true) {
+			Engine.Reset();
+			GameController._navigationCount = 0;
+			GameController._goNavigation = null;
+			Host.Start();
+			var save = SaveData.getDic();
+			save[SaveData.FIRST_PLAY] = tutorialDone ? (long)SaveData.FIRST_PLAY_GAME : 0L;
+			SaveData.setDic(save);
+			var between = BetweenScenes.getDic();
+			between[BetweenScenes.GAME_MODE] = mode;
+			BetweenScenes.setDic(between);
+			Host.Command("load Game");
+		}
+
+		[Fact]
+		public void BasicGameCardIsPlayedByFlickingItUp() {
+			StartGame((long)Std.GameMode.BASIC);
+			// deal Multiply first: put the hand back on the deck in a known order and draw again
+			var cards = ManagerHandCard.getCopyHandCard().Concat(ManagerDeck.getCopyDeckCard()).OrderBy(c => c.type != CardEvent.Type.MULTIPLY).ToList();
+			foreach (var c in ManagerHandCard.getCopyHandCard()) ManagerHandCard.remove(c);
+			ManagerDeck.setDeck(cards);
+			Controller.updateHandCard();
+			Assert.Contains("Hand0: <event02>", Host.Command("show"));
+			Assert.DoesNotContain("Field1: <", Host.Screen());
+
+			var screen = Host.Command("flick Hand0 up");
+
+			Assert.Contains("Field1: <h3_", screen);
+			Assert.Equal(1L, (long)BetweenScenes.getDic()[BetweenScenes.GAME_CARD_USE_COUNT]);
+			Assert.Single(ManagerDeck.getTrashCardDraw());
+			Assert.Equal(5, ManagerHandCard.getCopyHandCard().Count);
+		}
+
+		[Fact]
+		public void TutorialShowsItsNavigation() {
+			StartGame((long)Std.GameMode.TUTORIAL, false);
+			Assert.Contains("Nav2_image: <navigation_2>", Host.Screen());
+			Assert.Equal(1, GameController._navigationCount);
+
+			Host.Command("tap Nav_next");
+			var screen = Host.Command("tap Nav_next");
+
+			Assert.Contains("Nav4_image", screen);
+			Assert.Contains("Nav_close", screen);
+		}
+
+		[Fact]
+		public void QuitGameIsResumedOnTheNextStart() {
+			StartGame((long)Std.GameMode.BASIC);
+			var hand = string.Join(",", ManagerHandCard.getCopyHandCard().Select(c => c.type));
+			Assert.Equal(1L, (long)BreakData.getDic()[BreakData.IS_SAVE]);
+
+			Engine.Reset();
+			Host.Start();
+			Host.Command("load Game");
+
+			Assert.Equal(hand, string.Join(",", ManagerHandCard.getCopyHandCard().Select(c => c.type)));
+		}
+	}
+}

@@ -1,0 +1,148 @@
+using System.Linq;
+using System.Threading;
+using aldaTix.input;
+using aldaTix.Std;
+using aldaTix.UI;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Shephy.Tests {
+	// the library parts through the player's Example scene
+	public class LibraryTests {
+		static string LoadExample() {
+			Engine.Reset();
+			Host.Start();
+			return Host.Command("load Example");
+		}
+
+		[Fact]
+		public void AdvPlaysTheScenarioOfEveryCommand() {
+			var screen = LoadExample();
+			Assert.Contains("Text_adv: \"Shephy: the story begins.\"", screen);
+			Assert.Contains("Icon_click:", screen);
+			Assert.NotNull(GameObject.Find("Image_chara").GetComponent<Image>().sprite);
+			Assert.Contains(GameObject.Find("elteRo.AdvSystem.ADVSound").GetComponents<AudioSource>(), a => a.isPlaying && a.clip.name == "bgm_example");
+
+			screen = Host.Command("tap Button_advNext");
+			Assert.Contains("Text_adv: \"Shephy: the story begins.\\nThe jumped-to scenario goes on.\"", screen);
+
+			Host.Command("tap Button_advNext");
+			Assert.Equal("Title", Engine.ActiveScene);
+		}
+
+		static int Items() => GameObject.Find("Inserts").transform.Cast<Transform>().Count(t => t.name == "Item(Clone)");
+
+		[Fact]
+		public void TimeInsertCopiesAfterItsTimeAndOwnEndDeleterRemovesIt() {
+			LoadExample();
+			Assert.Equal(1, Items());
+			Engine.Run(1.5f);
+			Assert.Equal(1, Items());
+			Engine.Run(1f);
+			Assert.Equal(2, Items());
+			Assert.NotNull(GameObject.Find("TimeInsert"));
+			Engine.Run(1f);
+			Assert.Null(GameObject.Find("TimeInsert"));
+		}
+
+		[Fact]
+		public void FrameStopWatchDropsAGapLongerThanItsThreshold() {
+			var watch = new FrameStopWatch(50);
+			watch.setTargetMilliSec(100);
+			watch.reStart();
+			Thread.Sleep(200);
+			watch.update();
+			Assert.False(watch.isTargetMilliSec());
+
+			var plain = new StopWatch();
+			plain.setTargetMilliSec(100);
+			plain.reStart();
+			Thread.Sleep(200);
+			plain.update();
+			Assert.True(plain.isTargetMilliSec());
+		}
+
+		[Fact]
+		public void DestroyInsertCopiesOnceUpdateInsertEveryTime() {
+			LoadExample();
+			Host.Command("wait 3");
+			Assert.Equal(2, Items());
+			Host.Command("tap DragToggle");
+			Host.Command("tap DragToggle");
+			Host.Command("tap DragButton");
+			Host.Command("tap DragButton");
+			Assert.Equal(3, Items());
+			Assert.Equal(2, GameObject.Find("Content_basic").transform.childCount);
+
+			Host.Command("tap Button_scrollClear");
+			Assert.Equal(0, GameObject.Find("Content_basic").transform.childCount);
+		}
+
+		[Fact]
+		public void DeletersWaitForTheirEnd() {
+			Engine.Reset();
+			Host.Start();
+			Engine.LoadScene("Example");
+			Engine.Frame();
+			GameObject.Find("Button_endDeleter").GetComponent<Button>().onClick.Invoke();
+			GameObject.Find("Button_animationEndDeleter").GetComponent<Button>().onClick.Invoke();
+			Engine.Run(0.2f);
+			Assert.NotNull(GameObject.Find("Deleted_afterFade"));
+			Assert.NotNull(GameObject.Find("Deleted_afterAnimation"));
+			Engine.Run(0.5f);
+			Assert.Null(GameObject.Find("Deleted_afterFade"));
+			Assert.Null(GameObject.Find("Deleted_afterAnimation"));
+
+			Host.Command("tap Button_callDeleter");
+			Assert.Null(GameObject.Find("Deleted_byCall"));
+		}
+
+		[Fact]
+		public void FixedScrollViewSnapsToAPageAndStopsAtTheLast() {
+			LoadExample();
+			var view = GameObject.Find("FixedScrollView").GetComponent<FixedScrollView>();
+			view.content.anchoredPosition = new Vector2(-130, 0);
+			Engine.Frame();
+			Assert.Equal(-100f, view.content.anchoredPosition.x, 3);
+			Assert.Equal(3, view.getContentIndex());
+
+			view.content.anchoredPosition = new Vector2(-1000, 0);
+			Engine.Frame();
+			Assert.Equal(-200f, view.content.anchoredPosition.x, 3);
+			Assert.Equal(4, view.getContentIndex());
+
+			view.velocity = new Vector2(300, 0);
+			view.content.anchoredPosition = new Vector2(-130, 0);
+			Engine.Frame();
+			Assert.Equal(-130f, view.content.anchoredPosition.x, 3);
+		}
+
+		static void Move(Vector3 from, Vector3 by) {
+			Engine.SetMouse(from, true);
+			Engine.Frame();
+			Engine.SetMouse(from + by, false);
+			Engine.Frame();
+		}
+
+		[Fact]
+		public void MFInputTellsSwipeFromFlickAndItsDirection() {
+			LoadExample();
+			// a slow drag to the right is a swipe: SwipeAnimation plays its right clips through to EventPlayer's sound
+			Host.Command("drag SwipeAnimation SwipeAnimation");
+			Assert.Equal(MFInput.DirectionType.Right, MFInput.nowDirection);
+			Assert.Contains(GameObject.Find("aldaTix.Sound.Sound").GetComponents<AudioSource>(), a => a.clip != null && a.clip.name == "se_event");
+
+			var p = new Vector3(640, 200, 0);
+			Move(p, new Vector3(-500, 0, 0));
+			Assert.Equal(MFInput.InputType.Flick, MFInput.nowType);
+			Assert.Equal(MFInput.DirectionType.Left, MFInput.nowDirection);
+
+			// 130 degrees lies in both the up and the left range: left wins
+			Move(p, new Vector3(-64.3f, 76.6f, 0));
+			Assert.Equal(MFInput.InputType.Swipe, MFInput.nowType);
+			Assert.Equal(MFInput.DirectionType.Left, MFInput.nowDirection);
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Zalletix.Data;
+using Zalletix.PopupWindow;
+
+namespace Shephy.Tests {
+	// The project's support code (issue 4) as the game reaches it through the player's scenes.
+	public class SupportTests {
+		static void Load(string scene) {
+			Engine.LoadScene(scene);
+			Engine.RunUntilIdle();
+		}
+
+		static void Start() {
+			Player.Scenes.RegisterAll();
+			Engine.Reset();
+			foreach (var name in new[] { "SaveData", "BetweenScenes", "BreakData", "PaymentData", "AchievementData" }) PlayerPrefs.SetString(name, "");
+		}
+
+		[Fact]
+		public void SettingSavesIntsThatReadBackAsLongs() {
+			Start();
+			Load("Title");
+			Load("Setting");
+			GameObject.Find("Toggle_OFFDeck").GetComponent<Toggle>().isOn = true;
+			UnityEngine.Object.FindObjectOfType<Zalletix.Setting.Setting>().OnClick_save();
+			Engine.RunUntilIdle();
+			Assert.Equal(0L, (long)BetweenScenes.getDic()[BetweenScenes.DECK_COUNT]);
+			Load("Setting");
+			Assert.True(GameObject.Find("Toggle_OFFDeck").GetComponent<Toggle>().isOn);
+		}
+
+		[Fact]
+		public void FirstUnlockShowsThePopupOnce() {
+			Start();
+			Engine.LoadScene("Title");
+			Engine.Frame();
+			var popup = UnityEngine.Object.FindObjectOfType<Popup_Achievement>();
+			Assert.True(popup.IsShowWindow());
+			Assert.True(AchievementData.IsUnlockAchievement(AchievementData.ACHIEVEMENT_HELLO));
+			Engine.RunUntilIdle();
+			Assert.False(popup.gameObject.activeSelf);
+			Engine.LoadScene("Title");
+			Engine.Frame();
+			Assert.Null(UnityEngine.Object.FindObjectOfType<Popup_Achievement>());
+		}
+
+		[Fact]
+		public void PaymentDataRoundTripsEncrypted() {
+			Engine.Reset();
+			PaymentData.setDic(new Dictionary<string, object>());
+			PaymentData.Init();
+			Assert.DoesNotContain(PaymentData.IS_PAY, PlayerPrefs.GetString("PaymentData"));
+			var dic = PaymentData.getDic();
+			Assert.Equal(0L, (long)dic[PaymentData.IS_PAY]);
+			Assert.Equal(0L, (long)dic[PaymentData.IS_PAY_POSTLOVES]);
+		}
+
+		[Fact]
+		public void TitleShowsTheBannerFromTheLocalServerOnly() {
+			Start();
+			Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", null);
+			Load("Title");
+			Assert.Null(GameObject.Find("Button_banner"));
+			Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", BannerServer.Start(null));
+			try {
+				Load("Title");
+				Assert.NotNull(GameObject.Find("Button_banner").GetComponent<Image>().sprite);
+			} finally {
+				Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", null);
+			}
+		}
+	}
+}
