@@ -26,7 +26,6 @@ namespace Player
 			return img;
 		}
 
-
 		// An animation the scripts wait for: one clip sending setStart at 0 and setEnd at its end to IntAnimeEvent/Minimum.
 		static void Anime<T>(GameObject go, float length) where T : MonoBehaviour
 		{

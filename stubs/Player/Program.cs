@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -59,9 +58,6 @@ namespace Player
 			foreach (var c in go.GetComponents<T>())
 				try { f(c); } catch (Exception e) { Console.Error.WriteLine("Exception: " + e); }
 		}
-
-		static IEnumerable<GameObject> Roots() =>
-			((List<GameObject>)typeof(Engine).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Where(o => o.transform.parent == null).ToList();
 
 		static string Press(string name, float seconds)
 		{
@@ -122,7 +118,7 @@ namespace Player
 		static IEnumerable<(GameObject go, int depth)> Walk(bool inactive)
 		{
 			var st = new Stack<(Transform, int)>();
-			foreach (var r in Roots().Reverse()) st.Push((r.transform, 0));
+			foreach (var r in Engine.Roots.Reverse()) st.Push((r.transform, 0));
 			while (st.Count > 0) {
 				var (t, d) = st.Pop();
 				if (!inactive && !t.gameObject.activeSelf) continue;

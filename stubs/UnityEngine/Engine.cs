@@ -17,6 +17,8 @@ namespace UnityEngine
 		internal static bool inFrame;
 		internal static bool assetMode;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
+		// the scene's root objects, for the player's screen print and commands
+		public static IEnumerable<GameObject> Roots => objects.Where(o => o.transform.parent == null).ToList();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
 		static readonly HashSet<object> busy = new HashSet<object>();

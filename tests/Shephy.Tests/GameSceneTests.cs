@@ -20,6 +20,10 @@ namespace Shephy.Tests {
 			var between = BetweenScenes.getDic();
 			between[BetweenScenes.GAME_MODE] = mode;
 			BetweenScenes.setDic(between);
+			BreakData.Init();
+			var brk = BreakData.getDic();
+			brk[BreakData.IS_SAVE] = 0L;	// no game left by another test to resume
+			BreakData.setDic(brk);
 			Host.Command("load Game");
 		}
 
