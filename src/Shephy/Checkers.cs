@@ -34,7 +34,7 @@ namespace Shephy
 			ManagerField.setFieldCard(ManagerSheepMountain.take(G.THREE));
 			ManagerField.setFieldCard(ManagerSheepMountain.take(G.THREE));
 			ManagerDeck.setDeck(ManagerDeck.makeCards(new[]{
-				T.BE_FRUITFUL, T.FILL_THE_EARTH, T.DOMINION, T.SHEEP_DOG, T.METEOR, T.MULTIPLY, T.GOLDEN_HOOVES, T.FALLING_RACK,
+				T.BE_FRUITFUL, T.FILL_THE_EARTH, T.DOMINION, T.SHEEP_DOG, T.METEOR, T.GOLDEN_HOOVES, T.MULTIPLY, T.FALLING_RACK,
 				T.FLOURISH, T.BE_FRUITFUL, T.BE_FRUITFUL, T.DOMINION, T.WOLVES, T.LIGHTNING, T.STORM, T.SHEPHION, T.PLAGUE,
 				T.CROWDING, T.SLUMP, T.PLANNING_SHEEP, T.ALL_PURPOSE_SHEEP, T.INSPIRATION }));
 			ManagerDeck.fixedOrder = true;

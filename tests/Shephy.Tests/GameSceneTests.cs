@@ -47,16 +47,22 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
-		public void TutorialShowsItsNavigation() {
+		public void TutorialIsPlayedThroughItsNavigationSteps() {
 			StartGame((long)Std.GameMode.TUTORIAL, false);
-			Assert.Contains("Nav2_image: <navigation_2>", Host.Screen());
-			Assert.Equal(1, GameController._navigationCount);
+			Assert.Contains("Nav2_image", Host.Screen());
+			foreach (var line in new[] {
+				"tap Nav_next", "tap Nav_next", "tap Nav_close", "hold Hand0 1.5", "tap HandCardInfo_close", "tap Nav_close",
+				"tap Hand0", "tap Field1", "flick Hand0 up",	// Be Fruitful on a 3
+				"tap Nav_next", "tap Nav_next", "tap Nav_close", "tap Hand0", "tap Field4", "tap Field5", "flick Hand0 up",	// Fill the Earth
+				"tap Nav_close", "tap Hand0", "tap Field0", "tap Field1", "tap Field2", "tap Field3", "tap Field4", "tap Field5",
+				"flick Hand0 down", "tap Button",	// Dominion picks the 10
+				"tap Nav_next", "tap Nav_close", "tap Hand3", "flick Hand3 up",	// Multiply
+				"tap Nav_close", "tap Hand2", "tap Field1", "flick Hand2 up" })	// Golden Hooves on the 3
+				Assert.DoesNotContain("not active", Host.Command(line));
 
-			Host.Command("tap Nav_next");
-			var screen = Host.Command("tap Nav_next");
-
-			Assert.Contains("Nav4_image", screen);
-			Assert.Contains("Nav_close", screen);
+			Assert.Equal(new[] { CardSheep.Group.TEN, CardSheep.Group.TEN }, ManagerField.getCopyFieldCard().Select(c => c.group));
+			Host.Command("tap Nav_end");
+			Assert.Equal((long)SaveData.FIRST_PLAY_GAME, (long)SaveData.getDic()[SaveData.FIRST_PLAY] & SaveData.FIRST_PLAY_GAME);
 		}
 
 		[Fact]
