@@ -170,7 +170,10 @@ namespace Player
 			var text = go.GetComponent<Text>();
 			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
 			var img = go.GetComponent<Image>();
-			if (img != null && img.enabled && img.sprite != null && !string.IsNullOrEmpty(img.sprite.name)) parts.Add("<" + img.sprite.name + ">");
+			var sprite = img != null && img.enabled && img.sprite != null ? (string.IsNullOrEmpty(img.sprite.name) ? img.sprite.texture?.name : img.sprite.name) : null;
+			if (!string.IsNullOrEmpty(sprite)) parts.Add("<" + sprite + ">");
+			foreach (var audio in go.GetComponents<AudioSource>())
+				if (audio.isPlaying) parts.Add("(playing " + audio.clip.name + ")");
 			var b = go.GetComponent<Button>();
 			if (b != null) parts.Add(b.interactable ? "[button]" : "[button, off]");
 			var t = go.GetComponent<Toggle>();
