@@ -173,7 +173,7 @@ namespace Player
 			var sprite = img != null && img.enabled && img.sprite != null ? (string.IsNullOrEmpty(img.sprite.name) ? img.sprite.texture?.name : img.sprite.name) : null;
 			if (!string.IsNullOrEmpty(sprite)) parts.Add("<" + sprite + ">");
 			foreach (var audio in go.GetComponents<AudioSource>())
-				if (audio.isPlaying) parts.Add("(playing " + audio.clip.name + ")");
+				if (audio.isPlaying && audio.loop) parts.Add("(playing " + audio.clip.name + ")");
 			var b = go.GetComponent<Button>();
 			if (b != null) parts.Add(b.interactable ? "[button]" : "[button, off]");
 			var t = go.GetComponent<Toggle>();

@@ -30,12 +30,8 @@ namespace Shephy.Tests {
 		[Fact]
 		public void BasicGameCardIsPlayedByFlickingItUp() {
 			StartGame((long)Std.GameMode.BASIC);
-			// deal Multiply first: put the hand back on the deck in a known order and draw again
-			var cards = ManagerHandCard.getCopyHandCard().Concat(ManagerDeck.getCopyDeckCard()).OrderBy(c => c.type != CardEvent.Type.MULTIPLY).ToList();
-			foreach (var c in ManagerHandCard.getCopyHandCard()) ManagerHandCard.remove(c);
-			ManagerDeck.setDeck(cards);
-			Controller.updateHandCard();
-			Assert.Contains("Hand0: <event02>", Host.Command("show"));
+			Deal(CardEvent.Type.MULTIPLY, CardSheep.Group.ONE);
+			Assert.Contains("Hand0: <event02>", Host.Screen());
 			Assert.DoesNotContain("Field1: <", Host.Screen());
 
 			var screen = Host.Command("flick Hand0 up");
@@ -44,6 +40,38 @@ namespace Shephy.Tests {
 			Assert.Equal(1L, (long)BetweenScenes.getDic()[BetweenScenes.GAME_CARD_USE_COUNT]);
 			Assert.Single(ManagerDeck.getTrashCardDraw());
 			Assert.Equal(5, ManagerHandCard.getCopyHandCard().Count);
+		}
+
+		// the hand put back on the deck behind the given card, the field set to the given sheep, and the hand drawn again
+		static void Deal(CardEvent.Type first, params CardSheep.Group[] field) {
+			var cards = ManagerHandCard.getCopyHandCard().Concat(ManagerDeck.getCopyDeckCard()).OrderBy(c => c.type != first).ToList();
+			foreach (var c in ManagerHandCard.getCopyHandCard()) ManagerHandCard.remove(c);
+			ManagerDeck.setDeck(cards);
+			foreach (var cs in ManagerField.getCopyFieldCard()) { ManagerField.removeFieldCard(cs); ManagerSheepMountain.setSheepCard(cs); }
+			foreach (var g in field) {
+				var cs = ManagerSheepMountain.getSheepDeckDraw()[(int)g];
+				ManagerSheepMountain.removeSheepDeck(cs);
+				ManagerField.setFieldCard(cs);
+			}
+			Controller.updateHandCard();
+			Host.Command("show");
+		}
+
+		[Fact]
+		public void DominionToAThousandClearsAndShowsTheRecords() {
+			StartGame((long)Std.GameMode.BASIC);
+			Deal(CardEvent.Type.DOMINION, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.HUNDRED);
+			foreach (var line in new[] { "tap Hand0", "tap Field0", "tap Field1", "tap Field2", "tap Field3" })
+				Host.Command(line);
+
+			var screen = Host.Command("flick Hand0 up");
+
+			Assert.Contains("Field0: <h1000_", screen);
+			Assert.Contains("Result_image: <result_win>", screen);
+			Assert.Contains("Result_basic_CardCount: \"1\"", screen);
+			Assert.Contains("Result_basic_LiveSheepCount: \"1000\"", screen);
+			Assert.Equal(1L, (long)SaveData.getDic()[SaveData.BASIC_MODE_CLEAR]);
+			Assert.Equal(0L, (long)BreakData.getDic()[BreakData.IS_SAVE]);
 		}
 
 		[Fact]
