@@ -40,9 +40,9 @@ namespace Player
 			case "drag/3": err = Drag(a[1], a[2]); break;
 			case "back/1": Engine.PressKey(KeyCode.Escape); break;
 			case "wait/2" when Num(a[1], out var wait): Engine.Run(wait); break;
-			case "load/2": Engine.LoadScene(a[1]); break;
+			case "load/2" when a[1].Equals("Example", StringComparison.OrdinalIgnoreCase): Engine.LoadScene("Example"); break;	// the library example; the game's scenes open from the game
 			case "show/1": break;
-			default: return "unknown command: " + line + "\ncommands: tap <obj> | hold <obj> <s> | flick <obj> up|down|left|right | drag <obj> <obj> | back | wait <s> | load <scene> | show | quit\n";
+			default: return "unknown command: " + line + "\ncommands: tap <obj> | hold <obj> <s> | flick <obj> up|down|left|right | drag <obj> <obj> | back | wait <s> | load Example | show | quit\n";
 			}
 			if (err != null) return err + "\n";
 			Settle();

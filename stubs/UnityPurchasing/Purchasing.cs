@@ -33,6 +33,7 @@ namespace UnityEngine.Purchasing
 	public class PurchaseEventArgs
 	{
 		public Product purchasedProduct { get; }
+		internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
 	}
 
 	public interface IStoreListener
@@ -79,6 +80,9 @@ namespace UnityEngine.Purchasing
 
 	public static class UnityPurchasing
 	{
+		// Only a test's own call puts a product id here: the store then reports one purchase of it.
+		public static readonly HashSet<string> TestPurchases = new HashSet<string>();
+
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			var store = new Store(listener);
@@ -91,7 +95,11 @@ namespace UnityEngine.Purchasing
 			readonly IStoreListener listener;
 			public ProductCollection products { get; } = new ProductCollection();
 			public Store(IStoreListener listener) { this.listener = listener; }
-			public void InitiatePurchase(Product product) { listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable); }
+			public void InitiatePurchase(Product product)
+			{
+				if (TestPurchases.Remove(product.definition.id)) listener.ProcessPurchase(new PurchaseEventArgs(product));
+				else listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
+			}
 			public T GetExtension<T>() { return (T)(object)this; }
 			public void RestoreTransactions(Action<bool> callback) { callback(true); }
 		}

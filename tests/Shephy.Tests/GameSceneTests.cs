@@ -8,28 +8,29 @@ using Zalletix.Game;
 
 namespace Shephy.Tests {
 	public class GameSceneTests {
-		// a fresh player whose next game is in the given mode; tutorial done unless asked
-		static void StartGame(long mode, bool tutorialDone = true) {
+		// a fresh player that starts its game from the Title as a player would: the tutorial on the first start, else Basic from the StartMenu
+		static void StartGame(bool tutorialDone = true) {
+			TestSetup.FreshSave();
 			Engine.Reset();
 			GameController._navigationCount = 0;
 			GameController._goNavigation = null;
 			Host.Start();
-			var save = SaveData.getDic();
-			save[SaveData.FIRST_PLAY] = tutorialDone ? (long)SaveData.FIRST_PLAY_GAME : 0L;
-			SaveData.setDic(save);
-			var between = BetweenScenes.getDic();
-			between[BetweenScenes.GAME_MODE] = mode;
-			BetweenScenes.setDic(between);
-			BreakData.Init();
-			var brk = BreakData.getDic();
-			brk[BreakData.IS_SAVE] = 0L;	// no game left by another test to resume
-			BreakData.setDic(brk);
-			Host.Command("load Game");
+			if (tutorialDone) {
+				var save = SaveData.getDic();
+				save[SaveData.FIRST_PLAY] = (long)SaveData.FIRST_PLAY_GAME;
+				SaveData.setDic(save);
+			}
+			Host.Command("tap Button_start");
+			if (tutorialDone) {
+				Host.Command("tap Button_basic");
+				Host.Command("tap Button_ok");
+			}
+			Assert.Equal("Game", Engine.ActiveScene);
 		}
 
 		[Fact]
 		public void BasicGameCardIsPlayedByFlickingItUp() {
-			StartGame((long)Std.GameMode.BASIC);
+			StartGame();
 			Deal(CardEvent.Type.MULTIPLY, CardSheep.Group.ONE);
 			Assert.Contains("Hand0: <event02>", Host.Screen());
 			Assert.DoesNotContain("Field1: <", Host.Screen());
@@ -59,7 +60,7 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void DominionToAThousandClearsAndShowsTheRecords() {
-			StartGame((long)Std.GameMode.BASIC);
+			StartGame();
 			Deal(CardEvent.Type.DOMINION, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.HUNDRED);
 			foreach (var line in new[] { "tap Hand0", "tap Field0", "tap Field1", "tap Field2", "tap Field3" })
 				Host.Command(line);
@@ -76,7 +77,7 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void TutorialIsPlayedThroughItsNavigationSteps() {
-			StartGame((long)Std.GameMode.TUTORIAL, false);
+			StartGame(false);
 			Assert.Contains("Nav2_image", Host.Screen());
 			foreach (var line in new[] {
 				"tap Nav_next", "tap Nav_next", "tap Nav_close", "hold Hand0 1.5", "tap HandCardInfo_close", "tap Nav_close",
@@ -95,13 +96,15 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void QuitGameIsResumedOnTheNextStart() {
-			StartGame((long)Std.GameMode.BASIC);
+			StartGame();
 			var hand = string.Join(",", ManagerHandCard.getCopyHandCard().Select(c => c.type));
 			Assert.Equal(1L, (long)BreakData.getDic()[BreakData.IS_SAVE]);
 
 			Engine.Reset();
 			Host.Start();
-			Host.Command("load Game");
+			var lang = aldaTix.Std.CSVReader.getCSV("CSV/language");
+			Assert.Contains(lang[2]["text"], Host.Command("tap Button_start"));
+			Assert.StartsWith("== Game ==", Host.Command("tap Button_ok"));
 
 			Assert.Equal(hand, string.Join(",", ManagerHandCard.getCopyHandCard().Select(c => c.type)));
 		}

@@ -8,6 +8,7 @@ namespace Shephy.Tests {
 	// each scene of the player (but Game) started through its builder, driven as a player types
 	public class PlayerTests {
 		static string Start(string scene, Action<System.Collections.Generic.Dictionary<string, object>> save = null) {
+			TestSetup.FreshSave();
 			Engine.Reset();
 			Host.Start();
 			var dic = SaveData.getDic();
@@ -20,7 +21,22 @@ namespace Shephy.Tests {
 			between[BetweenScenes.LANGUAGE] = 0L;
 			between[BetweenScenes.SUB_TITLE] = 1L;
 			BetweenScenes.setDic(between);
-			return scene == null ? Host.Screen() : Host.Command("load " + scene);
+			return scene == null ? Host.Screen() : Load(scene);
+		}
+
+		// a scene opened as the engine would on its own (the game's gates are inside the scenes)
+		static string Load(string scene) {
+			Engine.LoadScene(scene);
+			return Host.Command("show");
+		}
+
+		// the Menu after buying the upgrade: the test's own call makes the store stand-in report the purchase
+		static string PaidMenu(Action<System.Collections.Generic.Dictionary<string, object>> save = null) {
+			Start("Upgrade", save);
+			UnityEngine.Purchasing.UnityPurchasing.TestPurchases.Add("plus_upgrade_001");
+			Host.Command("tap Button_buy");
+			Assert.Equal(1L, (long)PaymentData.getDic()[PaymentData.IS_PAY]);
+			return Load("Menu");
 		}
 
 		static long Between(string key) => Convert.ToInt64(BetweenScenes.getDic()[key]);
@@ -94,14 +110,16 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void PlayDataShowsThePlayTime() {
-			var screen = Start("PlayData", s => s[SaveData.BASIC_PLAY_TIME] = 125L);
+			PaidMenu(s => s[SaveData.BASIC_PLAY_TIME] = 125L);
+			var screen = Host.Command("tap Button_playData");
 			var lang = aldaTix.Std.CSVReader.getCSV("CSV/language");
 			Assert.Contains("Text_basicTime: \"2" + lang[8]["text"] + "5" + lang[9]["text"] + "\"", screen);
 		}
 
 		[Fact]
 		public void GalleryShowsTheTappedCardBigAndTurnsPages() {
-			Start("Gallery");
+			PaidMenu();
+			Assert.StartsWith("== Gallery ==", Host.Command("tap Button_gallery"));
 			Assert.Contains("Image_bigCard: <event11>", Host.Command("tap Card3"));
 			Assert.Contains("Text_now: \"2\"", Host.Command("tap Button_right"));
 		}

@@ -11,6 +11,11 @@ namespace Shephy.Tests {
 		// Saves of the tests go to a file of their own, never the player's.
 		[ModuleInitializer]
 		internal static void Init() {
+			FreshSave();
+		}
+
+		// a new, empty save file (as on a first start); Engine.Reset() loads it
+		internal static void FreshSave() {
 			Environment.SetEnvironmentVariable("SHEPHY_PREFS", Path.Combine(Path.GetTempPath(), "shephy-tests-" + Guid.NewGuid().ToString("N"), "prefs.json"));
 		}
 	}
