@@ -67,15 +67,18 @@ namespace Player
 			Show(c);
 		}
 
-		static void Rule()
+		static void Rule() { TextPage<Zalletix.Rule.Rule>(r => r.OnClick); }
+
+		// Rule and Transaction: a scrolled text page with its up/down marks and a return button
+		static void TextPage<T>(System.Func<T, UnityEngine.Events.UnityAction> onReturn) where T : Component
 		{
 			var c = Canvas();
-			var r = On<Zalletix.Rule.Rule>("Rule", c);
-			Build.Set(r, "_directChangeScene", Direct(c));
-			Build.Set(r, "_scrollRect", Scroll(c));
-			Build.Set(r, "_image_up", Build.Image("Image_up", c));
-			Build.Set(r, "_image_down", Build.Image("Image_down", c));
-			Build.Button("Button_return", c, r.OnClick);
+			var t = On<T>(typeof(T).Name, c);
+			Build.Set(t, "_directChangeScene", Direct(c));
+			Build.Set(t, "_scrollRect", Scroll(c));
+			Build.Set(t, "_image_up", Build.Image("Image_up", c));
+			Build.Set(t, "_image_down", Build.Image("Image_down", c));
+			Build.Button("Button_return", c, onReturn(t));
 			Show(c);
 		}
 
@@ -142,17 +145,7 @@ namespace Player
 			Show(c);
 		}
 
-		static void Transaction()
-		{
-			var c = Canvas();
-			var t = On<Zalletix.Transaction.Transaction>("Transaction", c);
-			Build.Set(t, "_directChangeScene", Direct(c));
-			Build.Set(t, "_scrollRect", Scroll(c));
-			Build.Set(t, "_image_up", Build.Image("Image_up", c));
-			Build.Set(t, "_image_down", Build.Image("Image_down", c));
-			Build.Button("Button_return", c, t.OnClick);
-			Show(c);
-		}
+		static void Transaction() { TextPage<Zalletix.Transaction.Transaction>(t => t.OnClick); }
 
 		static void SelectEventCard()
 		{
