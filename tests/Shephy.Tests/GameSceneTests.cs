@@ -78,6 +78,7 @@ namespace Shephy.Tests {
 		[Fact]
 		public void TutorialIsPlayedThroughItsNavigationSteps() {
 			StartGame(false);
+			Assert.Equal((long)Std.GameMode.TUTORIAL, (long)BetweenScenes.getDic()[BetweenScenes.GAME_MODE]);
 			Assert.Contains("Nav2_image", Host.Screen());
 			foreach (var line in new[] {
 				"tap Nav_next", "tap Nav_next", "tap Nav_close", "hold Hand0 1.5", "tap HandCardInfo_close", "tap Nav_close",

@@ -391,22 +391,6 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
-		public void TutorialFixedDeal() {
-			Start(GameMode.TUTORIAL);
-			Assert.Equal(new[] { G.ONE, G.THREE, G.THREE }, Groups());
-			var deck = ManagerDeck.getCopyDeckCard();
-			ManagerDeck.deckShuffle();
-			Assert.Equal(deck, ManagerDeck.getCopyDeckCard());
-			Assert.Equal(new[] { T.BE_FRUITFUL, T.FILL_THE_EARTH, T.DOMINION }, deck.Take(3).Select(c => c.type));
-			// steps 3, 5, 7: copy the 3 in slot 1, fill slots 4 and 5, Dominion of 10 picks the 10
-			foreach (var ce in deck.Take(5)) { ManagerDeck.RemoveDeckCard(ce); ManagerHandCard.setHandCard(ce); }
-			Assert.Equal(S.YES, Play(deck[0], 1));
-			Assert.Equal(S.YES, Play(deck[1], 4, 5));
-			Assert.Equal(S.YES, Play(deck[2], (int)G.TEN - 100, 0, 1, 2, 3));
-			Assert.Equal(new[] { G.ONE, G.ONE, G.TEN }, Groups());
-		}
-
-		[Fact]
 		public void ResumeRestoresTheGame() {
 			var dic = BetweenScenes.getDic();
 			dic[BetweenScenes.GAME_DEAD_SHEEP_COUNT] = 4L;

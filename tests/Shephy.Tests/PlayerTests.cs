@@ -49,13 +49,6 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
-		public void FirstTitleTapStartsTheTutorial() {
-			Start(null, s => s[SaveData.FIRST_PLAY] = 0L);
-			Assert.StartsWith("== Game ==", Host.Command("tap Button_start"));
-			Assert.Equal(11L, Between(BetweenScenes.GAME_MODE));
-		}
-
-		[Fact]
 		public void BackOnTitleAsksToQuit() {
 			Start("Title");
 			Assert.Contains("ゲームを終了しますか？", Host.Command("back"));
