@@ -271,6 +271,7 @@ namespace Player
 			Build.Set(deckScroll, "_image_title_deco", Img("DeckScroll_deco", dsw, "title_deco"));
 			Build.Set(deckScroll, "_image_cardIcon", cardInfoIcon);
 			Build.Set(deckScroll, "_button_dialogOK", dsw.Find("DialogDeckScroll_ok").GetComponent<Button>());
+			dsw.Find("DialogDeckScroll_ok").gameObject.SetActive(false);	// the scripts only press it from code, when an item is picked
 			Build.Set(deckScroll, "_button_dialogNO", dsw.Find("DialogDeckScroll_no").GetComponent<Button>());
 			Build.Set(deckScroll, "_rt_content", content.GetComponent<RectTransform>());
 			Build.Set(deckScroll, "_sprite_iconPlus", Resources.Load<Sprite>("icon_plus"));

@@ -106,7 +106,8 @@ namespace UnityEngine
 
 		public static bool Busy =>
 			busy.Count > 0 || WWW.Busy || pendingScene != null || destroys.Count > 0 || coroutines.Any(c => c.Busy)
-			|| objects.Any(o => o.activeInHierarchy && o.components.Any(c => c.Ticking && (c is not Behaviour b || b.isActiveAndEnabled)));
+			|| objects.Any(o => o.activeInHierarchy && o.components.Any(c => c.Ticking && (c is not Behaviour b || b.isActiveAndEnabled)))
+			|| objects.Any(o => o.activeInHierarchy && o.components.OfType<MonoBehaviour>().Any(b => !b.started && b.isActiveAndEnabled));	// Start runs before the next input, as in Unity
 
 		public static void RunUntilIdle(float maxSeconds = 60)
 		{

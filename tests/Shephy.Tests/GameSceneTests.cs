@@ -96,6 +96,36 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
+		public void UnderstandingPlaysCardAfterCardFromTheWholeDeckInHand() {
+			StartGame();
+			Host.Command("tap Menu");
+			Host.Command("tap Menu_gameEnd");
+			Host.Command("tap Dialog_confirm_yes");
+			foreach (var line in new[] { "tap Button_start", "tap Button_postLoves", "tap Story(Clone)#6", "tap Button_story", "tap Button_skip" })
+				Host.Command(line);
+			Assert.Equal((long)Std.GameMode.UNDERSTANDING, (long)BetweenScenes.getDic()[BetweenScenes.GAME_MODE]);
+			Assert.Equal(22, ManagerHandCard.getCopyHandCard().Count);
+			string Card(CardEvent.Type t) => "HandScroll_card(Clone)#" + (ManagerHandCard.getCopyHandCard().FindIndex(c => c.type == t) + 1);
+
+			Host.Command("flick " + Card(CardEvent.Type.MULTIPLY) + " up");
+			var fruitful = Card(CardEvent.Type.BE_FRUITFUL);	// the hand is drawn anew after each card
+			foreach (var line in new[] { "tap " + fruitful, "tap Field1", "flick " + fruitful + " up" })
+				Host.Command(line);
+
+			Assert.Equal(new[] { CardSheep.Group.ONE, CardSheep.Group.THREE, CardSheep.Group.THREE }, ManagerField.getCopyFieldCard().Select(c => c.group));
+			Assert.Equal(20, ManagerHandCard.getCopyHandCard().Count);
+
+			// the last card of the turn: the discards come back as the new hand, which takes taps at once
+			foreach (var c in ManagerHandCard.getCopyHandCard().Where(c => c.type != CardEvent.Type.FILL_THE_EARTH)) { ManagerHandCard.remove(c); ManagerDeck.setTrashCard(c); }
+			Controller.updateHandCard();
+			Host.Command("flick " + Card(CardEvent.Type.FILL_THE_EARTH) + " up");
+			Host.Command("tap Dialog_confirm_yes");	// with no slot chosen
+			Assert.Equal(1, Controller.Turn);
+			var sheepDog = Card(CardEvent.Type.SHEEP_DOG);
+			Assert.Contains(sheepDog + ": <event16>\n  HandScroll_card_chosen", Host.Command("tap " + sheepDog));
+		}
+
+		[Fact]
 		public void QuitGameIsResumedOnTheNextStart() {
 			StartGame();
 			var hand = string.Join(",", ManagerHandCard.getCopyHandCard().Select(c => c.type));
