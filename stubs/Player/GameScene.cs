@@ -1,14 +1,12 @@
 // Part of the player, the stand-in for the Unity player/host: the Game scene and the prefabs its scripts instantiate.
-using BindingFlags = System.Reflection.BindingFlags;
+using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using aldaTix.Animation;
 using aldaTix.UI;
 using Shephy;
 using Zalletix.Game;
 using Zalletix.Setting;
-using Zalletix.HowTo;
 
 namespace Player
 {
@@ -19,44 +17,17 @@ namespace Player
 			Engine.RegisterScene("Game", BuildGame);
 		}
 
-		static Image Img(string name, Transform parent, string sprite = null, bool active = true)
-		{
-			var img = Build.Object(name, parent, active).AddComponent<Image>();
-			if (sprite != null) img.sprite = Resources.Load<Sprite>(sprite);
-			return img;
-		}
-
-		// An animation the scripts wait for: one clip sending setStart at 0 and setEnd at its end to IntAnimeEvent/Minimum.
-		static void Anime<T>(GameObject go, float length) where T : MonoBehaviour
+		// An animation the scripts wait for: one clip of 1 s sending setStart at 0 and setEnd at its end to IntAnimeEvent/Minimum.
+		static void Anime<T>(GameObject go) where T : MonoBehaviour
 		{
 			var animator = go.AddComponent<Animator>();
-			animator.AddClip("play", length, Ev(0f, "setStart"), Ev(length, "setEnd"));
+			animator.AddClip("play", 1f, Build.Ev(0f, "setStart"), Build.Ev(1f, "setEnd"));
 			Build.Set(go.AddComponent<T>(), "_animator", animator);
 		}
 
-		static AnimationEvent Ev(float time, string function)
-		{
-			return new AnimationEvent { time = time, functionName = function };
-		}
-
-		// A BasicDialog: root with GO_switch (window, texts, buttons); show() wires the buttons to the events.
-		static BasicDialog Dialog(string name, Transform canvas, int texts, params string[] buttons)
-		{
-			var root = Build.Object(name, canvas);
-			var sw = Build.Object("GO_switch", root.transform, false);
-			Img("Image_window", sw.transform);
-			var d = root.AddComponent<BasicDialog>();
-			var t = new Text[texts];
-			for (int i = 0; i < texts; i++) t[i] = Build.Text(name + "_text" + i, sw.transform);
-			var b = new Button[buttons.Length];
-			var e = new UnityEvent[buttons.Length];
-			for (int i = 0; i < buttons.Length; i++) { b[i] = Build.Button(name + "_" + buttons[i], sw.transform, null); e[i] = new UnityEvent(); }
-			Build.Set(d, "_go_switch", sw);
-			Build.Set(d, "_text", t);
-			Build.Set(d, "_button", b);
-			Build.Set(d, "_event", e);
-			return d;
-		}
+		// A BasicDialog whose texts and buttons are named after it (Dialog_one_text0, Dialog_one_ok); show() wires the buttons to the events.
+		static BasicDialog Dialog(string name, Transform canvas, int texts, params string[] buttons) =>
+			Build.Dialog(name, canvas, Enumerable.Range(0, texts).Select(i => name + "_text" + i).ToArray(), buttons.Select(b => name + "_" + b).ToArray());
 
 		static SelectCard Card(string name, Transform parent, int index, bool hand, MakeISelector mi)
 		{
@@ -66,20 +37,20 @@ namespace Player
 			sc._makeISelector = mi;
 			sc._image_card = go.AddComponent<Image>();
 			Build.Set(sc, "isHandCard", hand);
-			Build.Set(sc, "_go_canSelect", Img(name + "_canSelect", go.transform, "can_select").gameObject);
-			Build.Set(sc, "_go_canSelected", Img(name + "_selected", go.transform, "selected").gameObject);
-			Build.Set(sc, "_go_selected", Img(name + "_chosen", go.transform, "chosen").gameObject);
+			Build.Set(sc, "_go_canSelect", Build.Image(name + "_canSelect", go.transform, "can_select").gameObject);
+			Build.Set(sc, "_go_canSelected", Build.Image(name + "_selected", go.transform, "selected").gameObject);
+			Build.Set(sc, "_go_selected", Build.Image(name + "_chosen", go.transform, "chosen").gameObject);
 			if (!hand) return sc;
-			Build.Set(sc, "_go_yajirusi", Img(name + "_slideUp", go.transform, "arrow_up", false).gameObject);
-			Build.Set(sc, "_go_yajirusi_re", Img(name + "_slideDown", go.transform, "arrow_down", false).gameObject);
-			Build.Set(sc, "_go_allpurposesheepSelected", Img(name + "_allPurpose", go.transform, "all_purpose_selected", false).gameObject);
-			Build.Set(sc, "_go_select1", Img(name + "_good", go.transform, "select_good", false).gameObject);
-			Build.Set(sc, "_go_select2", Img(name + "_bad", go.transform, "select_bad", false).gameObject);
+			Build.Set(sc, "_go_yajirusi", Build.Image(name + "_slideUp", go.transform, "arrow_up", false).gameObject);
+			Build.Set(sc, "_go_yajirusi_re", Build.Image(name + "_slideDown", go.transform, "arrow_down", false).gameObject);
+			Build.Set(sc, "_go_allpurposesheepSelected", Build.Image(name + "_allPurpose", go.transform, "all_purpose_selected", false).gameObject);
+			Build.Set(sc, "_go_select1", Build.Image(name + "_good", go.transform, "select_good", false).gameObject);
+			Build.Set(sc, "_go_select2", Build.Image(name + "_bad", go.transform, "select_bad", false).gameObject);
 			for (int i = 0; i < 2; i++) {
 				var slide = Build.Object(name + (i == 0 ? "_slide" : "_slideRe"), go.transform, false);
-				slide.AddComponent<Animator>().AddClip("slide", 0.5f, Ev(0.5f, "EndAnimation"));
+				slide.AddComponent<Animator>().AddClip("slide", 0.5f, Build.Ev(0.5f, "EndAnimation"));
 				Build.Set(slide.AddComponent<EventCardAnimation>(), "selectcard", sc);
-				var img = Img(name + (i == 0 ? "_slideCard" : "_slideReCard"), slide.transform);
+				var img = Build.Image(name + (i == 0 ? "_slideCard" : "_slideReCard"), slide.transform);
 				Build.Set(sc, i == 0 ? "_go_slide" : "_go_slide_re", slide);
 				if (i == 0) sc._image_slide = img; else sc._image_slide_re = img;
 			}
@@ -90,27 +61,26 @@ namespace Player
 		{
 			var camera = new GameObject("Main Camera").AddComponent<Camera>();
 			var canvas = Build.Canvas();
-			canvas.gameObject.SetActive(false);	// Awake after the fields are filled, as a scene load does
 			var c = canvas.transform;
-			var noTap = Img("Image_noTap", c, "no_tap");
+			var noTap = Build.Image("Image_noTap", c, "no_tap");
 			var cardSelectOn = Build.Object("CardSelectOn", c, false);
-			Img("Image", cardSelectOn.transform, "card_select_on");
-			Img("Image_realization", cardSelectOn.transform, "card_select_realization", false);
-			var longTap = Img("LongTap", c, "long_tap", false).gameObject;
-			var backChallenge = Img("Back_challenge", c, "back_challenge", false).gameObject;
-			var backPostLoves = Img("Back_postloves", c, "back_postloves", false).gameObject;
+			Build.Image("Image", cardSelectOn.transform, "card_select_on");
+			Build.Image("Image_realization", cardSelectOn.transform, "card_select_realization", false);
+			var longTap = Build.Image("LongTap", c, "long_tap", false).gameObject;
+			var backChallenge = Build.Image("Back_challenge", c, "back_challenge", false).gameObject;
+			var backPostLoves = Build.Image("Back_postloves", c, "back_postloves", false).gameObject;
 			var turnLabel = Build.Text("Turn_label", c, "Turn");
 			var turn = Build.Text("Turn", c);
 
-			var mi = Build.Object("SP_MakeISelector", c).AddComponent<MakeISelector>();
-			var dm = Build.Object("SP_DrawManager", c).AddComponent<DrawManager>();
-			var em = Build.Object("SP_EffectManager", c).AddComponent<EffectManager>();
-			var voice = Build.Object("SP_Voice", c).AddComponent<Voice>();
+			var mi = Build.Object<MakeISelector>("SP_MakeISelector", c);
+			var dm = Build.Object<DrawManager>("SP_DrawManager", c);
+			var em = Build.Object<EffectManager>("SP_EffectManager", c);
+			var voice = Build.Object<Voice>("SP_Voice", c);
 
 			// field: 7 sheep slots; FieldCardController moves a sheep by long press, the Button selects it
 			var fieldGo = Build.Object("FieldSheep", c);
 			var fieldMove = Build.Object("FieldSheepMove", c, false);
-			Img("Image_card", fieldMove.transform);
+			Build.Image("Image_card", fieldMove.transform);
 			var field = new SelectCard[7];
 			var fieldButtons = new Button[7];
 			for (int i = 0; i < 7; i++) {
@@ -122,8 +92,9 @@ namespace Player
 				Build.Set(fc, "_camera", camera);
 				Build.Set(fc, "_sp_selectcard", sc);
 				Build.Set(fc, "_go_FieldSheepMove", fieldMove);
-				Build.Set(fc, "_go_moveSelected", Img("Field" + i + "_moveHere", sc.transform, "move_here", false).gameObject);
-				Build.Set(fc, "_go_theOne", Img("Field" + i + "_theOne", sc.transform, "the_one", false).gameObject);
+				Build.Set(fc, "_go_moveSelected", Build.Image("Field" + i + "_moveHere", sc.transform, "move_here", false).gameObject);
+				Build.Set(fc, "_go_theOne", Build.Image("Field" + i + "_theOne", sc.transform, "the_one", false).gameObject);
+				sc.GetComponent<RectTransform>().sizeDelta = new Vector2(120, 168);
 			}
 			Build.Set(fieldGo.AddComponent<FieldCardDrugChecker>(), "_array_button_card", fieldButtons);
 
@@ -157,8 +128,8 @@ namespace Player
 			for (int i = 0; i < 7; i++) {
 				var m = Build.Object("Mountain" + i, crumbleGo.transform);
 				var backs = new Image[6];
-				for (int j = 0; j < 6; j++) backs[j] = Img("Mountain" + i + "_back" + j, m.transform, null, false);
-				deckTop[i] = Img("Mountain" + i + "_card", m.transform, null, false);
+				for (int j = 0; j < 6; j++) backs[j] = Build.Image("Mountain" + i + "_back" + j, m.transform, null, false);
+				deckTop[i] = Build.Image("Mountain" + i + "_card", m.transform, null, false);
 				deckTop[i].rectTransform.sizeDelta = new Vector2(60, 84);
 				m.AddComponent<GridLayoutGroup>().cellSize = new Vector2(60, 84);
 				mountains[i] = m.AddComponent<DrawSheepMountain>();
@@ -168,11 +139,11 @@ namespace Player
 				Build.Set(mountains[i], "_gridLayoutGroup", m.GetComponent<GridLayoutGroup>());
 			}
 			var deckBack = new Image[5];
-			for (int i = 0; i < 5; i++) deckBack[i] = Img("Deck_back" + i, crumbleGo.transform);
+			for (int i = 0; i < 5; i++) deckBack[i] = Build.Image("Deck_back" + i, crumbleGo.transform);
 			var deckCount = Build.Text("Deck", crumbleGo.transform);
-			var enemy = Img("EnemySheep", crumbleGo.transform, "enemy_sheep");
-			var enemyTurn = Img("EnemySheepTurn", crumbleGo.transform, "enemy_sheep_turn").gameObject;
-			Anime<Minimum>(enemyTurn, 1f);
+			var enemy = Build.Image("EnemySheep", crumbleGo.transform, "enemy_sheep");
+			var enemyTurn = Build.Image("EnemySheepTurn", crumbleGo.transform, "enemy_sheep_turn").gameObject;
+			Anime<Minimum>(enemyTurn);
 			var crumble = crumbleGo.AddComponent<CrumbleDeck>();
 			Build.Set(crumble, "_image_back", deckBack);
 			Build.Set(crumble, "_drawSheepMountain", mountains);
@@ -187,16 +158,16 @@ namespace Player
 
 			// drawing a card: one animation prefab per hand slot
 			var drawPos = Build.Object("DrawPosition", c);
-			var handAnime = Build.Object("SP_HandCardAnime", c).AddComponent<HandCardAnime>();
+			var handAnime = Build.Object<HandCardAnime>("SP_HandCardAnime", c);
 			var animes = new GameObject[5];
 			for (int i = 0; i < 5; i++) {
 				string n = "HandCardAnime" + i;
 				animes[i] = Engine.Prefab(() => {
 					var go = Build.Object(n, null);
 					var ei = go.AddComponent<EffectImage>();
-					ei.image_card = Img(n + "_card", go.transform);
-					ei.image_card2 = Img(n + "_card2", go.transform);
-					Anime<IntAnimeEvent>(go, 1f);
+					ei.image_card = Build.Image(n + "_card", go.transform);
+					ei.image_card2 = Build.Image(n + "_card2", go.transform);
+					Anime<IntAnimeEvent>(go);
 					return go;
 				});
 			}
@@ -214,27 +185,22 @@ namespace Player
 			var effectPrefabs = new GameObject[effects.Length];
 			for (int i = 0; i < effects.Length; i++) {
 				string n = effects[i];
-				if (n != null) effectPrefabs[i] = Engine.Prefab(() => { var go = Img(n, null, n).gameObject; Anime<Minimum>(go, 1f); return go; });
+				if (n != null) effectPrefabs[i] = Engine.Prefab(() => { var go = Build.Image(n, null, n).gameObject; Anime<Minimum>(go); return go; });
 			}
 			var sheepMove = new GameObject[7];
-			var transField = new Transform[7];
-			var transHand = new Transform[5];
 			for (int i = 0; i < 7; i++) {
-				sheepMove[i] = Img("SheepMove" + i, c).gameObject;
+				sheepMove[i] = Build.Image("SheepMove" + i, c).gameObject;
 				sheepMove[i].GetComponent<Image>().enabled = false;
-				transField[i] = field[i].transform;
-				field[i].GetComponent<RectTransform>().sizeDelta = new Vector2(120, 168);
 			}
-			for (int i = 0; i < 5; i++) transHand[i] = hand[i].transform;
-			var eventMove = Img("EventCardMove", c);
+			var eventMove = Build.Image("EventCardMove", c);
 			eventMove.enabled = false;
 			Build.Set(em, "_go_effect", effectPrefabs);
-			Build.Set(em, "_trans_field", transField);
-			Build.Set(em, "_trans_handCard", transHand);
+			Build.Set(em, "_trans_field", field.Select(f => f.transform).ToArray());
+			Build.Set(em, "_trans_handCard", hand.Select(h => h.transform).ToArray());
 			Build.Set(em, "_canvas", canvas);
 			Build.Set(em, "_drawManager", dm);
 			Build.Set(em, "_crumbleDeck", crumble);
-			Build.Set(em, "_image_handCard", Img("EffectHandCard", c));
+			Build.Set(em, "_image_handCard", Build.Image("EffectHandCard", c));
 			Build.Set(em, "_go_fieldSheepMove", sheepMove);
 			Build.Set(em, "_go_eventCardMove", eventMove.gameObject);
 			Build.Set(em, "_trans_exclusion", exclusion.transform);
@@ -246,16 +212,16 @@ namespace Player
 			var allPurpose = Dialog("Dialog_allPurpose", c, 1);
 			var one = Dialog("Dialog_one", c, 2, "ok");
 			var confirm = Dialog("Dialog_confirm", c, 2, "yes", "no");
-			var evCancel = Img("EvCancel", c, "ev_cancel", false).gameObject;
+			var evCancel = Build.Image("EvCancel", c, "ev_cancel", false).gameObject;
 
 			// the deck / trash / sheep picker (DialogDeckScroll is itself a BasicDialog)
 			var cardInfo = Dialog("Dialog_cardInfo", c, 2, "ok", "close");
-			var cardInfoImage = Img("CardInfo_card", cardInfo.transform.Find("GO_switch"));
-			var cardInfoIcon = Img("CardInfo_icon", cardInfo.transform.Find("GO_switch"));
+			var cardInfoImage = Build.Image("CardInfo_card", cardInfo.transform.Find("GO_switch"));
+			var cardInfoIcon = Build.Image("CardInfo_icon", cardInfo.transform.Find("GO_switch"));
 			var deckDialog = Dialog("DialogDeckScroll", c, 2, "ok", "no");
 			var dsw = deckDialog.transform.Find("GO_switch");
 			var deckScroll = deckDialog.gameObject.AddComponent<DialogDeckScroll>();
-			var scrollRect = Build.Object("DeckScroll_view", dsw).AddComponent<ScrollRect>();
+			var scrollRect = Build.Object<ScrollRect>("DeckScroll_view", dsw);
 			var content = Build.Object("DeckScroll_content", scrollRect.transform);
 			scrollRect.content = content.GetComponent<RectTransform>();
 			var item = Build.Object("DeckItem", dsw);
@@ -268,7 +234,7 @@ namespace Player
 			Build.Set(deckScroll, "_go_handCardDialog", cardInfo.gameObject);
 			Build.Set(deckScroll, "_itemDeckScroll", itemScroll);
 			Build.Set(deckScroll, "_image_handCardDialog", cardInfoImage);
-			Build.Set(deckScroll, "_image_title_deco", Img("DeckScroll_deco", dsw, "title_deco"));
+			Build.Set(deckScroll, "_image_title_deco", Build.Image("DeckScroll_deco", dsw, "title_deco"));
 			Build.Set(deckScroll, "_image_cardIcon", cardInfoIcon);
 			Build.Set(deckScroll, "_button_dialogOK", dsw.Find("DialogDeckScroll_ok").GetComponent<Button>());
 			dsw.Find("DialogDeckScroll_ok").gameObject.SetActive(false);	// the scripts only press it from code, when an item is picked
@@ -276,14 +242,14 @@ namespace Player
 			Build.Set(deckScroll, "_rt_content", content.GetComponent<RectTransform>());
 			Build.Set(deckScroll, "_sprite_iconPlus", Resources.Load<Sprite>("icon_plus"));
 			Build.Set(deckScroll, "_sprite_iconMinus", Resources.Load<Sprite>("icon_minus"));
-			Build.Set(deckScroll, "_image_left", Img("DeckScroll_left", dsw));
-			Build.Set(deckScroll, "_image_right", Img("DeckScroll_right", dsw));
+			Build.Set(deckScroll, "_image_left", Build.Image("DeckScroll_left", dsw));
+			Build.Set(deckScroll, "_image_right", Build.Image("DeckScroll_right", dsw));
 			Build.Set(deckScroll, "_scrollRect", scrollRect);
 
 			// long press on a hand card: the card's details
 			var info = infoGo.AddComponent<DialogHandCardInfo>();
-			var infoCard = Img("HandCardInfo_card", infoGo.transform);
-			var infoIcon = Img("HandCardInfo_icon", infoGo.transform);
+			var infoCard = Build.Image("HandCardInfo_card", infoGo.transform);
+			var infoIcon = Build.Image("HandCardInfo_icon", infoGo.transform);
 			var infoText = Build.Text("HandCardInfo_text", infoGo.transform);
 			Build.Text("Text_content2", infoGo.transform);
 			Build.Button("HandCardInfo_close", infoGo.transform, info.OnClick_close);
@@ -311,22 +277,21 @@ namespace Player
 			mi._go_evcancel = evCancel;
 
 			// field info switch (shows the deck count)
-			var fieldInfo = Build.Object("SP_FieldInfo", c).AddComponent<FieldInfo>();
+			var fieldInfo = Build.Object<FieldInfo>("SP_FieldInfo", c);
 			var fieldInfoButton = Build.Button("FieldInfo", c, fieldInfo.OnClick);
-			Build.Set(fieldInfo, "_go_switch", Img("FieldInfo_switch", c, "field_info_switch").gameObject);
-			Build.Set(fieldInfo, "_go_smallWindow", Img("FieldInfo_window", c, "field_info_window").gameObject);
+			Build.Set(fieldInfo, "_go_switch", Build.Image("FieldInfo_switch", c, "field_info_switch").gameObject);
+			Build.Set(fieldInfo, "_go_smallWindow", Build.Image("FieldInfo_window", c, "field_info_window").gameObject);
 			Build.Set(fieldInfo, "_go_deckcount", deckCount.gameObject);
 			Build.Set(fieldInfo, "_button", fieldInfoButton.GetComponent<Image>());
 
 			// in-game menu
-			var setting = Engine.Prefab(() => SettingOverlay());
-			var howTo = Engine.Prefab(() => HowToOverlay());
+			var setting = Engine.Prefab(SettingOverlay);
+			var howTo = Engine.Prefab(HowToOverlay);
 			var rule = Dialog("Dialog_rule", c, 3, "close");
 			var menuGo = Build.Object("DialogMenu", c);
 			var menu = menuGo.AddComponent<DialogMenu>();
 			var retryUpgrade = Build.Button("Menu_retryUpgrade", menuGo.transform, menu.click_upgrade).gameObject;
-			var menuLang = new ChangeLanguage[1];
-			var lang = menuLang[0] = menuGo.AddComponent<ChangeLanguage>();
+			var lang = menuGo.AddComponent<ChangeLanguage>();
 			LanguageImages(lang, "Menu_title", menuGo.transform);
 			Build.Button("Menu_close", menuGo.transform, menu.OnClick_close);
 			Build.Button("Menu_setting", menuGo.transform, menu.OnClick_setting);
@@ -348,7 +313,7 @@ namespace Player
 			Build.Set(menu, "changelanguage", lang);
 			Build.Set(menu, "_makeISelector", mi);
 
-			var gameMenu = Build.Object("SP_GameMenu", c).AddComponent<GameMenu>();
+			var gameMenu = Build.Object<GameMenu>("SP_GameMenu", c);
 			trash.onClick.AddListener(gameMenu.OnClick_Trash);
 			exclusion.onClick.AddListener(gameMenu.OnClick_Exclusion);
 			Build.Button("Menu", c, gameMenu.OnClick_dialogMenu);
@@ -360,7 +325,7 @@ namespace Player
 			// result
 			var result = ResultDialog(c);
 
-			var gc = Build.Object("SP_GameController", c).AddComponent<GameController>();
+			var gc = Build.Object<GameController>("SP_GameController", c);
 			Build.Set(gc, "_go_handCard", handGo);
 			Build.Set(gc, "_go_fieldSheep", fieldGo);
 			Build.Set(gc, "_text_turn", turn);
@@ -373,7 +338,7 @@ namespace Player
 			Build.Set(gc, "_image_noTap", noTap);
 			Build.Set(gc, "_prefabNavigation", Engine.Prefab(() => NavigationPrefab(howTo)));
 			Build.Set(gc, "_canvas", canvas);
-			Build.Set(gc, "_go_paper", Engine.Prefab(() => Img("Paper", null, "paper").gameObject));
+			Build.Set(gc, "_go_paper", Engine.Prefab(() => Build.Image("Paper", null, "paper").gameObject));
 			Build.Set(gc, "_back_challenge_image", backChallenge);
 			Build.Set(gc, "_back_postloves_image", backPostLoves);
 			Build.Set(gc, "_card_select_on", cardSelectOn);
@@ -381,7 +346,7 @@ namespace Player
 			Build.Set(menu, "_gamecontroller", gc);
 
 			// tap outside: cancels a chosen card, closes the card details, skips the draw animation
-			var outside = Build.Object("Outside", c).AddComponent<OutDisplay>();
+			var outside = Build.Object<OutDisplay>("Outside", c);
 			Build.Button("Button_outside", outside.transform, outside.OnClick);
 			Build.Set(outside, "_go_checkActive_mi", evCancel);
 			Build.Set(outside, "_go_checkActive_gc", noTap.gameObject);
@@ -396,7 +361,7 @@ namespace Player
 		static void LanguageImages(ChangeLanguage lang, string name, Transform parent)
 		{
 			string[] keys = { "Jp", "En", "Kr", "Cn" };
-			foreach (var k in keys) Build.Set(lang, k, new[] { Img(name + "_" + k.ToLower(), parent, name.ToLower() + "_" + k.ToLower()).gameObject });
+			foreach (var k in keys) Build.Set(lang, k, new[] { Build.Image(name + "_" + k.ToLower(), parent, name.ToLower() + "_" + k.ToLower()).gameObject });
 		}
 
 		static DialogResult ResultDialog(Transform c)
@@ -415,7 +380,7 @@ namespace Player
 			Build.Set(r, "_go_lose", lose);
 			Build.Set(r, "_go_postLoves", postLoves);
 			Build.Set(r, "_go_practice", practice);
-			Build.Set(r, "_go_resultEffect", Img("Result_effect", t, "result_effect").gameObject);
+			Build.Set(r, "_go_resultEffect", Build.Image("Result_effect", t, "result_effect").gameObject);
 			void Texts(GameObject g, string prefix, params string[] fields)
 			{
 				foreach (var f in fields) Build.Set(r, "_text_" + prefix + f, Build.Text(g.name + "_" + f, g.transform, f == "BestRecord" ? "New record!" : ""));
@@ -425,18 +390,18 @@ namespace Player
 			Texts(lose, "lose", "Comment", "DeadSheepCount");
 			Texts(postLoves, "postLoves", "Title", "Time", "LiveSheepCount", "DeadSheepCount", "Lose", "BestRecord");
 			Texts(practice, "practice", "Time", "CardCount", "LiveSheepCount", "DeadSheepCount");
-			Build.Set(r, "_image_postLovesThumbnail", Img("Result_postLoves_thumbnail", postLoves.transform));
-			Build.Set(r, "_image_result", Img("Result_image", t, "result_win"));
-			Build.Set(r, "_image_postLovesCheck", Img("Result_postLoves_check", postLoves.transform, "check"));
+			Build.Set(r, "_image_postLovesThumbnail", Build.Image("Result_postLoves_thumbnail", postLoves.transform));
+			Build.Set(r, "_image_result", Build.Image("Result_image", t, "result_win"));
+			Build.Set(r, "_image_postLovesCheck", Build.Image("Result_postLoves_check", postLoves.transform, "check"));
 			Build.Set(r, "_go_postLovesLoseNoDispText", new[] { postLoves.transform.Find("Result_postLoves_Time").gameObject });
 			Build.Set(r, "_button_postLoves", Build.Button("Result_postLovesButton", t, r.OnClick_postLoves));
 			Build.Set(r, "_directChangeScene", root.AddComponent<elteRo.Scene.DirectChangeScene>());
 			Build.Set(r, "_sprite_lose", Resources.Load<Sprite>("result_lose"));
 			Build.Set(r, "_button_yes", Build.Button("Result_retry", t, r.OnClick_retry));
 			Build.Button("Result_stop", t, r.OnClick_stop);
-			Build.Set(r, "_go_color_win", Img("Result_colorWin", t).gameObject);
-			Build.Set(r, "_go_color_lose", Img("Result_colorLose", t).gameObject);
-			Build.Set(r, "_go_line", Img("Result_line", t, "line").gameObject);
+			Build.Set(r, "_go_color_win", Build.Image("Result_colorWin", t).gameObject);
+			Build.Set(r, "_go_color_lose", Build.Image("Result_colorLose", t).gameObject);
+			Build.Set(r, "_go_line", Build.Image("Result_line", t, "line").gameObject);
 			Build.Set(r, "_go_upgrade", Build.Button("Result_upgrade", t, r.OnClick_upgrade).gameObject);
 			Build.Set(r, "_go_twitter", Build.Button("Result_twitter", t, r.OnClick_twitter).gameObject);
 			return r;
@@ -450,85 +415,32 @@ namespace Player
 			var pages = new GameObject[14];
 			for (int i = 0; i < pages.Length; i++) {
 				var p = pages[i] = Build.Object("Nav" + i, root.transform, i == 2);
-				Img("Nav" + i + "_image", p.transform, "navigation_" + i);
+				Build.Image("Nav" + i + "_image", p.transform, "navigation_" + i);
 				if (i == 13) Build.Button("Nav_end", p.transform, nav.OnClick_end);
 				else if (i == 4 || i == 5 || i == 8 || i == 9 || i == 11 || i == 12) Build.Button("Nav_close", p.transform, nav.OnClick_close);
 				else Build.Button("Nav_next", p.transform, nav.OnClick_next);
 			}
 			Build.Button("Nav_howTo", root.transform, nav.OnClick_howTo);
 			Build.Set(nav, "_go_howTo", howTo);
-			Build.Set(nav, "_go_enemy", Img("Nav_enemy", root.transform, "navigation_enemy", false).gameObject);
+			Build.Set(nav, "_go_enemy", Build.Image("Nav_enemy", root.transform, "navigation_enemy", false).gameObject);
 			Build.Set(nav, "_go_content", pages);
 			return root;
 		}
 
-		// a listener bound to an object of the prefab, so that Instantiate points it at the clone's object (as Unity's persistent calls)
-		static D Bind<D>(Object target, string method) where D : System.Delegate
-		{
-			return (D)System.Delegate.CreateDelegate(typeof(D), target, typeof(GameScene).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static));
-		}
-		static void Left(HowTo h) { h.OnClick_left(true); }
-		static void Right(HowTo h) { h.OnClick_right(true); }
-		static void Toggled(Toggle t, bool on) { t.transform.parent.GetComponent<Zalletix.Setting.Setting>().OnClick_toggle(t); }
-
 		// the in-game HowTo overlay (no canvas set: close destroys it)
 		static GameObject HowToOverlay()
 		{
-			var root = Build.Object("HowTo", null);
-			root.AddComponent<aldaTix.input.MFInput>();
-			var h = root.AddComponent<HowTo>();
-			var pages = new GameObject[3];
-			for (int i = 0; i < pages.Length; i++) pages[i] = Img("HowTo" + i, root.transform, "howto_" + i).gameObject;
-			Build.Button("HowTo_close", root.transform, h.OnClick_close);
-			Build.Button("HowTo_left", root.transform, Bind<UnityAction>(h, nameof(Left)));
-			Build.Button("HowTo_right", root.transform, Bind<UnityAction>(h, nameof(Right)));
-			Build.Set(h, "_go_deleteTarget", root);
-			Build.Set(h, "_go_content", pages);
-			Build.Set(h, "_go_scrollViewCover", new GameObject[0]);
-			return root;
+			var h = Scenes.HowToPanel(null);
+			Build.Set(h, "_go_deleteTarget", h.gameObject);
+			return h.gameObject;
 		}
 
 		// the in-game Setting overlay (no canvas set: close/save destroy it)
 		static GameObject SettingOverlay()
 		{
-			var root = Build.Object("Setting", null);
-			var s = root.AddComponent<Zalletix.Setting.Setting>();
-			var t = root.transform;
-			var lang = root.AddComponent<ChangeLanguage>();
-			LanguageImages(lang, "Setting_title", t);
-			Build.Set(s, "_go_deleteTarget", root);
-			Build.Set(s, "changelanguage", lang);
-			foreach (var n in new[] { "bgm", "se" }) {
-				Build.Set(s, "_slider_" + n, Build.Object("Slider_" + n, t).AddComponent<Slider>());
-				Build.Set(s, "_text_" + n, Build.Text("Text_" + n, t));
-			}
-			string[][] groups = {
-				new[] { "deckON:Toggle_ONDeck", "deckOFF:Toggle_OFFDeck" },
-				new[] { "effectON:Toggle_ONEffect", "effectOFF:Toggle_OFFEffect" },
-				new[] { "subTitleON:Toggle_ONSubTitle", "subTitleOFF:Toggle_OFFSubTitle" },
-				new[] { "LandscapeON:Toggle_ONLandscape", "LandscapeOFF:Toggle_OFFLandscape" },
-				new[] { "voiceJP:Toggle_VoiceJp", "voiceEN:Toggle_VoiceEn", "voiceOFF:Toggle_VoiceOff" },
-				new[] { "languageJP:Toggle_LanguageJp", "languageEN:Toggle_LanguageEn", "languageKR:Toggle_LanguageKr", "languageCN:Toggle_LanguageCn" },
-			};
-			foreach (var g in groups) {
-				var group = Build.Object("Group_" + g[0].Split(':')[1], t).AddComponent<ToggleGroup>();
-				foreach (var e in g) {
-					var p = e.Split(':');
-					var toggle = Build.Toggle(p[1], t);
-					toggle.group = group;
-					toggle.onValueChanged.AddListener(Bind<UnityAction<bool>>(toggle, nameof(Toggled)));
-					Build.Set(s, "_toggle_" + p[0], toggle);
-				}
-			}
-			Build.Set(s, "_image_toggleLabel", Img("Setting_voiceLabel", t, "voice_label"));
-			Build.Set(s, "_image_toggleLabel_voiceOFF", Img("Setting_voiceLabelOff", t, "voice_label_off"));
-			var scrollRect = Build.Object("Setting_scroll", t).AddComponent<ScrollRect>();
-			Build.Set(s, "_scrollRect", scrollRect);
-			Build.Set(s, "_image_up", Img("Setting_up", t));
-			Build.Set(s, "_image_down", Img("Setting_down", t));
-			Build.Button("Setting_close", t, s.OnClick_close);
-			Build.Button("Setting_save", t, s.OnClick_save);
-			return root;
+			var s = Scenes.SettingPanel(null);
+			Build.Set(s, "_go_deleteTarget", s.gameObject);
+			return s.gameObject;
 		}
 	}
 }

@@ -16,6 +16,7 @@ namespace Player
 
 		public static void Start()
 		{
+			Engine.Reset();
 			Scenes.RegisterAll();
 			Engine.LoadScene("Logo");
 			Settle();
@@ -59,21 +60,33 @@ namespace Player
 				try { f(c); } catch (Exception e) { Console.Error.WriteLine("Exception: " + e); }
 		}
 
+		// the pointer pressed at pos over go: enter, down
+		static void Down(GameObject go, Vector3 pos)
+		{
+			Engine.SetMouse(pos, true);
+			Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(Ev(pos)));
+			Send<IPointerDownHandler>(go, h => h.OnPointerDown(Ev(pos)));
+		}
+
+		// the pointer released at pos over go: up, click if asked, exit
+		static void Up(GameObject go, Vector3 pos, bool click)
+		{
+			Engine.SetMouse(pos, false);
+			Send<IPointerUpHandler>(go, h => h.OnPointerUp(Ev(pos)));
+			if (click) Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ev(pos)));
+			Send<IPointerExitHandler>(go, h => h.OnPointerExit(Ev(pos)));
+		}
+
 		static string Press(string name, float seconds)
 		{
 			var go = Find(name, out var err);
 			if (go == null) return err;
 			var s = go.GetComponent<Selectable>();
 			if (s != null && !s.interactable) return name + " is not interactable";
-			Engine.SetMouse(P, true);
-			Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(Ev(P)));
-			Send<IPointerDownHandler>(go, h => h.OnPointerDown(Ev(P)));
+			Down(go, P);
 			Engine.Frame();
 			if (seconds > 0) Engine.Run(seconds);
-			Engine.SetMouse(P, false);
-			Send<IPointerUpHandler>(go, h => h.OnPointerUp(Ev(P)));
-			Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ev(P)));
-			Send<IPointerExitHandler>(go, h => h.OnPointerExit(Ev(P)));
+			Up(go, P, true);
 			return null;
 		}
 
@@ -83,13 +96,9 @@ namespace Player
 			if (go == null) return err;
 			var d = dir == "up" ? new Vector3(0, 500, 0) : dir == "down" ? new Vector3(0, -500, 0) : dir == "left" ? new Vector3(-500, 0, 0) : dir == "right" ? new Vector3(500, 0, 0) : Vector3.zero;
 			if (d == Vector3.zero) return "flick direction must be up, down, left or right";
-			Engine.SetMouse(P, true);
-			Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(Ev(P)));
-			Send<IPointerDownHandler>(go, h => h.OnPointerDown(Ev(P)));
+			Down(go, P);
 			Engine.Frame();
-			Engine.SetMouse(P + d, false);
-			Send<IPointerUpHandler>(go, h => h.OnPointerUp(Ev(P + d)));
-			Send<IPointerExitHandler>(go, h => h.OnPointerExit(Ev(P + d)));
+			Up(go, P + d, false);
 			return null;
 		}
 
@@ -100,9 +109,7 @@ namespace Player
 			var b = Find(to, out err);
 			if (b == null) return err;
 			var q = P + new Vector3(300, 0, 0);
-			Engine.SetMouse(P, true);
-			Send<IPointerEnterHandler>(a, h => h.OnPointerEnter(Ev(P)));
-			Send<IPointerDownHandler>(a, h => h.OnPointerDown(Ev(P)));
+			Down(a, P);
 			Engine.Run(0.5f);
 			Send<IPointerExitHandler>(a, h => h.OnPointerExit(Ev(P)));
 			Engine.SetMouse(q, true);
@@ -186,7 +193,7 @@ namespace Player
 	{
 		static void Main(string[] args)
 		{
-			if (args.Contains("--banner")) Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", BannerServer.Start(null));
+			if (args.Contains("--banner")) Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", BannerServer.Start());
 			Host.Start();
 			Console.Write(Host.Screen());
 			string line;

@@ -2,7 +2,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
+using BindingFlags = System.Reflection.BindingFlags;
 using Zalletix.PostLoves;
 
 namespace Player
@@ -11,69 +13,92 @@ namespace Player
 	{
 		static void Setting()
 		{
-			var c = Canvas();
-			var s = On<Zalletix.Setting.Setting>("Setting", c);
+			var c = Build.Canvas().transform;
+			var s = SettingPanel(c);
 			Build.Set(s, "_canvas", c.GetComponent<Canvas>());
 			Build.Set(s, "_mChangeScene", To(c, "Menu"));
 			Build.Set(s, "_go_deleteTarget", c.gameObject);
-			Build.Set(s, "_slider_bgm", On<Slider>("Slider_bgm", c));
-			Build.Set(s, "_slider_se", On<Slider>("Slider_se", c));
-			Build.Set(s, "_text_bgm", Build.Text("Text_bgm", c));
-			Build.Set(s, "_text_se", Build.Text("Text_se", c));
-			foreach (var g in new[] { "deck/Deck", "effect/Effect", "subTitle/SubTitle", "Landscape/Landscape" }) {
-				var f = g.Split('/');
-				var group = On<ToggleGroup>("Group_" + f[1], c);
-				Build.Set(s, "_toggle_" + f[0] + "ON", Toggle(s, "Toggle_ON" + f[1], group));
-				Build.Set(s, "_toggle_" + f[0] + "OFF", Toggle(s, "Toggle_OFF" + f[1], group));
-			}
-			var voice = On<ToggleGroup>("Group_Voice", c);
-			foreach (var v in new[] { "JP", "EN", "OFF" }) Build.Set(s, "_toggle_voice" + v, Toggle(s, "Toggle_Voice" + v, voice));
-			var lang = On<ToggleGroup>("Group_Language", c);
-			foreach (var l in new[] { "JP", "EN", "KR", "CN" }) Build.Set(s, "_toggle_language" + l, Toggle(s, "Toggle_Language" + l[0] + char.ToLower(l[1]), lang));
-			Build.Set(s, "_image_toggleLabel", Build.Image("Image_toggleLabel", c));
-			Build.Set(s, "_image_toggleLabel_voiceOFF", Build.Image("Image_toggleLabel_voiceOFF", c));
-			Build.Set(s, "changelanguage", Lang(c));
-			Build.Set(s, "_scrollRect", Scroll(c));
-			Build.Set(s, "_image_up", Build.Image("Image_up", c));
-			Build.Set(s, "_image_down", Build.Image("Image_down", c));
-			Build.Button("Button_save", c, s.OnClick_save);
-			Build.Button("Button_close", c, s.OnClick_close);
 			Show(c);
 		}
 
-		static Toggle Toggle(Zalletix.Setting.Setting s, string name, ToggleGroup group)
+		// the Setting scene's panel, also the Game scene's overlay: sliders, toggle groups, labels, language, scroll and buttons under the Setting
+		internal static Zalletix.Setting.Setting SettingPanel(Transform parent)
 		{
-			Toggle t = null;
-			t = Build.Toggle(name, group.transform, on => s.OnClick_toggle(t));
+			var s = Build.Object<Zalletix.Setting.Setting>("Setting", parent);
+			var t = s.transform;
+			Build.Set(s, "_slider_bgm", Build.Object<Slider>("Slider_bgm", t));
+			Build.Set(s, "_slider_se", Build.Object<Slider>("Slider_se", t));
+			Build.Set(s, "_text_bgm", Build.Text("Text_bgm", t));
+			Build.Set(s, "_text_se", Build.Text("Text_se", t));
+			foreach (var g in new[] { "deck/Deck", "effect/Effect", "subTitle/SubTitle", "Landscape/Landscape" }) {
+				var f = g.Split('/');
+				var group = Build.Object<ToggleGroup>("Group_" + f[1], t);
+				Build.Set(s, "_toggle_" + f[0] + "ON", Toggle("Toggle_ON" + f[1], group));
+				Build.Set(s, "_toggle_" + f[0] + "OFF", Toggle("Toggle_OFF" + f[1], group));
+			}
+			var voice = Build.Object<ToggleGroup>("Group_Voice", t);
+			foreach (var v in new[] { "JP", "EN", "OFF" }) Build.Set(s, "_toggle_voice" + v, Toggle("Toggle_Voice" + v, voice));
+			var lang = Build.Object<ToggleGroup>("Group_Language", t);
+			foreach (var l in new[] { "JP", "EN", "KR", "CN" }) Build.Set(s, "_toggle_language" + l, Toggle("Toggle_Language" + l[0] + char.ToLower(l[1]), lang));
+			Build.Set(s, "_image_toggleLabel", Build.Image("Image_toggleLabel", t));
+			Build.Set(s, "_image_toggleLabel_voiceOFF", Build.Image("Image_toggleLabel_voiceOFF", t));
+			Build.Set(s, "changelanguage", Lang(t));
+			Build.Set(s, "_scrollRect", Scroll(t));
+			Build.Set(s, "_image_up", Build.Image("Image_up", t));
+			Build.Set(s, "_image_down", Build.Image("Image_down", t));
+			Build.Button("Button_save", t, s.OnClick_save);
+			Build.Button("Button_close", t, s.OnClick_close);
+			return s;
+		}
+
+		static Toggle Toggle(string name, ToggleGroup group)
+		{
+			var t = Build.Toggle(name, group.transform);
+			t.onValueChanged.AddListener(Bind<UnityAction<bool>>(t, nameof(Toggled)));
 			t.group = group;
 			return t;
 		}
 
 		static void HowTo()
 		{
-			var c = Canvas();
-			Build.Add<aldaTix.input.MFInput>(c.gameObject);
-			var h = On<Zalletix.HowTo.HowTo>("HowTo", c);
-			var pages = Enumerable.Range(0, 4).Select(i => Build.Image("Page" + i, c)).ToArray();
-			foreach (var p in pages) p.sprite = Resources.Load<Sprite>("HowTo/howto" + p.name.Substring(4));
+			var c = Build.Canvas().transform;
+			var h = HowToPanel(c);
 			Build.Set(h, "_go_deleteTarget", c.gameObject);
-			Build.Set(h, "_go_content", pages.Select(p => p.gameObject).ToArray());
-			Build.Set(h, "_go_scrollViewCover", new GameObject[0]);
 			Build.Set(h, "_mChangeScene", To(c, "Menu"));
 			Build.Set(h, "_canvas", c.GetComponent<Canvas>());
-			Build.Button("Button_left", c, () => h.OnClick_left(true));
-			Build.Button("Button_right", c, () => h.OnClick_right(true));
-			Build.Button("Button_close", c, h.OnClick_close);
 			Show(c);
 		}
+
+		// the HowTo scene's pages, also the Game scene's overlay: the pages and their buttons under the HowTo
+		internal static Zalletix.HowTo.HowTo HowToPanel(Transform parent)
+		{
+			var go = Build.Object("HowTo", parent);
+			go.AddComponent<aldaTix.input.MFInput>();
+			var h = go.AddComponent<Zalletix.HowTo.HowTo>();
+			Build.Set(h, "_go_content", Enumerable.Range(0, 4).Select(i => Build.Image("Page" + i, go.transform, "HowTo/howto" + i).gameObject).ToArray());
+			Build.Set(h, "_go_scrollViewCover", new GameObject[0]);
+			Build.Button("Button_left", go.transform, Bind<UnityAction>(h, nameof(Left)));
+			Build.Button("Button_right", go.transform, Bind<UnityAction>(h, nameof(Right)));
+			Build.Button("Button_close", go.transform, h.OnClick_close);
+			return h;
+		}
+
+		// a listener bound to an object of the panel, so that Instantiate points it at the clone's object (as Unity's persistent calls)
+		static D Bind<D>(Object target, string method) where D : System.Delegate
+		{
+			return (D)System.Delegate.CreateDelegate(typeof(D), target, typeof(Scenes).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static));
+		}
+		static void Left(Zalletix.HowTo.HowTo h) { h.OnClick_left(true); }
+		static void Right(Zalletix.HowTo.HowTo h) { h.OnClick_right(true); }
+		static void Toggled(Toggle t, bool on) { t.transform.parent.parent.GetComponent<Zalletix.Setting.Setting>().OnClick_toggle(t); }
 
 		static void Rule() { TextPage<Zalletix.Rule.Rule>(r => r.OnClick); }
 
 		// Rule and Transaction: a scrolled text page with its up/down marks and a return button
-		static void TextPage<T>(System.Func<T, UnityEngine.Events.UnityAction> onReturn) where T : Component
+		static void TextPage<T>(System.Func<T, UnityAction> onReturn) where T : Component
 		{
-			var c = Canvas();
-			var t = On<T>(typeof(T).Name, c);
+			var c = Build.Canvas().transform;
+			var t = Build.Object<T>(typeof(T).Name, c);
 			Build.Set(t, "_directChangeScene", Direct(c));
 			Build.Set(t, "_scrollRect", Scroll(c));
 			Build.Set(t, "_image_up", Build.Image("Image_up", c));
@@ -84,8 +109,8 @@ namespace Player
 
 		static void PlayData()
 		{
-			var c = Canvas();
-			var d = On<Zalletix.Game.PlayData>("PlayData", c);
+			var c = Build.Canvas().transform;
+			var d = Build.Object<Zalletix.Game.PlayData>("PlayData", c);
 			foreach (var f in new[] { "sheepCount", "deadSheepCount", "basicClear", "basicTime", "basicUserCardCount", "challengeClear", "challengeScore", "challengeTime" }
 				.Concat(Enumerable.Range(1, 7).Select(i => "postloves" + i + "Time")))
 				Build.Set(d, "_text_" + f, Build.Text("Text_" + f, c));
@@ -99,12 +124,12 @@ namespace Player
 
 		static void Gallery()
 		{
-			var c = Canvas();
-			Build.Add<aldaTix.input.MFInput>(c.gameObject);
-			var g = On<Zalletix.Gallery.Gallery>("Gallery", c);
+			var c = Build.Canvas().transform;
+			c.gameObject.AddComponent<aldaTix.input.MFInput>();
+			var g = Build.Object<Zalletix.Gallery.Gallery>("Gallery", c);
 			var items = Enumerable.Range(0, 12).Select(i => {
 				var b = Build.Button("Card" + i, c, null);
-				var item = Build.Add<Zalletix.Gallery.ItemGallery>(b.gameObject);
+				var item = b.gameObject.AddComponent<Zalletix.Gallery.ItemGallery>();
 				item._image_card = b.GetComponent<Image>();
 				Build.Set(item, "_gallery", g);
 				b.onClick.AddListener(item.OnClick);
@@ -127,9 +152,9 @@ namespace Player
 
 		static void Upgrade()
 		{
-			var c = Canvas();
-			var u = On<Zalletix.Upgrade.Upgrade>("Upgrade", c);
-			var iap = On<Zalletix.Upgrade.BasicIAP>("IAP", c);
+			var c = Build.Canvas().transform;
+			var u = Build.Object<Zalletix.Upgrade.Upgrade>("Upgrade", c);
+			var iap = Build.Object<Zalletix.Upgrade.BasicIAP>("IAP", c);
 			Build.Set(u, "_directChangeScene", Direct(c));
 			Build.Set(iap, "_data", new elteRo.InAppPurchase.MFUnityIAPData());
 			Build.Set(iap, "_iDialog", Dialog(c, "Dialog", 2, 1));
@@ -138,7 +163,7 @@ namespace Player
 			Build.Button("Button_syoho", c, u.OnClick_Syoho);
 			Build.Button("Button_back", c, u.OnClickBack);
 			var syoho = Build.Object("Dialog_syoho", c, false);
-			var ds = Build.Add<Zalletix.Upgrade.DialogSyoho>(syoho);
+			var ds = syoho.AddComponent<Zalletix.Upgrade.DialogSyoho>();
 			Build.Set(ds, "_text_content", Build.Text("Text_content", syoho.transform));
 			Build.Button("Button_close", syoho.transform, ds.OnClick_close);
 			Build.Button("Button_syohoDialog", c, () => syoho.SetActive(true));
@@ -149,21 +174,22 @@ namespace Player
 
 		static void SelectEventCard()
 		{
-			var c = Canvas();
-			var v = On<Zalletix.SelectEventCard.EventCardScrollView>("EventCardScrollView", c);
+			var c = Build.Canvas().transform;
+			var v = Build.Object<Zalletix.SelectEventCard.EventCardScrollView>("EventCardScrollView", c);
 			var plus = Build.Object("Plus", c);
 			var minus = Build.Object("Minus", c);
 			Build.Button("Button_next", plus.transform, v.savePlusEventCard);
 			Build.Button("Button_backPlus", minus.transform, v.OnClick_backPlus);
 			Build.Button("Button_start", minus.transform, v.OnClick_nextScene);
 			var card = Build.Toggle("Card", c, on => v.changeCounter());
-			var te = Build.Add<Zalletix.SelectEventCard.ToggleEventCard>(card.gameObject);
+			var te = card.gameObject.AddComponent<Zalletix.SelectEventCard.ToggleEventCard>();
 			te._toggle_selected = card;
-			te._image_card = Build.Add<Image>(card.gameObject);
+			te._image_card = card.gameObject.AddComponent<Image>();
 			Build.Set(v, "_plusDraw", plus);
 			Build.Set(v, "_minusDraw", minus);
 			Build.Set(v, "_iDialog", Dialog(c, "Dialog", 2, 1));
-			Build.Set(v, "_transform_insertData", Build.Object("Cards", Scroll(c).transform).transform);
+			var scroll = Scroll(c);
+			Build.Set(v, "_transform_insertData", Build.Object("Cards", scroll.transform).transform);
 			Build.Set(v, "_toggleEventCard", te);
 			Build.Set(v, "_mChangeScene", To(c, "Game"));
 			Build.Set(v, "_directChangeScene", Direct(c));
@@ -174,30 +200,29 @@ namespace Player
 			Build.Set(v, "_go_imgminus", Build.Text("Text_chooseMinus", c, "Choose the event cards to remove").gameObject);
 			Build.Set(v, "_image_left", Build.Image("Image_left", c));
 			Build.Set(v, "_image_right", Build.Image("Image_right", c));
-			Build.Set(v, "_scrollRect", c.Find("ScrollView").GetComponent<ScrollRect>());
+			Build.Set(v, "_scrollRect", scroll);
 			Build.Button("Button_back", c, v.backScene);
 			Show(c);
 		}
 
 		static void PostLoves()
 		{
-			var c = Canvas();
-			var v = On<PostLovesScrollView>("PostLovesScrollView", c);
-			var insert = Build.Object("Stories", Scroll(c).transform).transform;
+			var c = Build.Canvas().transform;
+			var v = Build.Object<PostLovesScrollView>("PostLovesScrollView", c);
+			var scroll = Scroll(c);
+			var insert = Build.Object("Stories", scroll.transform).transform;
 			var b = Build.Button("Story", insert, null);
-			var item = Build.Add<ItemStory>(b.gameObject);
+			var item = b.gameObject.AddComponent<ItemStory>();
 			b.onClick.AddListener(item.OnClick);
 			item.text_title = Build.Text("Text_title", b.transform);
 			item.text_level = Build.Text("Text_level", b.transform);
 			item.image_thumbnail = b.GetComponent<Image>();
-			item.image_lock = Build.Image("Image_lock", b.transform);
-			item.image_lock.sprite = Resources.Load<Sprite>("PostLoves/postloves_lock");
-			item.image_clear = Build.Image("Image_clear", b.transform);
-			item.image_clear.sprite = Resources.Load<Sprite>("PostLoves/clear");
+			item.image_lock = Build.Image("Image_lock", b.transform, "PostLoves/postloves_lock");
+			item.image_clear = Build.Image("Image_clear", b.transform, "PostLoves/clear");
 			item._go_trial = Build.Object("Trial", b.transform, false);
 			Build.Set(item, "_plScrollView", v);
 			var rule = Build.Object("Dialog_rule", c, false);
-			var dr = Build.Add<DialogRule>(rule);
+			var dr = rule.AddComponent<DialogRule>();
 			Build.Set(dr, "_text_title", Build.Text("Text_title", rule.transform));
 			Build.Set(dr, "_text_level", Build.Text("Text_level", rule.transform));
 			Build.Set(dr, "_text_content", Build.Text("Text_content", rule.transform));
@@ -216,7 +241,7 @@ namespace Player
 			Build.Set(v, "_directChangeScene", direct);
 			Build.Set(v, "_image_left", Build.Image("Image_left", c));
 			Build.Set(v, "_image_right", Build.Image("Image_right", c));
-			Build.Set(v, "_scrollRect", c.Find("ScrollView").GetComponent<ScrollRect>());
+			Build.Set(v, "_scrollRect", scroll);
 			Build.Button("Button_return", c, v.OnClick_return);
 			Show(c);
 		}
@@ -224,14 +249,12 @@ namespace Player
 		// PostLoves0..8: three story pages (each an Animator clip), one subtitle per page (CSV/postlovesN ids 0..2)
 		static void Story(int n)
 		{
-			var c = Canvas();
-			var s = On<StoryController>("StoryController", c);
+			var c = Build.Canvas().transform;
+			var s = Build.Object<StoryController>("StoryController", c);
 			Build.Button("Button_next", c, s.OnClick_next);
 			var pages = Enumerable.Range(0, 3).Select(i => {
-				var img = Build.Image("Page" + i, c);
-				img.sprite = Resources.Load<Sprite>("PostLoves/story" + n + "_" + i);
-				Build.Add<Animator>(img.gameObject).AddClip("Show", 1f);
-				img.gameObject.SetActive(false);
+				var img = Build.Image("Page" + i, c, "PostLoves/story" + n + "_" + i, false);
+				img.gameObject.AddComponent<Animator>().AddClip("Show", 1f);
 				return img.gameObject;
 			}).ToArray();
 			var subs = Build.Object("Subtitles", c).transform;

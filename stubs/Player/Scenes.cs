@@ -1,7 +1,6 @@
 // Part of the player (stand-in for the Unity player/host that loads scenes): registration, shared parts and the title scenes.
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using elteRo.Scene;
 
@@ -33,41 +32,22 @@ namespace Player
 			ExampleScene.Register();
 		}
 
-		// the scene's canvas, built inactive so that fields are set before Awake/OnEnable; Show activates it
-		static Transform Canvas()
-		{
-			var c = Build.Canvas();
-			c.gameObject.SetActive(false);
-			return c.transform;
-		}
-
 		static void Show(Transform canvas) { canvas.gameObject.SetActive(true); }
 
-		static T On<T>(string name, Transform parent) where T : Component => Build.Add<T>(Build.Object(name, parent));
-
-		static DirectChangeScene Direct(Transform p) => On<DirectChangeScene>("SceneChanger", p);
+		static DirectChangeScene Direct(Transform p) => Build.Object<DirectChangeScene>("SceneChanger", p);
 
 		static MChangeScene To(Transform p, string scene)
 		{
-			var m = On<MChangeScene>("SceneChanger_" + scene, p);
+			var m = Build.Object<MChangeScene>("SceneChanger_" + scene, p);
 			Build.Set(m, "_sceneName", scene);
 			return m;
 		}
 
-		static ScrollRect Scroll(Transform p) => On<ScrollRect>("ScrollView", p);
+		static ScrollRect Scroll(Transform p) => Build.Object<ScrollRect>("ScrollView", p);
 
-		// aldaTix.UI.BasicDialog: GO_switch/Image_window with the content texts and its buttons (events 0..n-1)
-		static GameObject Dialog(Transform p, string name = "Dialog", int texts = 2, int buttons = 2)
-		{
-			var go = Build.Object(name, p);
-			var win = Build.Object("Image_window", Build.Object("GO_switch", go.transform, false).transform);
-			var d = Build.Add<aldaTix.UI.BasicDialog>(go);
-			Build.Set(d, "_go_switch", win.transform.parent.gameObject);
-			Build.Set(d, "_text", Enumerable.Range(0, texts).Select(i => Build.Text("Text_content" + i, win.transform)).ToArray());
-			Build.Set(d, "_button", new[] { "Button_ok", "Button_cancel" }.Take(buttons).Select(n => Build.Button(n, win.transform, null)).ToArray());
-			Build.Set(d, "_event", Enumerable.Range(0, buttons).Select(i => new UnityEvent()).ToArray());
-			return go;
-		}
+		// a BasicDialog with the texts Text_content0.. and the buttons Button_ok, Button_cancel
+		static GameObject Dialog(Transform p, string name = "Dialog", int texts = 2, int buttons = 2) =>
+			Build.Dialog(name, p, Enumerable.Range(0, texts).Select(i => "Text_content" + i).ToArray(), new[] { "Button_ok", "Button_cancel" }.Take(buttons).ToArray()).gameObject;
 
 		// Zalletix.Setting.ChangeLanguage over a language label plus the given objects, four per group in the order jp, en, kr, cn
 		static Zalletix.Setting.ChangeLanguage Lang(Transform p, params GameObject[] more)
@@ -75,7 +55,7 @@ namespace Player
 			var go = Build.Object("Language", p);
 			var labels = new[] { "日本語", "English", "한국어", "中文" }.Select((s, i) => Build.Text("Label_" + "jp,en,kr,cn".Split(',')[i], go.transform, s).gameObject);
 			var all = labels.Concat(more).ToArray();
-			var c = Build.Add<Zalletix.Setting.ChangeLanguage>(go);
+			var c = go.AddComponent<Zalletix.Setting.ChangeLanguage>();
 			Build.Set(c, "Jp", all.Where((g, i) => i % 4 == 0).ToArray());
 			Build.Set(c, "En", all.Where((g, i) => i % 4 == 1).ToArray());
 			Build.Set(c, "Kr", all.Where((g, i) => i % 4 == 2).ToArray());
@@ -87,7 +67,7 @@ namespace Player
 		static GameObject Popup()
 		{
 			var go = Build.Object("Popup_Achievement");
-			var p = Build.Add<Zalletix.PopupWindow.Popup_Achievement>(go);
+			var p = go.AddComponent<Zalletix.PopupWindow.Popup_Achievement>();
 			Build.Set(p, "_text_achievement", Build.Text("Text_achievement", go.transform));
 			Build.Set(p, "_image_icon", Build.Image("Image_icon", go.transform));
 			return go;
@@ -95,26 +75,20 @@ namespace Player
 
 		static void Logo()
 		{
-			var c = Canvas();
-			var logo = On<Zalletix.Logo.Logo>("Logo", c);
+			var c = Build.Canvas().transform;
+			var logo = Build.Object<Zalletix.Logo.Logo>("Logo", c);
 			Build.Set(logo, "_mChangeScene", To(c, "Title"));
-			var arc = Build.Image("Logo_arc", c);
-			arc.sprite = Resources.Load<Sprite>("Logo/arc");
-			arc.gameObject.SetActive(false);
-			var lansalin = Build.Image("Logo_lansalin", c);
-			lansalin.sprite = Resources.Load<Sprite>("Logo/lansalin");
-			lansalin.gameObject.SetActive(false);
-			Build.Set(logo, "_goArcLogo", arc.gameObject);
-			Build.Set(logo, "_goLansalinLogo", lansalin.gameObject);
+			Build.Set(logo, "_goArcLogo", Build.Image("Logo_arc", c, "Logo/arc", false).gameObject);
+			Build.Set(logo, "_goLansalinLogo", Build.Image("Logo_lansalin", c, "Logo/lansalin", false).gameObject);
 			Build.Set(logo, "_waitSecond", 2f);
 			Show(c);
 		}
 
 		static void Title()
 		{
-			var c = Canvas();
-			var t = On<Zalletix.Title.Title>("Title", c);
-			var iap = On<Zalletix.Upgrade.BasicIAP>("IAP", c);
+			var c = Build.Canvas().transform;
+			var t = Build.Object<Zalletix.Title.Title>("Title", c);
+			var iap = Build.Object<Zalletix.Upgrade.BasicIAP>("IAP", c);
 			var menu = Build.Object("Menu_title", c);
 			var plus = Build.Object("Menu_titleplus", c, false);
 			foreach (var m in new[] { menu.transform, plus.transform }) {
@@ -132,8 +106,8 @@ namespace Player
 			Build.Set(t, "_bt_recover", recover.gameObject);
 			Build.Set(t, "_changeLanguage", Lang(c));
 			var banner = Build.Button("Button_banner", c, t.OnClick_banner);
-			var down = On<Zalletix.Title.BannerDownloader>("Banner", c);
-			Build.Set(down, "_accessFile", Build.Add<elteRo.Web.AccessFile>(down.gameObject));
+			var down = Build.Object<Zalletix.Title.BannerDownloader>("Banner", c);
+			Build.Set(down, "_accessFile", down.gameObject.AddComponent<elteRo.Web.AccessFile>());
 			Build.Set(down, "_image_banner", banner.GetComponent<Image>());
 			Build.Set(t, "_bannerDownloader", down);
 			Build.Set(t, "_button_banner", banner);
@@ -141,7 +115,7 @@ namespace Player
 			Build.Set(iap, "_data", new elteRo.InAppPurchase.MFUnityIAPData());
 			Build.Set(iap, "_iDialog", Dialog(c, "Dialog_info", 2, 1));
 			Build.Set(iap, "_button", recover);
-			var exit = On<Zalletix.GameExit.GameExit>("GameExit", c);
+			var exit = Build.Object<Zalletix.GameExit.GameExit>("GameExit", c);
 			Build.Set(exit, "_go_iDialog", Dialog(c, "Dialog_exit"));
 			Build.Set(exit, "_canvas", c.GetComponent<Canvas>());
 			Show(c);
@@ -149,9 +123,9 @@ namespace Player
 
 		static void StartMenu()
 		{
-			var c = Canvas();
-			Build.Add<Zalletix.StartMenu.CheckDate>(c.gameObject);
-			var s = On<Zalletix.StartMenu.StartMenu>("StartMenu", c);
+			var c = Build.Canvas().transform;
+			c.gameObject.AddComponent<Zalletix.StartMenu.CheckDate>();
+			var s = Build.Object<Zalletix.StartMenu.StartMenu>("StartMenu", c);
 			var menu = Build.Object("Menu_title", c);
 			var plus = Build.Object("Menu_titleplus", c, false);
 			foreach (var m in new[] { menu.transform, plus.transform }) {
@@ -187,8 +161,8 @@ namespace Player
 
 		static void PracticeMenu()
 		{
-			var c = Canvas();
-			var p = On<Zalletix.StartMenu.PracticeMenu>("PracticeMenu", c);
+			var c = Build.Canvas().transform;
+			var p = Build.Object<Zalletix.StartMenu.PracticeMenu>("PracticeMenu", c);
 			Build.Button("Button_practice1", c, p.OnClick_practice1);
 			Build.Button("Button_practice2", c, p.OnClick_practice2);
 			Build.Button("Button_tutorial", c, p.OnClick_tutorial);
@@ -203,8 +177,8 @@ namespace Player
 
 		static void Menu()
 		{
-			var c = Canvas();
-			var m = On<Zalletix.Menu.Menu>("Menu", c);
+			var c = Build.Canvas().transform;
+			var m = Build.Object<Zalletix.Menu.Menu>("Menu", c);
 			Build.Button("Button_howTo", c, m.OnClick_howTo);
 			Build.Button("Button_setting", c, m.OnClick_setting);
 			Build.Button("Button_rule", c, m.OnClick_rule);

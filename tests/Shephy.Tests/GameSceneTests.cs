@@ -11,7 +11,6 @@ namespace Shephy.Tests {
 		// a fresh player that starts its game from the Title as a player would: the tutorial on the first start, else Basic from the StartMenu
 		static void StartGame(bool tutorialDone = true) {
 			TestSetup.FreshSave();
-			Engine.Reset();
 			GameController._navigationCount = 0;
 			GameController._goNavigation = null;
 			Host.Start();
@@ -48,12 +47,7 @@ namespace Shephy.Tests {
 			var cards = ManagerHandCard.getCopyHandCard().Concat(ManagerDeck.getCopyDeckCard()).OrderBy(c => c.type != first).ToList();
 			foreach (var c in ManagerHandCard.getCopyHandCard()) ManagerHandCard.remove(c);
 			ManagerDeck.setDeck(cards);
-			foreach (var cs in ManagerField.getCopyFieldCard()) { ManagerField.removeFieldCard(cs); ManagerSheepMountain.setSheepCard(cs); }
-			foreach (var g in field) {
-				var cs = ManagerSheepMountain.getSheepDeckDraw()[(int)g];
-				ManagerSheepMountain.removeSheepDeck(cs);
-				ManagerField.setFieldCard(cs);
-			}
+			TestSetup.SetField(field);
 			Controller.updateHandCard();
 			Host.Command("show");
 		}
@@ -105,7 +99,10 @@ namespace Shephy.Tests {
 				Host.Command(line);
 			Assert.Equal((long)Std.GameMode.UNDERSTANDING, (long)BetweenScenes.getDic()[BetweenScenes.GAME_MODE]);
 			Assert.Equal(22, ManagerHandCard.getCopyHandCard().Count);
-			string Card(CardEvent.Type t) => "HandScroll_card(Clone)#" + (ManagerHandCard.getCopyHandCard().FindIndex(c => c.type == t) + 1);
+			string Card(CardEvent.Type t) {	// as the screen names the n-th card
+				int i = ManagerHandCard.getCopyHandCard().FindIndex(c => c.type == t);
+				return "HandScroll_card(Clone)" + (i == 0 ? "" : "#" + (i + 1));
+			}
 
 			Host.Command("flick " + Card(CardEvent.Type.MULTIPLY) + " up");
 			var fruitful = Card(CardEvent.Type.BE_FRUITFUL);	// the hand is drawn anew after each card
@@ -131,7 +128,6 @@ namespace Shephy.Tests {
 			var hand = string.Join(",", ManagerHandCard.getCopyHandCard().Select(c => c.type));
 			Assert.Equal(1L, (long)BreakData.getDic()[BreakData.IS_SAVE]);
 
-			Engine.Reset();
 			Host.Start();
 			var lang = aldaTix.Std.CSVReader.getCSV("CSV/language");
 			Assert.Contains(lang[2]["text"], Host.Command("tap Button_start"));

@@ -12,7 +12,6 @@ namespace Shephy.Tests {
 	// the library parts through the player's Example scene
 	public class LibraryTests {
 		static string LoadExample() {
-			Engine.Reset();
 			Host.Start();
 			return Host.Command("load Example");
 		}
@@ -82,7 +81,6 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void DeletersWaitForTheirEnd() {
-			Engine.Reset();
 			Host.Start();
 			Engine.LoadScene("Example");
 			Engine.Frame();

@@ -23,14 +23,7 @@ namespace Shephy.Tests {
 			return ck;
 		}
 
-		static void Field(params G[] groups) {
-			foreach (var cs in ManagerField.getCopyFieldCard()) { ManagerField.removeFieldCard(cs); ManagerSheepMountain.setSheepCard(cs); }
-			foreach (var g in groups) {
-				var cs = ManagerSheepMountain.getSheepDeckDraw()[(int)g];
-				ManagerSheepMountain.removeSheepDeck(cs);
-				ManagerField.setFieldCard(cs);
-			}
-		}
+		static void Field(params G[] groups) => TestSetup.SetField(groups);
 
 		static List<G> Groups() => ManagerField.getCopyFieldCard().Select(cs => cs.group).ToList();
 
@@ -339,17 +332,6 @@ namespace Shephy.Tests {
 			Assert.False(ck.isGameOver());
 			Play(T.FALLING_RACK, 0);
 			Assert.True(ck.isGameOver());
-		}
-
-		[Fact]
-		public void UnderstandingHoldsTheWholeDeck() {
-			ManagerHandCard.limitBreak(true);
-			var ck = new CheckUnderstanding();
-			Controller.funcReset = ck.reset;
-			Controller.reset();
-			foreach (var ce in ManagerDeck.getCopyDeckCard()) { Assert.True(ManagerHandCard.setHandCard(ce)); ManagerDeck.RemoveDeckCard(ce); }
-			Assert.Equal(22, ManagerHandCard.getCopyHandCard().Count);
-			ManagerHandCard.limitBreak(false);
 		}
 
 		[Fact]

@@ -9,26 +9,15 @@ namespace Shephy.Tests {
 	public class PlayerTests {
 		static string Start(string scene, Action<System.Collections.Generic.Dictionary<string, object>> save = null) {
 			TestSetup.FreshSave();
-			Engine.Reset();
 			Host.Start();
 			var dic = SaveData.getDic();
 			dic[SaveData.FIRST_PLAY] = (long)SaveData.FIRST_PLAY_GAME;
 			save?.Invoke(dic);
 			SaveData.setDic(dic);
-			BreakData.setDic(new System.Collections.Generic.Dictionary<string, object>());
-			BreakData.Init();
-			var between = BetweenScenes.getDic();
-			between[BetweenScenes.LANGUAGE] = 0L;
-			between[BetweenScenes.SUB_TITLE] = 1L;
-			BetweenScenes.setDic(between);
-			return scene == null ? Host.Screen() : Load(scene);
+			return Load(scene);
 		}
 
-		// a scene opened as the engine would on its own (the game's gates are inside the scenes)
-		static string Load(string scene) {
-			Engine.LoadScene(scene);
-			return Host.Command("show");
-		}
+		static string Load(string scene) => TestSetup.Load(scene);
 
 		// the Menu after buying the upgrade: the test's own call makes the store stand-in report the purchase
 		static string PaidMenu(Action<System.Collections.Generic.Dictionary<string, object>> save = null) {
@@ -43,7 +32,6 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void LogoPassesToTitle() {
-			Engine.Reset();
 			Host.Start();
 			Assert.StartsWith("== Title ==", Host.Screen());
 		}
@@ -80,11 +68,14 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
-		public void SettingSavesTheLanguage() {
+		public void SettingSavesItsChoices() {
 			Start("Setting");
 			Host.Command("tap Toggle_LanguageEn");
+			Host.Command("tap Toggle_OFFDeck");
 			Assert.StartsWith("== Menu ==", Host.Command("tap Button_save"));
 			Assert.Equal(1L, Between(BetweenScenes.LANGUAGE));
+			Assert.Equal(0L, (long)BetweenScenes.getDic()[BetweenScenes.DECK_COUNT]);	// written as an int, read back as a long
+			Assert.Contains("Toggle_OFFDeck: [x]", Load("Setting"));
 		}
 
 		[Fact]

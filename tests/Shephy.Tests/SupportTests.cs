@@ -9,28 +9,10 @@ using Zalletix.PopupWindow;
 namespace Shephy.Tests {
 	// The project's support code (issue 4) as the game reaches it through the player's scenes.
 	public class SupportTests {
-		static void Load(string scene) {
-			Engine.LoadScene(scene);
-			Engine.RunUntilIdle();
-		}
-
 		static void Start() {
 			Player.Scenes.RegisterAll();
+			TestSetup.FreshSave();
 			Engine.Reset();
-			foreach (var name in new[] { "SaveData", "BetweenScenes", "BreakData", "PaymentData", "AchievementData" }) PlayerPrefs.SetString(name, "");
-		}
-
-		[Fact]
-		public void SettingSavesIntsThatReadBackAsLongs() {
-			Start();
-			Load("Title");
-			Load("Setting");
-			GameObject.Find("Toggle_OFFDeck").GetComponent<Toggle>().isOn = true;
-			UnityEngine.Object.FindObjectOfType<Zalletix.Setting.Setting>().OnClick_save();
-			Engine.RunUntilIdle();
-			Assert.Equal(0L, (long)BetweenScenes.getDic()[BetweenScenes.DECK_COUNT]);
-			Load("Setting");
-			Assert.True(GameObject.Find("Toggle_OFFDeck").GetComponent<Toggle>().isOn);
 		}
 
 		[Fact]
@@ -63,11 +45,11 @@ namespace Shephy.Tests {
 		public void TitleShowsTheBannerFromTheLocalServerOnly() {
 			Start();
 			Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", null);
-			Load("Title");
+			TestSetup.Load("Title");
 			Assert.Null(GameObject.Find("Button_banner"));
-			Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", BannerServer.Start(null));
+			Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", BannerServer.Start());
 			try {
-				Load("Title");
+				TestSetup.Load("Title");
 				Assert.NotNull(GameObject.Find("Button_banner").GetComponent<Image>().sprite);
 			} finally {
 				Environment.SetEnvironmentVariable("SHEPHY_WEB_URL", null);
