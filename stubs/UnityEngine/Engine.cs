@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public const float DeltaTime = 1f / 30f;
 		public static bool QuitRequested;
-		public static string LastOpenedUrl;
 		public static string ActiveScene { get; private set; } = "";
 
 		internal static float time;
@@ -123,7 +122,7 @@ namespace UnityEngine
 			foreach (var go in objects.Where(o => o.transform.parent == null).ToList()) Object.DestroyNow(go);
 			objects.Clear(); coroutines.Clear(); destroys.Clear(); busy.Clear(); prefabAssets.Clear(); WWW.pending.Clear();
 			pendingScene = null; ActiveScene = ""; time = 0; frameCount = 0; inFrame = false; assetMode = false;
-			QuitRequested = false; LastOpenedUrl = null;
+			QuitRequested = false;
 			Input.Reset();
 			PlayerPrefs.Reload();
 		}

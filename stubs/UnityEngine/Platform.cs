@@ -75,11 +75,7 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string persistentDataPath => Path.GetDirectoryName(PlayerPrefs.FilePath);
 		public static void Quit() => Engine.QuitRequested = true;
-		public static void OpenURL(string url)
-		{
-			Console.WriteLine("open url: " + url);
-			Engine.LastOpenedUrl = url;
-		}
+		public static void OpenURL(string url) => Console.WriteLine("open url: " + url);
 	}
 
 	public static class SystemInfo
