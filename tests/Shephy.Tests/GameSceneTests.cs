@@ -87,6 +87,13 @@ namespace Shephy.Tests {
 			Assert.Equal(new[] { CardSheep.Group.TEN, CardSheep.Group.TEN }, ManagerField.getCopyFieldCard().Select(c => c.group));
 			Host.Command("tap Nav_end");
 			Assert.Equal((long)SaveData.FIRST_PLAY_GAME, (long)SaveData.getDic()[SaveData.FIRST_PLAY] & SaveData.FIRST_PLAY_GAME);
+
+			// the guide is over: the next card brings no page back, and the game's Menu opens
+			Host.Command("tap Hand4");
+			Host.Command("tap Field0");
+			Assert.DoesNotContain("Nav", Host.Command("flick Hand4 up"));
+			Assert.Equal(3, ManagerField.getCopyFieldCard().Count);
+			Assert.Contains("Menu_close", Host.Command("tap Menu"));
 		}
 
 		[Fact]

@@ -68,6 +68,7 @@ namespace Zalletix.Game {
 		private GameMode _gameMode;
 
 		public static int _navigationCount;
+		private bool _navigationShown;	// ナビゲーションはゲームの始めに一度だけ
 		private aldaTix.Sound.Sound _sound;
 
 		private bool _effectoff;
@@ -347,7 +348,7 @@ namespace Zalletix.Game {
 			bool bIsTutorial = false;
 			Dictionary<string, object> dic_betweenScenes = BetweenScenes.getDic();
 
-			if(_navigationCount == 0){
+			if(_navigationCount == 0 && !_navigationShown){
 				if(((int)(long)dic_save[SaveData.FIRST_PLAY] & SaveData.FIRST_PLAY_GAME) == 0){
 					bIsTutorial = true;
 				}else if((int)(long)dic_betweenScenes[BetweenScenes.GAME_MODE] == (int)GameMode.TUTORIAL){
@@ -362,6 +363,7 @@ namespace Zalletix.Game {
 				_goNavigation.transform.SetAsLastSibling();
 
 				_goLongTap = _long_Tap;
+				_navigationShown = true;
 
 				_navigationCount++;
 			}
