@@ -92,7 +92,7 @@ namespace Player
 				Build.Set(fc, "_camera", camera);
 				Build.Set(fc, "_sp_selectcard", sc);
 				Build.Set(fc, "_go_FieldSheepMove", fieldMove);
-				Build.Set(fc, "_go_moveSelected", Build.Image("Field" + i + "_moveHere", sc.transform, "move_here", false).gameObject);
+				Build.Set(fc, "_go_moveSelected", sc.transform.Find("Field" + i + "_selected").gameObject);	// the card's select mark: the drop resets it (cancelMoveSelectedByField)
 				Build.Set(fc, "_go_theOne", Build.Image("Field" + i + "_theOne", sc.transform, "the_one", false).gameObject);
 				sc.GetComponent<RectTransform>().sizeDelta = new Vector2(120, 168);
 			}
@@ -291,6 +291,7 @@ namespace Player
 			var menuGo = Build.Object("DialogMenu", c);
 			var menu = menuGo.AddComponent<DialogMenu>();
 			var retryUpgrade = Build.Button("Menu_retryUpgrade", menuGo.transform, menu.click_upgrade).gameObject;
+			retryUpgrade.SetActive(false);	// shown by OnClick_reStart only
 			var lang = menuGo.AddComponent<ChangeLanguage>();
 			LanguageImages(lang, "Menu_title", menuGo.transform);
 			Build.Button("Menu_close", menuGo.transform, menu.OnClick_close);

@@ -96,6 +96,12 @@ namespace Player
 			if (go == null) return err;
 			var d = dir == "up" ? new Vector3(0, 500, 0) : dir == "down" ? new Vector3(0, -500, 0) : dir == "left" ? new Vector3(-500, 0, 0) : dir == "right" ? new Vector3(500, 0, 0) : Vector3.zero;
 			if (d == Vector3.zero) return "flick direction must be up, down, left or right";
+			var slider = go.GetComponent<Slider>();
+			if (slider != null && d.y == 0) {	// a step of a tenth down (left) or up (right)
+				if (!slider.interactable) return name + " is not interactable";
+				slider.value = MathF.Round(slider.value * 10 + (d.x > 0 ? 1 : -1)) / 10;
+				return null;
+			}
 			Down(go, P);
 			Engine.Frame();
 			Up(go, P + d, false);
@@ -185,6 +191,8 @@ namespace Player
 			if (b != null) parts.Add(b.interactable ? "[button]" : "[button, off]");
 			var t = go.GetComponent<Toggle>();
 			if (t != null) parts.Add(t.isOn ? "[x]" : "[ ]");
+			var slider = go.GetComponent<Slider>();
+			if (slider != null) parts.Add("[slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "]");
 			return parts.Count == 0 ? null : ": " + string.Join(" ", parts);
 		}
 	}

@@ -26,8 +26,8 @@ namespace Player
 		{
 			var s = Build.Object<Zalletix.Setting.Setting>("Setting", parent);
 			var t = s.transform;
-			Build.Set(s, "_slider_bgm", Build.Object<Slider>("Slider_bgm", t));
-			Build.Set(s, "_slider_se", Build.Object<Slider>("Slider_se", t));
+			Build.Set(s, "_slider_bgm", Slider("Slider_bgm", s, nameof(Bgm)));
+			Build.Set(s, "_slider_se", Slider("Slider_se", s, nameof(Se)));
 			Build.Set(s, "_text_bgm", Build.Text("Text_bgm", t));
 			Build.Set(s, "_text_se", Build.Text("Text_se", t));
 			foreach (var g in new[] { "deck/Deck", "effect/Effect", "subTitle/SubTitle", "Landscape/Landscape" }) {
@@ -49,6 +49,13 @@ namespace Player
 			Build.Button("Button_save", t, s.OnClick_save);
 			Build.Button("Button_close", t, s.OnClick_close);
 			return s;
+		}
+
+		static Slider Slider(string name, Zalletix.Setting.Setting s, string onChange)
+		{
+			var slider = Build.Object<Slider>(name, s.transform);
+			slider.onValueChanged.AddListener(Bind<UnityAction<float>>(s, onChange));
+			return slider;
 		}
 
 		static Toggle Toggle(string name, ToggleGroup group)
@@ -90,6 +97,8 @@ namespace Player
 		}
 		static void Left(Zalletix.HowTo.HowTo h) { h.OnClick_left(true); }
 		static void Right(Zalletix.HowTo.HowTo h) { h.OnClick_right(true); }
+		static void Bgm(Zalletix.Setting.Setting s, float value) { s.OnValueChanged_bgm(); }
+		static void Se(Zalletix.Setting.Setting s, float value) { s.OnValueChanged_se(); }
 		static void Toggled(Toggle t, bool on) { t.transform.parent.parent.GetComponent<Zalletix.Setting.Setting>().OnClick_toggle(t); }
 
 		static void Rule() { TextPage<Zalletix.Rule.Rule>(r => r.OnClick); }
@@ -196,8 +205,8 @@ namespace Player
 			Build.Set(v, "_text_plusCount", Build.Text("Text_plusCount", plus.transform));
 			Build.Set(v, "_text_minusNowCount", Build.Text("Text_minusNowCount", minus.transform));
 			Build.Set(v, "_text_minusMaxCount", Build.Text("Text_minusMaxCount", c));
-			Build.Set(v, "_go_imgplus", Build.Text("Text_choosePlus", c, "Choose the event cards to add").gameObject);
-			Build.Set(v, "_go_imgminus", Build.Text("Text_chooseMinus", c, "Choose the event cards to remove").gameObject);
+			Build.Set(v, "_go_imgplus", Build.Image("Image_plus", c, "img_plus").gameObject);
+			Build.Set(v, "_go_imgminus", Build.Image("Image_minus", c, "img_minus").gameObject);
 			Build.Set(v, "_image_left", Build.Image("Image_left", c));
 			Build.Set(v, "_image_right", Build.Image("Image_right", c));
 			Build.Set(v, "_scrollRect", scroll);

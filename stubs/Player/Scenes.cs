@@ -25,8 +25,8 @@ namespace Player
 			Engine.RegisterScene("SelectEventCard", SelectEventCard);
 			Engine.RegisterScene("PostLoves", PostLoves);
 			for (int i = 0; i <= 8; i++) { int n = i; Engine.RegisterScene("PostLoves" + n, () => Story(n)); }
-			Engine.RegisterScene("Credit", () => { });
-			Engine.RegisterScene("Achievement", () => { });
+			Engine.RegisterScene("Credit", ReturnToMenu);
+			Engine.RegisterScene("Achievement", ReturnToMenu);
 			Engine.RegisterPrefab("Scene/Common/Popup_Achievement", Popup);
 			GameScene.Register();
 			ExampleScene.Register();
@@ -71,6 +71,14 @@ namespace Player
 			Build.Set(p, "_text_achievement", Build.Text("Text_achievement", go.transform));
 			Build.Set(p, "_image_icon", Build.Image("Image_icon", go.transform));
 			return go;
+		}
+
+		// Credit and Achievement hold no project script: only their way back to the Menu
+		static void ReturnToMenu()
+		{
+			var c = Build.Canvas().transform;
+			Build.Button("Button_return", c, To(c, "Menu").OnClick);
+			Show(c);
 		}
 
 		static void Logo()

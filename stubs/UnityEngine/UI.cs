@@ -108,7 +108,22 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public float value { get; set; }
+		public class SliderEvent : UnityEvent<float> { }
+		float v;
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+		// 0..1, as a slider of Unity's default range; a change calls onValueChanged
+		public float value
+		{
+			get => v;
+			set
+			{
+				value = Mathf.Clamp01(value);
+				if (v == value) return;
+				v = value;
+				onValueChanged.Invoke(v);
+			}
+		}
 	}
 
 	public class ScrollRect : UIBehaviour

@@ -53,6 +53,18 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
+		public void SheepAreSwappedByDragAndNoMarkStays() {
+			StartGame();
+			Deal(CardEvent.Type.MULTIPLY, CardSheep.Group.ONE, CardSheep.Group.TEN);
+
+			var screen = Host.Command("drag Field0 Field1");
+
+			Assert.Contains("Field0: <h10_", screen);
+			Assert.Contains("Field1: <h1_", screen);
+			Assert.DoesNotContain("Field1_", screen);	// no mark on the card dropped on
+		}
+
+		[Fact]
 		public void DominionToAThousandClearsAndShowsTheRecords() {
 			StartGame();
 			Deal(CardEvent.Type.DOMINION, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.THREE_HUNDRED, CardSheep.Group.HUNDRED);
@@ -99,7 +111,7 @@ namespace Shephy.Tests {
 		[Fact]
 		public void UnderstandingPlaysCardAfterCardFromTheWholeDeckInHand() {
 			StartGame();
-			Host.Command("tap Menu");
+			Assert.DoesNotContain("Menu_retryUpgrade", Host.Command("tap Menu"));
 			Host.Command("tap Menu_gameEnd");
 			Host.Command("tap Dialog_confirm_yes");
 			foreach (var line in new[] { "tap Button_start", "tap Button_postLoves", "tap Story(Clone)#6", "tap Button_story", "tap Button_skip" })

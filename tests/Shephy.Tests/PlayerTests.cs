@@ -72,10 +72,14 @@ namespace Shephy.Tests {
 			Start("Setting");
 			Host.Command("tap Toggle_LanguageEn");
 			Host.Command("tap Toggle_OFFDeck");
+			Assert.Contains("Text_bgm: \"90\"", Host.Command("flick Slider_bgm left"));
 			Assert.StartsWith("== Menu ==", Host.Command("tap Button_save"));
 			Assert.Equal(1L, Between(BetweenScenes.LANGUAGE));
 			Assert.Equal(0L, (long)BetweenScenes.getDic()[BetweenScenes.DECK_COUNT]);	// written as an int, read back as a long
-			Assert.Contains("Toggle_OFFDeck: [x]", Load("Setting"));
+			Host.Start();
+			var screen = Load("Setting");
+			Assert.Contains("Toggle_OFFDeck: [x]", screen);
+			Assert.Contains("Slider_bgm: [slider 0.9]", screen);
 		}
 
 		[Fact]
@@ -89,6 +93,8 @@ namespace Shephy.Tests {
 		public void RuleReturnsToTheMenuThatOpenedIt() {
 			Start("Menu");
 			Assert.StartsWith("== Rule ==", Host.Command("tap Button_rule"));
+			Assert.StartsWith("== Menu ==", Host.Command("tap Button_return"));
+			Assert.StartsWith("== Credit ==", Host.Command("tap Button_credit"));
 			Assert.StartsWith("== Menu ==", Host.Command("tap Button_return"));
 		}
 
