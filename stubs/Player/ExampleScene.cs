@@ -101,8 +101,8 @@ namespace Player
 			Build.Set(alpha, "_canvasGroup", alpha.gameObject.AddComponent<CanvasGroup>());
 			var ta = anime.AddComponent<TextAnime>();
 			Build.Set(ta, "_text", new[] { Build.Text("Text_anime", anime.transform) });
-			Build.Set(ta, "_content", new[] { "Shephy" });
-			Build.Set(ta, "_oneCharTime", new[] { 0.2f });
+			Build.Set(ta, "_content", new[] { "Shephy: breed your sheep up to a thousand" });
+			Build.Set(ta, "_oneCharTime", new[] { 0.5f });
 			Build.Set(ta, "_tate_mode", new[] { false });
 			Build.Button("Button_textAnime", anime.transform, () => ta.TextAnime_start(0));
 			var nr = Build.Object<NotRotation>("NotRotation", c);
@@ -221,9 +221,10 @@ namespace Player
 			var fs = Build.Object<FixedScrollView>("FixedScrollView", c);
 			fs.content = Build.Object("Content_fixed", fs.transform).GetComponent<RectTransform>();
 			for (int i = 0; i < 5; i++) Build.Text("Page" + i, fs.content, "page " + i);
-			fs.content.sizeDelta = new Vector2(480, 100);
+			fs.content.sizeDelta = new Vector2(5 * 500 - 20, 100);	// pages of 480 with 20 between them: a flick of 500 turns one
 			fs.horizontal = true;
 			fs.vertical = false;
+			fs.spacingUnit = 0;	// the first page at the start
 			var camera = Build.Object<Camera>("Camera", c);
 			var effect = Build.Text("TapEffect_effect", c, "*").gameObject;
 			effect.SetActive(false);

@@ -22,11 +22,20 @@ namespace Player
 			Settle();
 		}
 
+		// the longest stretch of simulated time that one command runs in a scene: what animates on and on (AlphaChange, TextAnime) is shown as it stands
+		const float MaxBusy = 10;
+
 		// frames until the game waits for input (plus one frame for its reaction), again after a scene change so that the new scene has started
 		static void Settle()
 		{
 			string scene;
-			do { scene = Engine.ActiveScene; Engine.RunUntilIdle(); Engine.Frame(); } while ((scene != Engine.ActiveScene || Engine.Busy) && !Engine.QuitRequested);
+			float since = Time.time;
+			do {
+				scene = Engine.ActiveScene;
+				Engine.RunUntilIdle(since + MaxBusy - Time.time);
+				Engine.Frame();
+				if (scene != Engine.ActiveScene) since = Time.time;
+			} while ((scene != Engine.ActiveScene || Engine.Busy && Time.time - since < MaxBusy) && !Engine.QuitRequested);
 		}
 
 		public static string Command(string line)
@@ -96,6 +105,14 @@ namespace Player
 			if (go == null) return err;
 			var d = dir == "up" ? new Vector3(0, 500, 0) : dir == "down" ? new Vector3(0, -500, 0) : dir == "left" ? new Vector3(-500, 0, 0) : dir == "right" ? new Vector3(500, 0, 0) : Vector3.zero;
 			if (d == Vector3.zero) return "flick direction must be up, down, left or right";
+			var scroll = go.GetComponent<ScrollRect>();
+			if (scroll != null) {	// a finger's drag over the scroll view: begin, move the content, end
+				scroll.OnBeginDrag(Ev(P));
+				scroll.OnDrag(Ev(P + d));
+				Engine.Frame();
+				scroll.OnEndDrag(Ev(P + d));
+				return null;
+			}
 			var slider = go.GetComponent<Slider>();
 			if (slider != null && d.y == 0) {	// a step of a tenth down (left) or up (right)
 				if (!slider.interactable) return name + " is not interactable";
@@ -191,6 +208,8 @@ namespace Player
 			if (b != null) parts.Add(b.interactable ? "[button]" : "[button, off]");
 			var t = go.GetComponent<Toggle>();
 			if (t != null) parts.Add(t.isOn ? "[x]" : "[ ]");
+			var scroll = go.GetComponent<ScrollRect>();
+			if (scroll != null && scroll.content != null) parts.Add("[scroll " + scroll.content.anchoredPosition.x.ToString(CultureInfo.InvariantCulture) + "," + scroll.content.anchoredPosition.y.ToString(CultureInfo.InvariantCulture) + "]");
 			var slider = go.GetComponent<Slider>();
 			if (slider != null) parts.Add("[slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "]");
 			return parts.Count == 0 ? null : ": " + string.Join(" ", parts);

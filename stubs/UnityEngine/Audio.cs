@@ -14,7 +14,7 @@ namespace UnityEngine
 		public float volume { get; set; } = 1;
 		public bool loop { get; set; }
 
-		public bool isPlaying => clip != null && isActiveAndEnabled && (loop || Engine.time - start < clip.length);
+		public bool isPlaying => clip != null && isActiveAndEnabled && start > float.NegativeInfinity && (loop || Engine.time - start < clip.length);
 
 		public void Play() => start = Engine.time;
 		public void Stop() => start = float.NegativeInfinity;

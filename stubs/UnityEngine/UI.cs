@@ -132,7 +132,22 @@ namespace UnityEngine.UI
 		public bool horizontal { get; set; } = true;
 		public bool vertical { get; set; } = true;
 		public Vector2 velocity { get; set; }
-		public virtual void OnBeginDrag(PointerEventData eventData) { }
+		Vector2 pointerStart, contentStart;
+
+		public virtual void OnBeginDrag(PointerEventData eventData)
+		{
+			pointerStart = eventData.position;
+			if (content != null) contentStart = content.anchoredPosition;
+		}
+
+		// the content follows the pointer along the axes the view scrolls
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (content == null) return;
+			var d = eventData.position - pointerStart;
+			content.anchoredPosition = contentStart + new Vector2(horizontal ? d.x : 0, vertical ? d.y : 0);
+		}
+
 		public virtual void OnEndDrag(PointerEventData eventData) { }
 		public float verticalNormalizedPosition { get; set; }
 		public float horizontalNormalizedPosition { get; set; }

@@ -27,8 +27,25 @@ namespace Shephy.Tests {
 			screen = Host.Command("tap Button_advNext");
 			Assert.Contains("Text_adv: \"Shephy: the story begins.\\nThe jumped-to scenario goes on.\"", screen);
 
-			Host.Command("tap Button_advNext");
+			screen = Host.Command("tap Button_advNext");
 			Assert.Equal("Title", Engine.ActiveScene);
+			Assert.DoesNotContain("bgm_example", screen);	// the scenario stops its BGM before it ends
+		}
+
+		[Fact]
+		public void StopPlayerStopsTheLoopingSound() {
+			Assert.Contains("(playing bgm_auto)", LoadExample());
+			Assert.DoesNotContain("(playing bgm_auto)", Host.Command("tap Button_stopPlayer"));
+		}
+
+		[Fact]
+		public void AnimationThatRunsOnIsShownAsItStands() {
+			LoadExample();
+			Host.Command("tap Toggle_anime");	// AlphaChange animates for as long as it is on
+			var screen = Host.Command("tap Button_textAnime");
+			Assert.Contains("Text_anime: \"Shephy: ", screen);
+			Assert.DoesNotContain("a thousand", screen);
+			Assert.Contains("a thousand", Host.Command("wait 10"));
 		}
 
 		static int Items() => GameObject.Find("Inserts").transform.Cast<Transform>().Count(t => t.name == "Item(Clone)");
@@ -98,19 +115,18 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
-		public void FixedScrollViewSnapsToAPageAndStopsAtTheLast() {
-			LoadExample();
+		public void FixedScrollViewTurnsAPageAFlickAndStopsAtTheLast() {
+			Assert.Contains("FixedScrollView: [scroll 0,0]", LoadExample());
+			Assert.Contains("FixedScrollView: [scroll -500,0]", Host.Command("flick FixedScrollView left"));
+			for (int i = 0; i < 4; i++) Host.Command("flick FixedScrollView left");
 			var view = GameObject.Find("FixedScrollView").GetComponent<FixedScrollView>();
-			view.content.anchoredPosition = new Vector2(-130, 0);
-			Engine.Frame();
-			Assert.Equal(-100f, view.content.anchoredPosition.x, 3);
-			Assert.Equal(3, view.getContentIndex());
-
-			view.content.anchoredPosition = new Vector2(-1000, 0);
-			Engine.Frame();
-			Assert.Equal(-200f, view.content.anchoredPosition.x, 3);
+			Assert.Equal(-2000f, view.content.anchoredPosition.x, 3);
 			Assert.Equal(4, view.getContentIndex());
 
+			// a part-way position snaps to the nearest page, but not while the view still moves fast
+			view.content.anchoredPosition = new Vector2(-1300, 0);
+			Engine.Frame();
+			Assert.Equal(-1500f, view.content.anchoredPosition.x, 3);
 			view.velocity = new Vector2(300, 0);
 			view.content.anchoredPosition = new Vector2(-130, 0);
 			Engine.Frame();
