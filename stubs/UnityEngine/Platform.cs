@@ -9,6 +9,7 @@ namespace UnityEngine
 	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, AutoRotation = 5 }
 	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum TouchPhase { Began }
 
 	public static class Time
 	{
@@ -20,6 +21,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
+		public TouchPhase phase;
 	}
 
 	public static class Input
@@ -31,6 +33,7 @@ namespace UnityEngine
 		public static bool multiTouchEnabled { get; set; }
 
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+		public static bool GetMouseButton(int button) => button == 0 && mouse;
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 		public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");

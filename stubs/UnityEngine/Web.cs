@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -17,6 +18,7 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		internal static readonly List<WWW> pending = new List<WWW>();
 		readonly Task task;
+		readonly CancellationTokenSource abort = new CancellationTokenSource();
 		byte[] _bytes;
 		string _error;
 
@@ -32,7 +34,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using var res = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+				using var res = form == null ? await client.GetAsync(url, abort.Token) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields), abort.Token);
 				_bytes = await res.Content.ReadAsByteArrayAsync();
 				if (!res.IsSuccessStatusCode) _error = (int)res.StatusCode + " " + res.ReasonPhrase;
 			}
@@ -47,7 +49,7 @@ namespace UnityEngine
 		public string error => isDone ? _error : null;
 		public byte[] bytes => isDone ? _bytes : new byte[0];
 
-		public void Dispose() { }
+		public void Dispose() => abort.Cancel();	// aborts a request that has not finished
 
 		public static string EscapeURL(string s) => Uri.EscapeDataString(s).Replace("%20", "+");
 	}

@@ -1,8 +1,14 @@
+using System.Collections;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using aldaTix.File;
+using aldaTix.i;
 using aldaTix.input;
 using aldaTix.Std;
 using aldaTix.UI;
+using aldaTix.Web;
 using Player;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,6 +84,14 @@ namespace Shephy.Tests {
 			Thread.Sleep(200);
 			plain.update();
 			Assert.True(plain.isTargetMilliSec());
+
+			// the time paused does not count once it plays again
+			plain.reStart();
+			plain.pause();
+			Thread.Sleep(200);
+			plain.play();
+			plain.update();
+			Assert.False(plain.isTargetMilliSec());
 		}
 
 		[Fact]
@@ -131,6 +145,68 @@ namespace Shephy.Tests {
 			view.content.anchoredPosition = new Vector2(-130, 0);
 			Engine.Frame();
 			Assert.Equal(-130f, view.content.anchoredPosition.x, 3);
+
+			// a vertical view snaps to the page its content stands at
+			view.velocity = Vector2.zero;
+			view.horizontal = false;
+			view.vertical = true;
+			view.content.sizeDelta = new Vector2(100, 5 * 500 - 20);
+			view.content.anchoredPosition = new Vector2(0, 1000);
+			Engine.Run(0.1f);
+			Assert.Equal(1000f, view.content.anchoredPosition.y, 3);
+
+			// with no page shown it stays where it is
+			foreach (Transform page in view.content) page.gameObject.SetActive(false);
+			view.contentUpdate();
+			Engine.Frame();
+			Assert.Equal(1000f, view.content.anchoredPosition.y, 3);
+		}
+
+		[Fact]
+		public void NotRotationHoldsTheRotationItStartsWith() {
+			LoadExample();
+			var original = GameObject.Find("NotRotation");
+			original.transform.eulerAngles = new Vector3(0, 0, 30);
+			var copy = Object.Instantiate(original);
+			copy.transform.eulerAngles = new Vector3(0, 0, 90);
+			Engine.Frame();
+			Assert.Equal(30f, copy.transform.eulerAngles.z, 3);
+		}
+
+		[Fact]
+		public void CheckTextureReadsTheSavedFileAndGivesNoneForAMissingOne() {
+			LoadExample();
+			Assert.Contains("Image_file: <example.png>", Host.Command("tap Button_checkTexture"));
+			var getter = new GetterITexture();
+			getter.set("/missing.png");
+			Assert.Null(getter.getter().get());
+		}
+
+		class Receiver : IAccessReceive {
+			public WWW www;
+			public void accessBefore() { }
+			public bool accessing() => true;
+			public IEnumerator accessed(WWW www) { this.www = www; yield break; }
+			public bool accessBreak() => true;
+		}
+
+		[Fact]
+		public void MinimumAccessGivesUpAtItsTimeOut() {
+			LoadExample();
+			var server = new TcpListener(IPAddress.Loopback, 0);
+			server.Start();	// takes the connection and never answers
+			try {
+				var access = MinimumAccess.GetInstance();
+				var receiver = new Receiver();
+				access.setReceive(receiver);
+				access.setTimeOut(100);
+				access.StartCoroutine(access.access("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/"));
+				Engine.Run(1f);
+				Assert.True(access.isTimeOut());
+				Assert.NotNull(receiver.www);
+			} finally {
+				server.Stop();
+			}
 		}
 
 		static void Move(Vector3 from, Vector3 by) {
@@ -153,10 +229,14 @@ namespace Shephy.Tests {
 			Assert.Equal(MFInput.InputType.Flick, MFInput.nowType);
 			Assert.Equal(MFInput.DirectionType.Left, MFInput.nowDirection);
 
-			// 130 degrees lies in both the up and the left range: left wins
+			// 130 degrees is up; left begins past 135
 			Move(p, new Vector3(-64.3f, 76.6f, 0));
 			Assert.Equal(MFInput.InputType.Swipe, MFInput.nowType);
-			Assert.Equal(MFInput.DirectionType.Left, MFInput.nowDirection);
+			Assert.Equal(MFInput.DirectionType.Up, MFInput.nowDirection);
+
+			// the button let go far from where it went down: MFDownInput reports no swipe while nothing is held
+			Engine.Frame();
+			Assert.Equal(MFDownInput.InputType.Non, MFDownInput.nowType);
 		}
 	}
 }

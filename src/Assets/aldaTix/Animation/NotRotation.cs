@@ -13,7 +13,7 @@ namespace aldaTix.Animation{
 		//----------------------------------------------------
 		//----------------------------------------------------
 		void Awake(){
-			_vec3 = new Vector3(_rect.rotation.x,_rect.rotation.y,_rect.rotation.z);
+			_vec3 = _rect.eulerAngles;
 		}
 
 		// Use this for initialization

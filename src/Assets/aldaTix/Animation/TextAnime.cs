@@ -40,7 +40,7 @@ namespace aldaTix.Animation{
 		void Update () {
 			for(int i=0;i<_text.Length;i++){
 				if(!_canStart[i]){
-					return;
+					continue;
 				}
 				if(_canUpdate[i]){
 					StartCoroutine(charUpdate(i));

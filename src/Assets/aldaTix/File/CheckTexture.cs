@@ -31,6 +31,9 @@ namespace aldaTix.File{
 			Texture2D tex = getTextrue(pass);
 			if(tex == null){
 				Debug.LogError("NoTexture "+pass+" "+this.GetType().FullName);
+				if(_iDialog == null){
+					return tex;
+				}
 				
 				IDialog2 iDi = _iDialog.GetComponent<IDialog2>().show(_canvas);
 				iDi.setContent(0,"Error");
@@ -44,6 +47,9 @@ namespace aldaTix.File{
 		// テクスチャを取得する
 		private Texture2D getTextrue(string checkFilePass){
 			byte[] buf = null;
+			if(!System.IO.File.Exists(checkFilePass)){
+				return null;
+			}
 			using(FileStream fs = System.IO.File.OpenRead(checkFilePass)){
 				if(fs.CanRead){
 					buf = new byte[fs.Length];

@@ -32,7 +32,7 @@ namespace aldaTix.Scene{
 		}
 		
 		// Update is called once per frame
-		void FixedUpdate () {
+		void Update () {
 			if(Input.touchCount >= 2){
 				return;
 			}

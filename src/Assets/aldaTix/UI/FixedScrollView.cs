@@ -88,10 +88,13 @@ namespace aldaTix.UI {
 		}
 
 		void fixedPos () {
+			if (_maxCount == 0) {
+				return;
+			}
 			float unitSize = (ContentSize + spacingScrollView) / _maxCount;
 			float count = (Mathf.Abs (ContentPos) / unitSize);
 
-			if (ContentPos > 0) {
+			if (vertical ? ContentPos < 0 : ContentPos > 0) {
 				count *= -1;
 			}
 

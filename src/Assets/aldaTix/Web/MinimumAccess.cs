@@ -58,7 +58,9 @@ namespace aldaTix.Web {
 						yield return 0;
 					}
 
-					yield return _www;
+					if (_www.isDone) {
+						yield return _www;
+					}
 
 					yield return StartCoroutine(_iAccessReceive.accessed(_www));
 

@@ -41,7 +41,7 @@ namespace aldaTix.input{
 			// CheckInput
 			nowType = InputType.Non;
 			
-			if(_swipeLength <= Vector2.Distance(Input.mousePosition, beginPos)) nowType = InputType.Swipe;
+			if((Input.GetMouseButton(0) || Input.GetMouseButtonUp(0)) && _swipeLength <= Vector2.Distance(Input.mousePosition, beginPos)) nowType = InputType.Swipe;
 			
 			// 方向を分からせる
 			if(nowType == InputType.Swipe){
@@ -60,7 +60,7 @@ namespace aldaTix.input{
 					nowDirection = DirectionType.Up;
 				}
 				// 左
-				if(rad>=126 && rad<=225){
+				if(rad>=136 && rad<=225){
 					nowDirection = DirectionType.Left;
 				}
 				// 下

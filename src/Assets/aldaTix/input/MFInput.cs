@@ -83,7 +83,7 @@ namespace aldaTix.input{
 					nowDirection = DirectionType.Up;
 				}
 				// 左
-				if(rad>=126 && rad<=225){
+				if(rad>=136 && rad<=225){
 					nowDirection = DirectionType.Left;
 				}
 				// 下

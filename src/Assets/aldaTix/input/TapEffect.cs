@@ -43,7 +43,7 @@ namespace aldaTix.input{
 			Vector3 input;
 			
 			// タッチして
-			if(Input.touchCount > 0){
+			if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began){
 				input = Input.GetTouch(0).position;
 			}else if(Input.GetMouseButtonDown(0)){
 				input = Input.mousePosition;

@@ -103,7 +103,7 @@ namespace aldaTix.Sound
 		}
 
 		public void bgm(AudioClip aClip,float finVol = 1,float VolTime = 0){
-			if (_aSourceBGM.isPlaying && _aSourceBGM.clip == aClip) {
+			if (_aSourceBGM.isPlaying && _aSourceBGM.clip == aClip && !(_list_volume.ContainsKey (_aSourceBGM) && _list_volume [_aSourceBGM] [4] == 1f)) {
 				return;
 			}
 			_aSourceBGM.loop = true;

@@ -74,10 +74,10 @@ namespace aldaTix.Std
 				lbstr = new string[]{"\\n"};
 			}
 			string[] strs = text.Split(lbstr, System.StringSplitOptions.None);
-			string b = string.Empty;
+			string b = null;
 			foreach (string item in strs) {
 				
-				if (b == string.Empty) {
+				if (b == null) {
 					b = item;
 					continue;
 				}
@@ -90,10 +90,10 @@ namespace aldaTix.Std
 		{
 			string[] lbstr = new string[]{"，"};
 			string[] strs = text.Split(lbstr, System.StringSplitOptions.None);
-			string b = string.Empty;
+			string b = null;
 			foreach (string item in strs) {
 
-				if (b == string.Empty) {
+				if (b == null) {
 					b = item;
 					continue;
 				}

@@ -39,11 +39,13 @@ namespace aldaTix.Std{
 			_pauseMilliSec = _nowMilliSec;
 		}
 		public void play(){
-			if(!_started)
+			if(!_started || !_paused)
 			{
 				return;
 			}
 			_paused = false;
+			_nowMilliSec = getNowTime ();
+			_startMilliSec += _nowMilliSec - _pauseMilliSec;
 		}
 
 		public void stop(){
@@ -110,11 +112,7 @@ namespace aldaTix.Std{
 		}
 
 		protected ulong getNowTime(){
-			UInt64 sec = (ulong)(DateTime.Now.Day * 24L * 60L * 60L * 1000L +
-				DateTime.Now.Hour * 60L * 60L * 1000L +
-				DateTime.Now.Minute * 60L * 1000L +
-				DateTime.Now.Second * 1000L) + 
-				(ulong)DateTime.Now.Millisecond;
+			UInt64 sec = (ulong)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond);
 						return sec;
 		}
 

@@ -109,7 +109,7 @@ namespace aldaTix.UI
 
 
 				if (canvas == null) {
-					canvas = GameObject.Find ("Canvas").GetComponent<Canvas> ();
+					canvas = GameObject.Find ("Canvas")?.GetComponent<Canvas> ();
 				}
 				if (canvas != null) {
 					_tempDialog.transform.SetParent (canvas.transform, false);
