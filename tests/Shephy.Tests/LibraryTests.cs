@@ -9,6 +9,7 @@ using aldaTix.input;
 using aldaTix.Std;
 using aldaTix.UI;
 using aldaTix.Web;
+using elteRo.AdvSystem;
 using Player;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,6 +33,13 @@ namespace Shephy.Tests {
 
 			screen = Host.Command("tap Button_advNext");
 			Assert.Contains("Text_adv: \"Shephy: the story begins.\\nThe jumped-to scenario goes on.\"", screen);
+
+			// an image line whose target or file is not there ends at once
+			var maker = (ICommandMaker)GameObject.Find("ADV").GetComponent<CommandImg>();
+			var command = maker.getCommand("@img name=nobody image=Image/example_chara", GameObject.Find("ADV"));
+			command.doCommand();
+			Engine.Frame();
+			Assert.True(command.isEnd());
 
 			screen = Host.Command("tap Button_advNext");
 			Assert.Equal("Title", Engine.ActiveScene);

@@ -79,12 +79,16 @@ namespace elteRo.AdvSystem {
 
 			if (tex == null) {
 				Debug.LogError ("@img error " + _filePass);
+				_isEnd = true;
+				yield break;
 			}
 
 			Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width,tex.height), Vector2.zero);
 
 			ADVImage image = getADVImage();
-			yield return StartCoroutine(image.changeImage(sprite));
+			if (image != null) {
+				yield return StartCoroutine(image.changeImage(sprite));
+			}
 
 			_isEnd = true;
 		}
@@ -92,7 +96,9 @@ namespace elteRo.AdvSystem {
 		private IEnumerator clearImage() {
 
 			ADVImage image = getADVImage();
-			yield return StartCoroutine(image.clearImage());
+			if (image != null) {
+				yield return StartCoroutine(image.clearImage());
+			}
 
 			_isEnd = true;
 		}
