@@ -109,6 +109,18 @@ namespace Shephy.Tests {
 		}
 
 		[Fact]
+		public void TutorialStartsAfreshBesideASuspendedGame() {
+			StartGame();
+			Deal(CardEvent.Type.MULTIPLY, CardSheep.Group.ONE);
+			Host.Command("flick Hand0 up");
+			Assert.Equal(1L, (long)BreakData.getDic()[BreakData.GAME_CARD_USE_COUNT]);
+			TestSetup.Load("PracticeMenu");
+			Host.Command("tap Button_tutorial");
+			Assert.StartsWith("== Game ==", Host.Command("tap Button_ok"));
+			Assert.Equal(0L, (long)BetweenScenes.getDic()[BetweenScenes.GAME_CARD_USE_COUNT]);
+		}
+
+		[Fact]
 		public void UnderstandingPlaysCardAfterCardFromTheWholeDeckInHand() {
 			StartGame();
 			Assert.DoesNotContain("Menu_retryUpgrade", Host.Command("tap Menu"));

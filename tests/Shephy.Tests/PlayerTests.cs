@@ -32,8 +32,16 @@ namespace Shephy.Tests {
 
 		[Fact]
 		public void LogoPassesToTitle() {
+			TestSetup.FreshSave();
 			Host.Start();
 			Assert.StartsWith("== Title ==", Host.Screen());
+
+			// a saved portrait direction lets the screen turn
+			var dic = BetweenScenes.getDic();
+			dic[BetweenScenes.DISPLAY_DIRECTION] = 0L;
+			BetweenScenes.setDic(dic);
+			Host.Start();
+			Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
 		}
 
 		[Fact]

@@ -216,6 +216,7 @@ namespace Zalletix.Game
                 {
                     yield return new WaitForSeconds(0.1f);
                 }
+                Destroy(go);
                 funcBefore();
                 funcAfter();
             }

@@ -39,7 +39,7 @@ namespace Zalletix.Logo{
 
 		IEnumerator changeLandscapeAuto() {
 			yield return null;
-			Screen.orientation = ScreenOrientation.LandscapeLeft;
+			Screen.orientation = ScreenOrientation.AutoRotation;
 		}
 
 		void Update () {
@@ -52,6 +52,7 @@ namespace Zalletix.Logo{
 		IEnumerator changeScene() {
 			_goArcLogo.SetActive(true);
 			_canUpdate = false;
+			yield return new WaitForSeconds( _waitFirst );
 			_goLansalinLogo.SetActive(true);
 			yield return new WaitForSeconds( _waitSecond );
 			_mChangeScene.OnClick();

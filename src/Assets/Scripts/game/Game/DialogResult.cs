@@ -244,20 +244,20 @@ namespace Zalletix.Game
 				if ((long)_ts.TotalMinutes != 0) {
 					_str_time = (long)_ts.TotalMinutes + this._list_language[8][this._language_type];
 					_time_sec = (long)_ts.TotalSeconds - (long)_ts.TotalMinutes * 60;
+				}
 
-					if (_isUpdateBest) {
-						// 実績解除
-						if ((long)_ts.TotalSeconds <= AchievementData.BASIC_CLEARTIME * 60) {
-							AchievementData.UnlockAchievement (AchievementData.ACHIEVEMENT_BASIC_CLEARTIME);		// タイムアタック
-						}
+				if (_isUpdateBest) {
+					// 実績解除
+					if ((long)_ts.TotalSeconds <= AchievementData.BASIC_CLEARTIME * 60) {
+						AchievementData.UnlockAchievement (AchievementData.ACHIEVEMENT_BASIC_CLEARTIME);		// タイムアタック
+					}
 
-						if ((long)_ts.TotalSeconds <= AchievementData.BASIC_CLEARTIME2 * 60) {
-							AchievementData.UnlockAchievement (AchievementData.ACHIEVEMENT_BASIC_CLEARTIME2);		// タイムアタック
-						}
+					if ((long)_ts.TotalSeconds <= AchievementData.BASIC_CLEARTIME2 * 60) {
+						AchievementData.UnlockAchievement (AchievementData.ACHIEVEMENT_BASIC_CLEARTIME2);		// タイムアタック
+					}
 
-						if ((long)_ts.TotalSeconds <= AchievementData.BASIC_CLEARTIME3 * 60) {
-							AchievementData.UnlockAchievement (AchievementData.ACHIEVEMENT_BASIC_CLEARTIME3);		// タイムアタック
-						}
+					if ((long)_ts.TotalSeconds <= AchievementData.BASIC_CLEARTIME3 * 60) {
+						AchievementData.UnlockAchievement (AchievementData.ACHIEVEMENT_BASIC_CLEARTIME3);		// タイムアタック
 					}
 				}
 				this._text_basicTime.font = Std.getFontFile(this._strFontType);

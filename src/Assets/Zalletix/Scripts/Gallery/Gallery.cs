@@ -87,7 +87,7 @@ namespace Zalletix.Gallery
             }
 
 
-            _maxPage = _list_data.Count / _array.Length;
+            _maxPage = (_list_data.Count - 1) / _array.Length;
             _text_max.text = (_maxPage + 1).ToString();
             _nowPage = 0;
 

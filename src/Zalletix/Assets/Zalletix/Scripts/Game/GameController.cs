@@ -102,6 +102,7 @@ namespace Zalletix.Game {
 				if((int)(long)dic_betweenScenes[BetweenScenes.GAME_MODE] == (int)GameMode.TUTORIAL){
 					dic_break[BreakData.IS_SAVE] = (long)0;
 					BreakData.setDic(dic_break);
+					ck = false;
 				}else{
 					if(ck) {
 						_gameMode = (GameMode)(int)(long)dic_break[BreakData.GAME_MODE];

@@ -384,11 +384,8 @@ namespace Zalletix.Game
                 {
                     if (ce != null)
                     {
-                        foreach (CardEvent CE in ce)
-                        {
-                            if (ceList[i] == CE)
-                                continue;
-                        }
+                        if (ce.Contains(ceList[i]))
+                            continue;
                     }
 
                     _eventCard2[i].setMode(SelectCard.Mode.NoSelect_SolidColor); // 選択できない
