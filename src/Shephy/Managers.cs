@@ -264,7 +264,7 @@ namespace Shephy
 			_hand.Remove(ce);
 		}
 
-		public static int getHandCradIndex(CardEvent ce){
+		public static int getHandCardIndex(CardEvent ce){
 			return _hand.IndexOf(ce);
 		}
 

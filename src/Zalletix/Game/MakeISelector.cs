@@ -88,7 +88,7 @@ namespace Zalletix.Game{
 				ManagerDeck.deckShuffle();
 				_mi._drawManager.selectFirstHandCard();
 				// うまれかわり選択キャンセル時のみ、うまれかわりを山に戻す
-				int i = ManagerHandCard.getHandCradIndex(this._ce);
+				int i = ManagerHandCard.getHandCardIndex(this._ce);
 				_mi._drawManager.setHideCardByHandCard(i, true);
 				_mi._go_noTap.SetActive(false);
 			}
@@ -158,7 +158,7 @@ namespace Zalletix.Game{
 				ManagerDeck.deckShuffle();
 				_mi._drawManager.selectFirstHandCard();
 				// うまれかわり選択キャンセル時のみ、うまれかわりを山に戻す
-				int i = ManagerHandCard.getHandCradIndex(this._ceASP);
+				int i = ManagerHandCard.getHandCardIndex(this._ceASP);
 				_mi._drawManager.setHideCardByHandCard(i, true);
 				_mi._go_noTap.SetActive(false);
 			}
@@ -856,7 +856,7 @@ namespace Zalletix.Game{
 			}
 
 			public void drawDialog(){
-				int i = ManagerHandCard.getHandCradIndex(this._ce) +1;
+				int i = ManagerHandCard.getHandCardIndex(this._ce) +1;
 				List<int> li = new List<int>();
 				ICardEvent iCE = Std.getCard(li, this._ce);
 				// 全能の羊から使われた場合は手札の位置を指定しない
@@ -1016,7 +1016,7 @@ namespace Zalletix.Game{
 			}
 
 			public void drawDialog(){
-				int i = ManagerHandCard.getHandCradIndex(this._ce) +1;
+				int i = ManagerHandCard.getHandCardIndex(this._ce) +1;
 				List<int> li = new List<int>();
 				ICardEvent iCE = Std.getCard(li, this._ce);
 				Dictionary<string, int> dic = iCE.checkSelectCard(-i);
