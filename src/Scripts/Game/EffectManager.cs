@@ -434,10 +434,10 @@ namespace Zalletix.Game
                 funcAfter();
             }
         }
-        private class FillTheEarch : IEffect
+        private class FillTheEarth : IEffect
         {
             private List<int> _list;
-            public FillTheEarch(List<int> list)
+            public FillTheEarth(List<int> list)
             {
                 _list = list;
             }
@@ -670,7 +670,7 @@ namespace Zalletix.Game
                     break;
                 case CardEvent.Type.FILL_THE_EARTH:
                     {
-                        e = new FillTheEarch(list);
+                        e = new FillTheEarth(list);
                     }
                     break;
                 case CardEvent.Type.DOMINION:

@@ -317,7 +317,7 @@ namespace Zalletix.Game
         }
 
 
-        public void selectFillTheEarch(List<CardEvent> ce = null)
+        public void selectFillTheEarth(List<CardEvent> ce = null)
         {
 
             // 場のカード

@@ -606,7 +606,7 @@ namespace Zalletix.Game{
 					ret = new SelectMultiply(ce);dialog = new DialogFuncBasic(ret, ce);
 					ret.setFunc(dialog.funcYes, dialog.funcNo, dialog.funcYes, dialog.funcNo); return ret;
 				case CardEvent.Type.FILL_THE_EARTH:
-					ret = new SelectFillTheEarch(ce);dialog = new DialogFuncBasic(ret, ce);
+					ret = new SelectFillTheEarth(ce);dialog = new DialogFuncBasic(ret, ce);
 					ret.setFunc(dialog.funcYes, dialog.funcNo, dialog.funcYes, dialog.funcNo); return ret;
 				case CardEvent.Type.SHEEP_DOG:
 				case CardEvent.Type.PLANNING_SHEEP:
@@ -745,7 +745,7 @@ namespace Zalletix.Game{
 			}
 		}
 
-		private class SelectFillTheEarch : ISelector{
+		private class SelectFillTheEarth : ISelector{
 			private UnityAction _funcYes;
 			private UnityAction _funcNo;
 			private CardEvent _ce;
@@ -753,7 +753,7 @@ namespace Zalletix.Game{
 			private GameObject objGOswitch;
 			private IDialog2 iDialog;
 
-			public SelectFillTheEarch(CardEvent ce){
+			public SelectFillTheEarth(CardEvent ce){
 				this._ce = ce;
 			}
 
@@ -800,7 +800,7 @@ namespace Zalletix.Game{
 						_mi._selectedCE
 					};
 				}
-				_mi._drawManager.selectFillTheEarch(l);
+				_mi._drawManager.selectFillTheEarth(l);
 
 				this.iDialog = _mi._go_iDialogCardSelect.GetComponent<IDialog2>().show(null);
 				this.iDialog.setClickEvent(0, _funcYes);
