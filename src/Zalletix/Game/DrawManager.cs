@@ -158,7 +158,7 @@ namespace Zalletix.Game
             }
         }
 
-        public void selectSceondHandCard(Dictionary<string, int> check_list)
+        public void selectSecondHandCard(Dictionary<string, int> check_list)
         {
 
             List<CardSheep> csList;

@@ -865,7 +865,7 @@ namespace Zalletix.Game{
 				}
 				Dictionary<string, int> dic = iCE.checkSelectCard(-i);
 				// (some text) showing thing, like on,off
-				_mi._drawManager.selectSceondHandCard(dic);
+				_mi._drawManager.selectSecondHandCard(dic);
 
 				this.iDialog = _mi._go_iDialogCardSelect.GetComponent<IDialog2>().show(null);
 				this.iDialog.setClickEvent(0, _funcYes);
@@ -1021,7 +1021,7 @@ namespace Zalletix.Game{
 				ICardEvent iCE = Std.getCard(li, this._ce);
 				Dictionary<string, int> dic = iCE.checkSelectCard(-i);
 				// (some text) showing thing, like on,off
-				_mi._drawManager.selectSceondHandCard(dic);
+				_mi._drawManager.selectSecondHandCard(dic);
 
 				this.iDialog = _mi._go_iDialogTest.GetComponent<IDialog2>().show(null);
 				this.iDialog.setClickEvent(0, _funcYes);
