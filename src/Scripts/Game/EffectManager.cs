@@ -896,7 +896,7 @@ namespace Zalletix.Game
             }
             if (_list_move[ManagerField.reserveNumber.Exchange].Count == 0)
             {
-                _drawManager.dispOnlyFiledSheep(_list_fieldCard);
+                _drawManager.dispOnlyFieldSheep(_list_fieldCard);
             }
             if (_list_move[ManagerField.reserveNumber.Alive].Count != 0 || _list_move[ManagerField.reserveNumber.Exchange].Count != 0)
             {
@@ -1043,7 +1043,7 @@ namespace Zalletix.Game
                     int num = int.Parse(strInfo[3]);
                     int numm = rn == ManagerField.reserveNumber.Exchange ? _list_move[rn][int.Parse(strInfo[1])] % 100 : _list_move[rn][int.Parse(strInfo[1])];
                     var cs = _list_SheepMountain[numm][int.Parse(strInfo[2])];
-                    _drawManager.setFiledSheepImage(num, cs);
+                    _drawManager.setFieldSheepImage(num, cs);
                     _go_fieldSheepMove[num].GetComponent<Image>().enabled = false;
                     _list_fieldCard.Add(cs);
                 }

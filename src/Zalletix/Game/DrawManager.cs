@@ -539,7 +539,7 @@ namespace Zalletix.Game
 
 
 
-        public void changeFiledSheep(int src,int dst)
+        public void changeFieldSheep(int src,int dst)
         {
 
             List<CardSheep> cs;
@@ -558,7 +558,7 @@ namespace Zalletix.Game
         }
 
 
-        public void setFiledSheepImage(int index,CardSheep cs)
+        public void setFieldSheepImage(int index,CardSheep cs)
         {
 
             if (index < 0 || index > Std.MAX_SHEEP_MOUNTAIN -1)
@@ -572,7 +572,7 @@ namespace Zalletix.Game
         }
 
 
-        public void dispOnlyFiledSheep(List<CardSheep> list_cs)
+        public void dispOnlyFieldSheep(List<CardSheep> list_cs)
         {
 
             int i= 0;

@@ -315,7 +315,7 @@ namespace Zalletix.Game{
 		}
 
 		public void moveSheepChangeImage(int src, int dst){
-			this._drawManager.changeFiledSheep(src, dst);
+			this._drawManager.changeFieldSheep(src, dst);
 		}
 
 		/*
