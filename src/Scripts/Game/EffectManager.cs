@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using System.Collections;
 using UnityEngine.Events;
 using Shephy;
 using Zalletix.Data;
