@@ -53,12 +53,12 @@ namespace Zalletix.Game {
 			Dictionary<string, object> dic_save = BetweenScenes.getDic();
 			_language_type = "text";
 			_strFontType = Shephy.Std.FONT_PATH_JP_EN;
-			if((long)dic_save[BetweenScenes.LANGUAGE] == 1){
+			if((long)dic_save[BetweenScenes.LANGUAGE] == LanguageType.EN){
 				_language_type = "text_en";
-			}else if((long)dic_save[BetweenScenes.LANGUAGE] == 3) {
+			}else if((long)dic_save[BetweenScenes.LANGUAGE] == LanguageType.KR) {
 				_language_type = "text_kr";
 				_strFontType = Shephy.Std.FONT_PATH_KR_CN;
-			}else if((long)dic_save[BetweenScenes.LANGUAGE] == 2) {
+			}else if((long)dic_save[BetweenScenes.LANGUAGE] == LanguageType.CN) {
 				_language_type = "text_cn";
 				_strFontType = Shephy.Std.FONT_PATH_KR_CN;
 			}
@@ -86,12 +86,12 @@ namespace Zalletix.Game {
 			Dictionary<string, object> dic_save = BetweenScenes.getDic();
 			_language_type = "text";
 			_strFontType = Shephy.Std.FONT_PATH_JP_EN;
-			if((long)dic_save[BetweenScenes.LANGUAGE] == 1){
+			if((long)dic_save[BetweenScenes.LANGUAGE] == LanguageType.EN){
 				_language_type = "text_en";
-			}else if((long)dic_save[BetweenScenes.LANGUAGE] == 3) {
+			}else if((long)dic_save[BetweenScenes.LANGUAGE] == LanguageType.KR) {
 				_language_type = "text_kr";
 				_strFontType = Shephy.Std.FONT_PATH_KR_CN;
-			}else if((long)dic_save[BetweenScenes.LANGUAGE] == 2) {
+			}else if((long)dic_save[BetweenScenes.LANGUAGE] == LanguageType.CN) {
 				_language_type = "text_cn";
 				_strFontType = Shephy.Std.FONT_PATH_KR_CN;
 			}
