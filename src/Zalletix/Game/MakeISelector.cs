@@ -543,14 +543,14 @@ namespace Zalletix.Game{
 			if(lang == LanguageType.JP){
 				str_text = dic["text"];
 				str_name = dic["name"];
-				if((int)(long)dicc[BetweenScenes.GAME_MODE] == 7 && int.Parse(dic["id"]) == 13){
+				if((int)(long)dicc[BetweenScenes.GAME_MODE] == (int)Std.GameMode.SACRIFICE && int.Parse(dic["id"]) == (int)CardEvent.Type.PLAGUE){
 					str_text = dic["text2"];
 					str_name = dic["name2"];
 				}
 			}else if(lang == LanguageType.EN){
 				str_text = dic["text_en"];
 				str_name = dic["name_en"];
-				if((int)(long)dicc[BetweenScenes.GAME_MODE] == 7 && int.Parse(dic["id"]) == 13){
+				if((int)(long)dicc[BetweenScenes.GAME_MODE] == (int)Std.GameMode.SACRIFICE && int.Parse(dic["id"]) == (int)CardEvent.Type.PLAGUE){
 					str_text = dic["text2_en"];
 					str_name = dic["name2_en"];
 				}
@@ -558,7 +558,7 @@ namespace Zalletix.Game{
 				str_text = dic["text_kr"];
 				str_name = dic["name_kr"];
 				fontpath = Std.FONT_PATH_KR_CN;
-				if((int)(long)dicc[BetweenScenes.GAME_MODE] == 7 && int.Parse(dic["id"]) == 13){
+				if((int)(long)dicc[BetweenScenes.GAME_MODE] == (int)Std.GameMode.SACRIFICE && int.Parse(dic["id"]) == (int)CardEvent.Type.PLAGUE){
 					str_text = dic["text2_kr"];
 					str_name = dic["name2_kr"];
 				}
@@ -566,7 +566,7 @@ namespace Zalletix.Game{
 				str_text = dic["text_cn"];
 				str_name = dic["name_cn"];
 				fontpath = Std.FONT_PATH_KR_CN;
-				if((int)(long)dicc[BetweenScenes.GAME_MODE] == 7 && int.Parse(dic["id"]) == 13){
+				if((int)(long)dicc[BetweenScenes.GAME_MODE] == (int)Std.GameMode.SACRIFICE && int.Parse(dic["id"]) == (int)CardEvent.Type.PLAGUE){
 					str_text = dic["text2_cn"];
 					str_name = dic["name2_cn"];
 				}
