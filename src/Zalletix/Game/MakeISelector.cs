@@ -447,7 +447,7 @@ namespace Zalletix.Game{
 							List<int> l = this._selectedIS.getList();
 							ICardEvent iCE = Std.getCard(l, ce);
 							canUpdateState rslt = iCE.canUpdate();
-							if((int)rslt >= 2){
+							if((int)rslt >= (int)canUpdateState.NO_EFFECT){
 								aldaTix.Sound.Sound se = aldaTix.Sound.Sound.getInstance();
 								se.play("SE/dialog");
 								IDialog2 iDialog = this._go_iDialog.GetComponent<IDialog2>().show(null);
@@ -457,7 +457,7 @@ namespace Zalletix.Game{
 								iDialog.setContentFont(0, this._strFontType);
 								iDialog.setContent(0, this._list_language[1][this._language_type]);
 								iDialog.setContentFont(1, this._strFontType);
-								iDialog.setContent(1, this._list_language[37+((int)rslt-2)][this._language_type]);
+								iDialog.setContent(1, this._list_language[37+((int)rslt-(int)canUpdateState.NO_EFFECT)][this._language_type]);
 								this._flickDialogNow = true;
 								return;
 							}
