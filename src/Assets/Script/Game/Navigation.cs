@@ -39,7 +39,7 @@ namespace Zalletix.Game{
 		public void OnClick_end() {
 			_sound.play( "SE/ok" );
 			Dictionary<string, object> dic = SaveData.getDic();
-			dic[SaveData.FIRST_PLAY] = (long)((int)(long)dic[SaveData.FIRST_PLAY] | (int)SaveData.FIRST_PLAY_GAME);
+			dic[SaveData.FIRST_PLAY] = (long)((int)(long)dic[SaveData.FIRST_PLAY] | SaveData.FIRST_PLAY_GAME);
 			SaveData.setDic( dic );
 			GameController._navigationCount = 0;
 			GameController._goNavigation = null;
@@ -86,7 +86,7 @@ namespace Zalletix.Game{
 
 		public void OnClick_howTo() {
 			_sound.play( "SE/ok" );
-			GameObject go = (GameObject)Instantiate(_go_howTo);
+			GameObject go = Instantiate(_go_howTo);
 			go.transform.SetParent(_canvas.transform, false);
 		}
 	}

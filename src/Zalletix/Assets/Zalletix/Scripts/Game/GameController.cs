@@ -228,7 +228,7 @@ namespace Zalletix.Game {
 		
 		private IEnumerator waitGameClear(){
 			// 余韻の時間タップ禁止、紙を手前に表示
-			GameObject go = Instantiate(_go_paper) as GameObject;
+			GameObject go = Instantiate(_go_paper);
 			go.transform.SetParent(_canvas.transform, false);
 			_image_noTap.gameObject.SetActive(true);
 			yield return new WaitForSeconds(_clearWait);
