@@ -209,13 +209,13 @@ namespace Zalletix.Game{
 		}
 
 		// set == trueで矢印表示
-		public void HandCardYajirusi(bool set, bool doble = false)
+		public void HandCardYajirusi(bool set, bool bDouble = false)
 		{
 			if( isHandCard ) {
 				if (_go_yajirusi != null) {
 					_go_yajirusi.SetActive(set);
 				}
-				if (doble && _go_yajirusi_re != null)
+				if (bDouble && _go_yajirusi_re != null)
 				{
 					_go_yajirusi_re.SetActive(set);
 				}
