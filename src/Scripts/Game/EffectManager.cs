@@ -980,18 +980,18 @@ namespace Zalletix.Game
                 if (int.Parse(strInfo[0]) >= 5)
                 {
                     ManagerField.reserveNumber rn = (int.Parse(strInfo[0]) == 5 ? ManagerField.reserveNumber.Alive : ManagerField.reserveNumber.Exchange);
-                    int fieldIndex = (rn == ManagerField.reserveNumber.Exchange ? _list_move[rn][int.Parse(strInfo[1])] % 100 : _list_move[rn][int.Parse(strInfo[1])]);
+                    int csNum = (rn == ManagerField.reserveNumber.Exchange ? _list_move[rn][int.Parse(strInfo[1])] % 100 : _list_move[rn][int.Parse(strInfo[1])]);
                     int moveCountCard = int.Parse(strInfo[2]);
-                    int cardMount = _list_SheepMountain[fieldIndex].Count - moveCountCard;
+                    int cardMount = _list_SheepMountain[csNum].Count - moveCountCard;
                     if (cardMount > 0)
                     {
-                        var card = _list_SheepMountain[fieldIndex][moveCountCard];
+                        var card = _list_SheepMountain[csNum][moveCountCard];
                         if (card != null)
                         {
-                            _drawManager._sheepCardDeck[fieldIndex].sprite = DrawManager.getSheepCard(card);
+                            _drawManager._sheepCardDeck[csNum].sprite = DrawManager.getSheepCard(card);
                         }
                     }
-                    _crumbleDeck.dispOnlySheepMountain(fieldIndex, cardMount);
+                    _crumbleDeck.dispOnlySheepMountain(csNum, cardMount);
                     _go_fieldSheepMove[int.Parse(strInfo[3])].GetComponent<Image>().enabled = true;
                 }
             }
