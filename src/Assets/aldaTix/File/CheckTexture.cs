@@ -28,7 +28,7 @@ namespace aldaTix.File{
 		public Texture2D get(){
 			
 			string pass = FileGlobal.getRootPass() + _filePass;
-			Texture2D tex = getTextrue(pass);
+			Texture2D tex = getTexture(pass);
 			if(tex == null){
 				Debug.LogError("NoTexture "+pass+" "+this.GetType().FullName);
 				if(_iDialog == null){
@@ -45,7 +45,7 @@ namespace aldaTix.File{
 		}
 		
 		// テクスチャを取得する
-		private Texture2D getTextrue(string checkFilePass){
+		private Texture2D getTexture(string checkFilePass){
 			byte[] buf = null;
 			if(!System.IO.File.Exists(checkFilePass)){
 				return null;
