@@ -55,7 +55,7 @@ namespace aldaTix.Std{
 		public void setTargetMilliSec(ulong targetMilliSec){
 			_targetMilliSec = targetMilliSec;
 		}
-		public float getTargetMilliSce(){
+		public float getTargetMilliSec(){
 			return _targetMilliSec;
 		}
 
@@ -104,10 +104,10 @@ namespace aldaTix.Std{
 			_nowMilliSec = getNowTime ();
 		}
 
-		public ulong getStartMilliSce(){
+		public ulong getStartMilliSec(){
 			return _startMilliSec;
 		}
-		public ulong getNowMilliSce(){
+		public ulong getNowMilliSec(){
 			return _nowMilliSec;
 		}
 
