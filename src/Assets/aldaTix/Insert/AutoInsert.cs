@@ -23,7 +23,7 @@ namespace aldaTix.Insert{
 		void Start () {
 			if(_returnObject != null){return;}
 			// コピー
-			_returnObject = Instantiate(_CopyTarget) as GameObject;
+			_returnObject = Instantiate(_CopyTarget);
 			_returnObject.SetActive(true);
 			// 親子関係を結ぶ
 			_returnObject.transform.SetParent(transform.parent,false);

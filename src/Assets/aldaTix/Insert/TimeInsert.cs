@@ -38,7 +38,7 @@ namespace aldaTix.Insert{
 			// 時間内で達した
 			_nowTime += Time.deltaTime;
 			if(_nowTime >= _time){
-				_returnObject = Instantiate(_CopyTarget) as GameObject;
+				_returnObject = Instantiate(_CopyTarget);
 				_returnObject.SetActive(true);
 				// 親子関係を結ぶ
 				_returnObject.transform.SetParent(transform.parent,false);

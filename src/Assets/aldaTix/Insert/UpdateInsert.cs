@@ -28,7 +28,7 @@ namespace aldaTix.Insert{
 		
 		public void update(){
 			// コピー
-			_returnObject = Instantiate(_CopyTarget) as GameObject;
+			_returnObject = Instantiate(_CopyTarget);
 			_returnObject.SetActive(true);
 			// 親子関係を結ぶ
 			_returnObject.transform.SetParent(_CopyDest.transform,false);

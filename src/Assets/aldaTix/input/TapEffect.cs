@@ -25,7 +25,7 @@ namespace aldaTix.input{
 			// canvas追加がない時はreturn
 			if(_canvas == null){return;}
 			// go_effect生成
-			GameObject copy = GameObject.Instantiate(_go_effect) as GameObject;
+			GameObject copy = GameObject.Instantiate(_go_effect);
 			copy.transform.SetParent(_canvas.transform,false);
 			copy.SetActive(false);
 			_go_effect = copy;

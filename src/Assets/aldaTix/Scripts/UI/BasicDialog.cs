@@ -102,7 +102,7 @@ namespace aldaTix.UI
 
 			if (obj_old == null) {
 				// dup instance
-				_tempDialog = Object.Instantiate(this) as BasicDialog;
+				_tempDialog = Object.Instantiate(this);
 				_callAfter = true;
 				_tempDialog.name = this.name;
 
