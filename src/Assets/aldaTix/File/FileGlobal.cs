@@ -20,8 +20,7 @@ namespace aldaTix.File{
 		
 		/// ROOTのパスを取得
 		public static string getRootPass(){
-			string pass = Application.persistentDataPath;
-			return pass;
+			return Application.persistentDataPath;
 		}
 	}
 }

@@ -112,8 +112,7 @@ namespace aldaTix.Std{
 		}
 
 		protected ulong getNowTime(){
-			UInt64 sec = (ulong)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond);
-						return sec;
+			return (ulong)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond);
 		}
 
 	}
