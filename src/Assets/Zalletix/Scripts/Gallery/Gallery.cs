@@ -83,7 +83,7 @@ namespace Zalletix.Gallery
 
             if (allCheck)
             {
-                AchievementData.UnlockAchievement(AchievementData.ACHIEVEMENT_GELLERY_COMPLETE);
+                AchievementData.UnlockAchievement(AchievementData.ACHIEVEMENT_GALLERY_COMPLETE);
             }
 
 
