@@ -58,21 +58,21 @@ namespace Zalletix.Game
 		void Start()
 		{
 			Dictionary<string, object> dic = Data.SaveData.getDic();
-			Dictionary<string, object> betweenScence = Data.BetweenScenes.getDic();
+			Dictionary<string, object> betweenScenes = Data.BetweenScenes.getDic();
 
 
 			_language_type = "text";
 			_str_font_type = Std.FONT_PATH_JP_EN;
-			if((long)betweenScence[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.EN)
+			if((long)betweenScenes[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.EN)
 			{
 				_language_type = "text_en";
 			}
-			else if((long)betweenScence[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.KO)
+			else if((long)betweenScenes[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.KO)
 			{
 				_str_font_type = Std.FONT_PATH_KR_CN;
 				_language_type = "text_kr";
 			}
-			else if((long)betweenScence[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.CN)
+			else if((long)betweenScenes[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.CN)
 			{
 				_str_font_type = Std.FONT_PATH_KR_CN;
 				_language_type = "text_cn";

@@ -137,9 +137,9 @@ namespace Zalletix.PostLoves
 				break;
 			}
 
-			Dictionary<string, object> betweenScence = Data.BetweenScenes.getDic();
-			betweenScence[Data.BetweenScenes.GAME_MODE] = (long)mode;
-			Data.BetweenScenes.setDic(betweenScence);
+			Dictionary<string, object> betweenScenes = Data.BetweenScenes.getDic();
+			betweenScenes[Data.BetweenScenes.GAME_MODE] = (long)mode;
+			Data.BetweenScenes.setDic(betweenScenes);
 
 			_directChangeScene.changeScene(nextScene);
 		}
@@ -176,9 +176,9 @@ namespace Zalletix.PostLoves
 
 			_sound.bgmStop(0.1f);
 
-			Dictionary<string, object> betweenScence = Data.BetweenScenes.getDic();
-			betweenScence[Data.BetweenScenes.GAME_MODE] = (long)mode;
-			Data.BetweenScenes.setDic(betweenScence);
+			Dictionary<string, object> betweenScenes = Data.BetweenScenes.getDic();
+			betweenScenes[Data.BetweenScenes.GAME_MODE] = (long)mode;
+			Data.BetweenScenes.setDic(betweenScenes);
 
 			_directChangeScene.changeScene("PostLoves" + _index);
 		}

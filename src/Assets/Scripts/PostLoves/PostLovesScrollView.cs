@@ -145,20 +145,20 @@ namespace Zalletix.PostLoves
 			{
 				List<Dictionary<string, string>> language = aldaTix.Std.CSVReader.getCSV( "CSV/language" );
 
-				Dictionary<string, object> betweenScence = Data.BetweenScenes.getDic();
+				Dictionary<string, object> betweenScenes = Data.BetweenScenes.getDic();
 				string str = "text";
 				string str_font_type = Std.FONT_PATH_JP_EN;
 
-				if((long)betweenScence[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.EN)
+				if((long)betweenScenes[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.EN)
 				{
 					str = "text_en";
 				}
-				else if((long)betweenScence[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.KO)
+				else if((long)betweenScenes[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.KO)
 				{
 					str = "text_kr";
 					str_font_type = Std.FONT_PATH_KR_CN;
 				}
-				else if((long)betweenScence[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.CN)
+				else if((long)betweenScenes[Data.BetweenScenes.LANGUAGE] == (long)ELanguage.CN)
 				{
 					str_font_type = Std.FONT_PATH_KR_CN;
 					str = "text_cn";

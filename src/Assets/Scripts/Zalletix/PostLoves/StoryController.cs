@@ -184,18 +184,18 @@ namespace Zalletix.PostLoves
 
             //言語設定を読み込む
             var dic = BetweenScenes.getDic();
-            string laguageType = "text_en";
+            string languageType = "text_en";
             string str_font_type = Shephy.Std.FONT_PATH_JP_EN;
-            if ((long)dic[BetweenScenes.LANGUAGE] == 1) laguageType = "text_en";
+            if ((long)dic[BetweenScenes.LANGUAGE] == 1) languageType = "text_en";
             else if ((long)dic[BetweenScenes.LANGUAGE] == 3)
             {
                 str_font_type = Shephy.Std.FONT_PATH_KR_CN;
-                laguageType = "text_kr";
+                languageType = "text_kr";
             }
             else if ((long)dic[BetweenScenes.LANGUAGE] == 2)
             {
                 str_font_type = Shephy.Std.FONT_PATH_KR_CN;
-                laguageType = "text_cn";
+                languageType = "text_cn";
             }
 
             if (_go_subTitleDispList.Count > 0)
@@ -213,7 +213,7 @@ namespace Zalletix.PostLoves
                             {
                                 if (dicCsv["id"] == id)
                                 {
-                                    text.text = CSVReader.changeTextLine(dicCsv[laguageType]);
+                                    text.text = CSVReader.changeTextLine(dicCsv[languageType]);
                                     break;
                                 }
                             }

@@ -102,13 +102,13 @@ namespace Zalletix.Game
 
         public void firstDrawEnemySheep()
         {
-            int tern = Controller.Turn;
+            int turn = Controller.Turn;
             if (Controller.Turn >= 4)
             {
-                tern = 3;
+                turn = 3;
             }
             var rot = _image_enemySheepCard.GetComponent<RectTransform>().eulerAngles;
-            _image_enemySheepCard.GetComponent<RectTransform>().eulerAngles = new Vector3(rot.x,rot.y, tern * 90);
+            _image_enemySheepCard.GetComponent<RectTransform>().eulerAngles = new Vector3(rot.x,rot.y, turn * 90);
 
         }
 
