@@ -38,7 +38,7 @@ namespace Zalletix.Setting
                 set = (long)dic[BetweenScenes.LANGUAGE];
             }
             //英語設定
-            if ((long)set == (int)LANGUAGE.EN)
+            if (set == (int)LANGUAGE.EN)
             {
                 foreach(var i in Jp)
                 {
@@ -61,7 +61,7 @@ namespace Zalletix.Setting
 
 
             //日本語設定
-            else if ((long)set == (int)LANGUAGE.JP)
+            else if (set == (int)LANGUAGE.JP)
             {
                 foreach (var i in Jp)
                 {
@@ -81,7 +81,7 @@ namespace Zalletix.Setting
                 }
                 return false;
             }
-            else if ((long)set == (int)LANGUAGE.KR)
+            else if (set == (int)LANGUAGE.KR)
             {
                 foreach (var i in Jp)
                 {
