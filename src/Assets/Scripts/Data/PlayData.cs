@@ -138,8 +138,7 @@ namespace Zalletix.Game
 			{
 				str_time = minutes + data[8][_language_type];
 			}
-			string str_time1 = str_time + span.Seconds + data[9][_language_type];
-			return str_time1;
+			return str_time + span.Seconds + data[9][_language_type];
 		}
 
 		private void SetScrollArrow()

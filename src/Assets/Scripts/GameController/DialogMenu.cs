@@ -155,8 +155,7 @@ namespace Zalletix.Game {
         }
 
         public void OnClick_rule () {
-            GameObject p_result = _go_dialogRule;
-							IDialog2 p_component = p_result.GetComponent<IDialog2> ().show (null);
+							IDialog2 p_component = _go_dialogRule.GetComponent<IDialog2> ().show (null);
             //-----------------------
             Dictionary<string, System.Object> dicBetween = BetweenScenes.getDic ();
             string langStr = "text";

@@ -154,8 +154,7 @@ namespace Zalletix.Game
             }
 
             _image_enemySheepCard.gameObject.SetActive(false);
-            var temp = (Controller.Turn - 1);
-            var add = temp * 90;
+            var add = (Controller.Turn - 1) * 90;
             var rot = _go_enemySheepCard.GetComponent<RectTransform>().eulerAngles;
             _go_enemySheepCard.GetComponent<RectTransform>().eulerAngles = new Vector3(rot.x, rot.y, add);
 
