@@ -115,7 +115,7 @@ namespace Zalletix.StartMenu
 		    _sound.play ("SE/dialog");
 		    aldaTix.i.IDialog2 check = _iDialog.GetComponent<aldaTix.i.IDialog2>().show(null);
 		    _sceneName = "Game";
-		    _type = 0;
+		    _type = (long)Std.GameMode.BASIC;
 			check.setClickEvent (0, jump);
 		    check.setContentFont (0, _str_font_type);
 		    check.setContent (0, _list_language[1][_language_type]);
@@ -126,7 +126,7 @@ namespace Zalletix.StartMenu
 		    _sound.play ("SE/dialog");
 		    aldaTix.i.IDialog2 check = _iDialog.GetComponent<aldaTix.i.IDialog2>().show(null);
 		    _sceneName = "Game";
-		    _type = 1;
+		    _type = (long)Std.GameMode.CHALLENGE;
 			check.setClickEvent (0, jump);
 		    check.setContentFont (0, _str_font_type);
 		    check.setContent (0, _list_language[1][_language_type]);

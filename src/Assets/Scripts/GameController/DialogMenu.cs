@@ -45,7 +45,7 @@ namespace Zalletix.Game {
             _gameMode = (Std.GameMode) (long) p_dicBetween[BetweenScenes.GAME_MODE];
             _button_rule.gameObject.SetActive(false); //default OFF(for low spec devise)
             switch (_gameMode) {
-                case 0:
+                case Std.GameMode.BASIC:
                 case Std.GameMode.CHALLENGE:
                 case Std.GameMode.TUTORIAL:
                     _button_rule.interactable = false;

@@ -27,7 +27,7 @@ namespace Zalletix.Game
 		{
 			var dic = Zalletix.Data.BetweenScenes.getDic();
 			_canAnime = true;
-			if ((long)dic[Zalletix.Data.BetweenScenes.GAME_MODE] == 6L)
+			if ((long)dic[Zalletix.Data.BetweenScenes.GAME_MODE] == (long)Std.GameMode.UNDERSTANDING)
 			{
 				_canAnime = false;
 			}

@@ -218,7 +218,7 @@ namespace Zalletix.Game
 			long deadSheepCount = (long) _dic_betweenScenes [BetweenScenes.GAME_DEAD_SHEEP_COUNT];
 			_dic_saveData [SaveData.DEAD_SHEEP_COUNT] = (long)_dic_saveData [SaveData.DEAD_SHEEP_COUNT] + deadSheepCount;
 
-			if (!isGameOver && (int)gameMode == 0) {
+			if (!isGameOver && gameMode == GameMode.BASIC) {
 				this._go_basic.SetActive (true);
 
 				DateTime _dt_now = System.DateTime.Now;
@@ -390,7 +390,7 @@ namespace Zalletix.Game
 	
 			bool _isPostLoves = true;
 
-			if ((int)gameMode == 0) {
+			if (gameMode == GameMode.BASIC) {
 				_isPostLoves = false;
 			} else if (gameMode == GameMode.CHALLENGE) {
 				_isPostLoves = false;

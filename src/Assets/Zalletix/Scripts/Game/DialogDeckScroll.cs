@@ -203,7 +203,7 @@ namespace Zalletix.Game
 
                 string addStr = string.Empty;
                 var dic = BetweenScenes.getDic();
-                if ((long)dic[BetweenScenes.GAME_MODE] == 7
+                if ((long)dic[BetweenScenes.GAME_MODE] == (long)Std.GameMode.SACRIFICE
                     && item.ce.type == CardEvent.Type.PLAGUE)
                 {
                     addStr = "2";//例外切り替え

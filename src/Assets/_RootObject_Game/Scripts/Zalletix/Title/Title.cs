@@ -152,7 +152,7 @@ namespace Zalletix.Title
 				_sound.bgmStop(0.1f);
 
 				Dictionary<string, object> dictionaryBetweenScenes = BetweenScenes.getDic();
-				dictionaryBetweenScenes[BetweenScenes.GAME_MODE] = 11L;
+				dictionaryBetweenScenes[BetweenScenes.GAME_MODE] = (long)Std.GameMode.TUTORIAL;
 				BetweenScenes.setDic(dictionaryBetweenScenes);
 
 				this._directChangeScene.changeScene("Game");
@@ -259,7 +259,7 @@ namespace Zalletix.Title
 		private void jump ()
 		{
 			Dictionary<string, object> dictionaryBetweenScenes = BetweenScenes.getDic();
-			dictionaryBetweenScenes[BetweenScenes.GAME_MODE] = 0L;
+			dictionaryBetweenScenes[BetweenScenes.GAME_MODE] = (long)Std.GameMode.BASIC;
 			BetweenScenes.setDic(dictionaryBetweenScenes);
 
 			this._directChangeScene.changeScene("Game");
