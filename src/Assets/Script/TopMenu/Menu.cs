@@ -48,7 +48,7 @@ namespace Zalletix.Menu{
 
 		public void OnClick_rule() {
 			Dictionary<string, object> dic = BetweenScenes.getDic();
-			dic[BetweenScenes.PREVIOUS_SCENE] = 1L;
+			dic[BetweenScenes.PREVIOUS_SCENE] = (long)Rule.Rule.SceneNo.Menu;
 			BetweenScenes.setDic(dic);
 			_sound.play( "SE/ok" );
 			_directChangeScene.changeScene("Rule");

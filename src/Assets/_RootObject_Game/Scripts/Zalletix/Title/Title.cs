@@ -200,7 +200,7 @@ namespace Zalletix.Title
 			_sound.play("SE/ok");
 
 			Dictionary<string, object> dictionaryBetweenScenes = BetweenScenes.getDic();
-			dictionaryBetweenScenes[BetweenScenes.PREVIOUS_SCENE] = 0L;
+			dictionaryBetweenScenes[BetweenScenes.PREVIOUS_SCENE] = (long)Rule.Rule.SceneNo.Title;
 			BetweenScenes.setDic(dictionaryBetweenScenes);
 
 			this._directChangeScene.changeScene("Rule");
