@@ -169,13 +169,13 @@ namespace Zalletix.Setting
 		    saveData[BetweenScenes.SUB_TITLE] = (_toggle_subTitleON.isOn ? 1 : 0);
 		    saveData[BetweenScenes.DISPLAY_DIRECTION] = (_toggle_LandscapeON.isOn ? 1 : 0);
 		    if(_toggle_languageEN.isOn){
-			    saveData[BetweenScenes.LANGUAGE] = (long)1;
+			    saveData[BetweenScenes.LANGUAGE] = LanguageType.EN;
 		    }else if(_toggle_languageJP.isOn){
-			    saveData[BetweenScenes.LANGUAGE] = (long)0;
+			    saveData[BetweenScenes.LANGUAGE] = LanguageType.JP;
             }else if(_toggle_languageKR.isOn){
-				saveData[BetweenScenes.LANGUAGE] = (long)3;
+				saveData[BetweenScenes.LANGUAGE] = LanguageType.KR;
 			}else if(_toggle_languageCN.isOn){
-				saveData[BetweenScenes.LANGUAGE] = (long)2;
+				saveData[BetweenScenes.LANGUAGE] = LanguageType.CN;
 			}
 		    if(_toggle_voiceJP.isOn){
 			    saveData[BetweenScenes.VOICE] = (long)1;
@@ -207,16 +207,16 @@ namespace Zalletix.Setting
 	    }
 
 	    private void setFlagLanguage(long l_language){
-		    if(l_language == 1){
+		    if(l_language == LanguageType.EN){
 			    _toggle_languageEN.isOn = true;
 		    }
-		    if(l_language == 0){
+		    if(l_language == LanguageType.JP){
 			    _toggle_languageJP.isOn = true;
 			}
-		    if(l_language == 3){
+		    if(l_language == LanguageType.KR){
 				_toggle_languageKR.isOn = true;
 			}
-		    if(l_language == 2){
+		    if(l_language == LanguageType.CN){
 				_toggle_languageCN.isOn = true;
 		    }
 	    }
@@ -254,13 +254,13 @@ namespace Zalletix.Setting
 			    if (_click.gameObject.name == "Toggle_LanguageEn" || _click.gameObject.name == "Toggle_LanguageJp" || _click.gameObject.name == "Toggle_LanguageKr" || _click.gameObject.name == "Toggle_LanguageCn") {
 				    long lg = -1;
 				    if(_click.gameObject.name == "Toggle_LanguageEn"){
-					    lg = 1;
+					    lg = LanguageType.EN;
                     }else if(_click.gameObject.name == "Toggle_LanguageJp"){
-					    lg = 0;
+					    lg = LanguageType.JP;
 				    }else if(_click.gameObject.name == "Toggle_LanguageKr"){
-						lg = 3;
+						lg = LanguageType.KR;
 					}else if(_click.gameObject.name == "Toggle_LanguageCn"){
-						lg = 2;
+						lg = LanguageType.CN;
 						}
 				    changelanguage.changeLanguage(lg);
 			    } else if (_click.gameObject.name == "Toggle_ONLandscape" || _click.gameObject.name == "Toggle_OFFLandscape") {

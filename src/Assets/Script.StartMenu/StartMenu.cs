@@ -52,12 +52,12 @@ namespace Zalletix.StartMenu
 		    Dictionary<string,object> saveData = BetweenScenes.getDic();
 		    _language_type = "text";
 			_str_font_type = Std.FONT_PATH_JP_EN;
-		    if((long)saveData[BetweenScenes.LANGUAGE] == 1){
+		    if((long)saveData[BetweenScenes.LANGUAGE] == LanguageType.EN){
 			    _language_type = "text_en";
-		    }else if((long)saveData[BetweenScenes.LANGUAGE] == 3){
+		    }else if((long)saveData[BetweenScenes.LANGUAGE] == LanguageType.KR){
 				_language_type = "text_kr";
 				_str_font_type = Std.FONT_PATH_KR_CN;
-			}else if((long)saveData[BetweenScenes.LANGUAGE] == 2){
+			}else if((long)saveData[BetweenScenes.LANGUAGE] == LanguageType.CN){
 				_language_type = "text_cn";
 				_str_font_type = Std.FONT_PATH_KR_CN;
 			}
@@ -183,19 +183,19 @@ namespace Zalletix.StartMenu
 		    BetweenScenes.setDic(betweenScenes);
 		    _changeLanguage.changeLanguage(-1);
 		    switch((long)betweenScenes[BetweenScenes.LANGUAGE]){
-		    case 1:
+		    case LanguageType.EN:
 			    _language_type = "text_en";
 			    _str_font_type = Std.FONT_PATH_JP_EN;
 			    break;
-		    case 0:
+		    case LanguageType.JP:
 			    _language_type = "text";
 			    _str_font_type = Std.FONT_PATH_JP_EN;
 			    break;
-		    case 3:
+		    case LanguageType.KR:
 				_language_type = "text_kr";
 				_str_font_type = Std.FONT_PATH_KR_CN;
 				break;
-		    case 2:
+		    case LanguageType.CN:
 				_language_type = "text_cn";
 				_str_font_type = Std.FONT_PATH_KR_CN;
 				break;

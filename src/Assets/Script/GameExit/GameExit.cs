@@ -57,14 +57,14 @@ namespace Zalletix.GameExit{
 			Dictionary<string, object> dic_betweenscenes = BetweenScenes.getDic();
 			_language_type = "text";
 			_strFontType = Std.FONT_PATH_JP_EN;
-			if( (long)dic_betweenscenes[BetweenScenes.LANGUAGE] == 1 ) {
+			if( (long)dic_betweenscenes[BetweenScenes.LANGUAGE] == LanguageType.EN ) {
 				_language_type = "text_en";
 			}
-			else if( (long)dic_betweenscenes[BetweenScenes.LANGUAGE] == 3) {
+			else if( (long)dic_betweenscenes[BetweenScenes.LANGUAGE] == LanguageType.KR) {
 				_strFontType = Std.FONT_PATH_KR_CN;
 				_language_type = "text_kr";
 			}
-			else if( (long)dic_betweenscenes[BetweenScenes.LANGUAGE] == 2) {
+			else if( (long)dic_betweenscenes[BetweenScenes.LANGUAGE] == LanguageType.CN) {
 				_strFontType = Std.FONT_PATH_KR_CN;
 				_language_type = "text_cn";
 			}

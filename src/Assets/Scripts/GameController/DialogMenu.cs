@@ -115,12 +115,12 @@ namespace Zalletix.Game {
             Dictionary<string, System.Object> dicBetween = BetweenScenes.getDic ();
             string langStr = "text";
             string fontPath = Std.FONT_PATH_JP_EN;
-            if ((long) dicBetween[BetweenScenes.LANGUAGE] == 1) {
+            if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.EN) {
                 langStr = "text_en";
-            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 3) {
+            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.KR) {
                 langStr = "text_kr";
                 fontPath = Std.FONT_PATH_KR_CN;
-            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 2) {
+            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.CN) {
                 langStr = "text_cn";
                 fontPath = Std.FONT_PATH_KR_CN;
             }
@@ -160,12 +160,12 @@ namespace Zalletix.Game {
             Dictionary<string, System.Object> dicBetween = BetweenScenes.getDic ();
             string langStr = "text";
             string fontPath = Std.FONT_PATH_JP_EN;
-            if ((long) dicBetween[BetweenScenes.LANGUAGE] == 1) {
+            if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.EN) {
                 langStr = "text_en";
-            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 3) {
+            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.KR) {
                 langStr = "text_kr";
                 fontPath = Std.FONT_PATH_KR_CN;
-            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 2) {
+            } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.CN) {
                 langStr = "text_cn";
                 fontPath = Std.FONT_PATH_KR_CN;
             }
@@ -179,13 +179,13 @@ namespace Zalletix.Game {
                 Dictionary<string, string> p_raw = CSVReader.getRaw (p_csv, "id", gameModeStr);
                 string desc = CSVReader.changeTextLine (p_raw[langStr], new string[] { "\\" });
                 desc = CSVReader.changeTextComma (desc);
-                if ((long) dicBetween[BetweenScenes.LANGUAGE] == 1) {
+                if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.EN) {
                     p_component.setContent (0, p_raw["title_en"]);
                     p_component.setContent (1, p_raw["level_en"]);
-                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 3) {
+                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.KR) {
                     p_component.setContent (0, p_raw["title_kr"]);
                     p_component.setContent (1, p_raw["level_kr"]);
-                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 2) {
+                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.CN) {
                     p_component.setContent (0, p_raw["title_cn"]);
                     p_component.setContent (1, p_raw["level_cn"]);
                 } else {
@@ -219,12 +219,12 @@ namespace Zalletix.Game {
                 Dictionary<string, object> dicBetween = BetweenScenes.getDic ();
                 string langStr = "text";
                 string fontPath = Std.FONT_PATH_JP_EN;
-                if ((long) dicBetween[BetweenScenes.LANGUAGE] == 1) {
+                if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.EN) {
                     langStr = "text_en";
-                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 3) {
+                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.KR) {
                     langStr = "text_kr";
                     fontPath = Std.FONT_PATH_KR_CN;
-                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == 2) {
+                } else if ((long) dicBetween[BetweenScenes.LANGUAGE] == LanguageType.CN) {
                     langStr = "text_cn";
                     fontPath = Std.FONT_PATH_KR_CN;
                 }

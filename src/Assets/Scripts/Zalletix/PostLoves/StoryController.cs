@@ -186,13 +186,13 @@ namespace Zalletix.PostLoves
             var dic = BetweenScenes.getDic();
             string languageType = "text_en";
             string str_font_type = Shephy.Std.FONT_PATH_JP_EN;
-            if ((long)dic[BetweenScenes.LANGUAGE] == 1) languageType = "text_en";
-            else if ((long)dic[BetweenScenes.LANGUAGE] == 3)
+            if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.EN) languageType = "text_en";
+            else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.KR)
             {
                 str_font_type = Shephy.Std.FONT_PATH_KR_CN;
                 languageType = "text_kr";
             }
-            else if ((long)dic[BetweenScenes.LANGUAGE] == 2)
+            else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.CN)
             {
                 str_font_type = Shephy.Std.FONT_PATH_KR_CN;
                 languageType = "text_cn";

@@ -54,16 +54,16 @@ namespace Zalletix.SelectEventCard
             var dic = BetweenScenes.getDic();
             _language_type = "text";
             _str_font_type = Shephy.Std.FONT_PATH_JP_EN;
-            if ((long)dic[BetweenScenes.LANGUAGE] == 1)
+            if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.EN)
             {
                 _language_type = "text_en";
             }
-            else if ((long)dic[BetweenScenes.LANGUAGE] == 3)
+            else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.KR)
             {
                 _language_type = "text_kr";
                 _str_font_type = Shephy.Std.FONT_PATH_KR_CN;
             }
-            else if ((long)dic[BetweenScenes.LANGUAGE] == 2)
+            else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.CN)
             {
                 _language_type = "text_cn";
                 _str_font_type = Shephy.Std.FONT_PATH_KR_CN;

@@ -34,13 +34,13 @@ namespace Zalletix.StartMenu
             var dic = BetweenScenes.getDic();
             _language_type = "text";
             _str_font_type = Shephy.Std.FONT_PATH_JP_EN;
-            if((long)dic[BetweenScenes.LANGUAGE] == 1) _language_type = "text_en";
-            else if ((long)dic[BetweenScenes.LANGUAGE] == 3)
+            if((long)dic[BetweenScenes.LANGUAGE] == LanguageType.EN) _language_type = "text_en";
+            else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.KR)
             {
                 _str_font_type = Shephy.Std.FONT_PATH_KR_CN;
                 _language_type = "text_kr";
             }
-            else if ((long)dic[BetweenScenes.LANGUAGE] == 2)
+            else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.CN)
             {
                 _str_font_type = Shephy.Std.FONT_PATH_KR_CN;
                 _language_type = "text_cn";

@@ -194,14 +194,14 @@ namespace Zalletix.Game
 				this._list_language = aldaTix.Std.CSVReader.getCSV("CSV/language");
 				this._language_type = "text";
 				this._strFontType = Std.FONT_PATH_JP_EN;
-				if ((long)_dic_betweenScenes[BetweenScenes.LANGUAGE] == 1) {
+				if ((long)_dic_betweenScenes[BetweenScenes.LANGUAGE] == LanguageType.EN) {
 					this._language_type = "text_en";
 				}
-				else if ((long)_dic_betweenScenes[BetweenScenes.LANGUAGE] == 3) {
+				else if ((long)_dic_betweenScenes[BetweenScenes.LANGUAGE] == LanguageType.KR) {
 					this._language_type = "text_kr";
 					this._strFontType = Std.FONT_PATH_KR_CN;
 				}
-				else if ((long)_dic_betweenScenes[BetweenScenes.LANGUAGE] == 2) {
+				else if ((long)_dic_betweenScenes[BetweenScenes.LANGUAGE] == LanguageType.CN) {
 					this._language_type = "text_cn";
 					this._strFontType = Std.FONT_PATH_KR_CN;
 				}
@@ -425,16 +425,16 @@ namespace Zalletix.Game
 					this._image_postLovesThumbnail.sprite = PostLovesScrollView.getThumbnailSprite ((int)gameMode - 1);
 					this._text_postLovesTitle.font = Std.getFontFile(this._strFontType);
 					switch ((int)(long)_dic_betweenScenes [BetweenScenes.LANGUAGE]) {
-					case 1:
+					case (int)LanguageType.EN:
 						this._text_postLovesTitle.text = _dic_postLoves ["title_en"];
 						break;
-					case 0:
+					case (int)LanguageType.JP:
 						this._text_postLovesTitle.text = _dic_postLoves ["title"];
 						break;
-					case 3:
+					case (int)LanguageType.KR:
 						this._text_postLovesTitle.text = _dic_postLoves ["title_kr"];
 						break;
-					case 2:
+					case (int)LanguageType.CN:
 						this._text_postLovesTitle.text = _dic_postLoves ["title_cn"];
 						break;
 					default:
@@ -478,16 +478,16 @@ namespace Zalletix.Game
 					this._text_postLovesLose.gameObject.SetActive (true);
 					this._text_postLovesLose.font = Std.getFontFile(this._strFontType);
 					switch ((int)(long)_dic_betweenScenes [BetweenScenes.LANGUAGE]) {
-					case 1:
+					case (int)LanguageType.EN:
 						this._text_postLovesLose.text = aldaTix.Std.CSVReader.changeTextLine(_dic_postLoves ["lose_text_en"]);
 						break;
-					case 0:
+					case (int)LanguageType.JP:
 						this._text_postLovesLose.text = aldaTix.Std.CSVReader.changeTextLine(_dic_postLoves ["lose_text"]);
 						break;
-					case 3:
+					case (int)LanguageType.KR:
 						this._text_postLovesLose.text = aldaTix.Std.CSVReader.changeTextLine(_dic_postLoves ["lose_text_kr"]);
 						break;
-					case 2:
+					case (int)LanguageType.CN:
 						this._text_postLovesLose.text = aldaTix.Std.CSVReader.changeTextLine(_dic_postLoves ["lose_text_cn"]);
 						break;
 					default:

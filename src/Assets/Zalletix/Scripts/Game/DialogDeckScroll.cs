@@ -211,18 +211,18 @@ namespace Zalletix.Game
 
                 string font = Std.FONT_PATH_JP_EN;
                 string text,title;
-                if ((long)dic[BetweenScenes.LANGUAGE] == 0)
+                if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.JP)
                 {
                     title = dicEC["name" + addStr];
                     text = dicEC["text" + addStr];
                 }
-                else if ((long)dic[BetweenScenes.LANGUAGE] == 3)
+                else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.KR)
                 {
                     title = dicEC["name" + addStr + "_kr"];
                     text = dicEC["text" + addStr + "_kr"];
                     font = Std.FONT_PATH_KR_CN;
                 }
-                else if ((long)dic[BetweenScenes.LANGUAGE] == 2)
+                else if ((long)dic[BetweenScenes.LANGUAGE] == LanguageType.CN)
                 {
                     title = dicEC["name" + addStr + "_cn"];
                     text = dicEC["text" + addStr + "_cn"];

@@ -81,16 +81,16 @@ namespace Zalletix.Title
 			var dic_betweenscenes = BetweenScenes.getDic();
 			_language_type = "text";
 			_str_font_type = Std.FONT_PATH_JP_EN;
-			if ((long)dic_betweenscenes[BetweenScenes.LANGUAGE] == 1)
+			if ((long)dic_betweenscenes[BetweenScenes.LANGUAGE] == LanguageType.EN)
 			{
 				_language_type = "text_en";
 			}
-			else if ((long)dic_betweenscenes[BetweenScenes.LANGUAGE] == 3)
+			else if ((long)dic_betweenscenes[BetweenScenes.LANGUAGE] == LanguageType.KR)
 			{
 				_language_type = "text_kr";
 				_str_font_type = Std.FONT_PATH_KR_CN;
 			}
-			else if ((long)dic_betweenscenes[BetweenScenes.LANGUAGE] == 2)
+			else if ((long)dic_betweenscenes[BetweenScenes.LANGUAGE] == LanguageType.CN)
 			{
 				_language_type = "text_cn";
 				_str_font_type = Std.FONT_PATH_KR_CN;
@@ -223,26 +223,26 @@ namespace Zalletix.Title
 			_changeLanguage.changeLanguage(-1);
 
 			var num_language = (long)dict[BetweenScenes.LANGUAGE];
-			if( num_language >= 0 && num_language <= 3 )
+			if( num_language >= LanguageType.JP && num_language <= LanguageType.KR )
 			{
 				switch (num_language)
 				{
-				case 1:
+				case LanguageType.EN:
 					_language_type = "text_en";
 					_str_font_type = Std.FONT_PATH_JP_EN;
 					break;
 
-				case 0:
+				case LanguageType.JP:
 					_language_type = "text";
 					_str_font_type = Std.FONT_PATH_JP_EN;
 					break;
 
-				case 3:
+				case LanguageType.KR:
 					_language_type = "text_kr";
 					_str_font_type = Std.FONT_PATH_KR_CN;
 					break;
 
-				case 2:
+				case LanguageType.CN:
 					_language_type = "text_cn";
 					_str_font_type = Std.FONT_PATH_KR_CN;
 					break;
